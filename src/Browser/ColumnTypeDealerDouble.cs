@@ -1,0 +1,29 @@
+namespace Basis.Windows.Forms.Browser
+{
+    using Infragistics.Win.UltraWinGrid;
+    using System.Windows.Forms;
+
+    /// <summary>
+    /// Implements the behaviour of columns representing <see cref="SortTypes"/>
+    /// </summary>
+    internal class ColumnTypeDealerDouble : ColumnTypeDealerInteger
+    {
+        #region Constructor
+
+        /// <summary>
+        /// Initializes with the column definistion
+        /// </summary>
+        /// <param name="column">The column definition</param>
+        public ColumnTypeDealerDouble(ColumnDefinitionObject column) : base(column) { }
+
+        #endregion
+        #region Properties
+        #region IColumnTypeDealer Members
+        /// <summary>
+        /// Returns the default format for the data
+        /// </summary>
+        public override string DefaultFormat { get { return "N2"; } }
+        #endregion
+        #endregion
+    }
+}

@@ -1,0 +1,185 @@
+using System.Windows.Forms;
+using System.Drawing;
+
+namespace Basis.Windows.Forms.Renderer.Default
+{
+    /// <summary>
+    /// Paints the navigator caption strip: a vertical gradient over the whole client area, a 16x16
+    /// icon on the leading side, the bold title while expanded, and a one-pixel line along the
+    /// bottom.
+    /// </summary>
+    internal class NavigatorCaptionRenderer : ToolStripRenderer
+    {
+        private const int SPLIT_WIDTH = 3;
+        private Basis.Windows.Forms.Navigator.NavigatorCaption _Control;
+        private ProfessionalColorTable _ColorTable;
+
+        public NavigatorCaptionRenderer(Basis.Windows.Forms.Navigator.NavigatorCaption control, ProfessionalColorTable colorTable)
+        {
+            _Control = control;
+            _ColorTable = colorTable;
+        }
+
+        protected override void OnRenderToolStripBackground(ToolStripRenderEventArgs e)
+        {
+            // The icon is always drawn into a 16x16 box, so images of any other size are scaled to
+            // it.
+            Size imageSize = new Size(16, 16);
+            Pen borderPen = new Pen(_ColorTable.MenuBorder);
+
+            // Main Gradient
+            using (Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(
+                                    _Control.ClientRectangle,
+                                    _ColorTable.ToolStripGradientBegin,
+                                    _ColorTable.ToolStripGradientEnd,
+                                    90)) // vertical
+            {
+                e.Graphics.FillRectangle(brush, _Control.ClientRectangle);
+            }
+
+            if (_Control.Image != null)
+            {
+                // Centres the icon vertically; for example, a height of 24 gives y = (24 - 16) / 2
+                // = 4.
+                int imageLocationY = (_Control.Height - imageSize.Height) / 2;
+
+                // In right-to-left layout the icon moves to the right edge, leaving SPLIT_WIDTH
+                // plus 2 pixels free; for example, a width of 200 gives x = 200 - 16 - 3 - 2 =
+                // 179.
+                if (_Control.RightToLeft == RightToLeft.Yes)
+                    e.Graphics.DrawImage(_Control.Image, new Rectangle(new Point(_Control.Width - imageSize.Width - SPLIT_WIDTH - 2, imageLocationY), imageSize));
+                else
+                    e.Graphics.DrawImage(_Control.Image, new Rectangle(new Point(5, imageLocationY), imageSize));
+            }
+
+            // The title is drawn only while expanded; a collapsed caption shows just the gradient,
+            // the icon and the bottom line.
+            if (_Control.Expanded)
+            {
+                Rectangle textBounds = _Control.ClientRectangle;
+                TextFormatFlags textFormat = TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
+                using (Font newFont = 
+                    new Font(_Control.Font.Name, 10, FontStyle.Bold))
+                {
+                    // ToHfont hands out a GDI font handle that the caller must delete, so it is
+                    // released with DeleteObject once the text is drawn.
+                    var hFont = newFont.ToHfont();
+                    using ( Font font = Font.FromHfont(hFont) )
+                    {
+                        textBounds.Width -= (_Control.Items.Count + _Control.Items[0].Width);
+                        TextRenderer.DrawText(e.Graphics, _Control.Text, font, textBounds, SystemColors.ControlText, textFormat);
+                        NativeMethods.DeleteObject(hFont);
+                    }
+                }
+                
+                
+            }
+
+            // The bottom line is drawn at Height - 1 so that it stays inside the client area.
+            e.Graphics.DrawLine(borderPen, 0, _Control.Height - 1, _Control.Width - 1, _Control.Height - 1);
+        }
+
+        protected override void OnRenderButtonBackground(ToolStripItemRenderEventArgs e)
+        {
+            // The clip spans the item's width and the full strip height, so the highlight fills
+            // the strip top to bottom.
+            PaintEventArgs pea = new PaintEventArgs(e.Graphics, new Rectangle(0, 0, e.Item.Width, e.ToolStrip.Height));
+
+            ToolStripButton button = e.Item as ToolStripButton;
+            // Only pressed, checked or hovered buttons get a background; idle buttons show the
+            // strip gradient through.
+            if (button.Pressed || button.Checked || button.Selected)
+            {
+                PaintCommandBackground(pea, true, button.Pressed || button.Checked, button.Selected, false);
+            }
+        }
+
+        protected override void OnRenderItemImage(ToolStripItemImageRenderEventArgs e)
+        {
+            // Centres a 16x16 image in the item; for example, a 24x22 item places it at (4, 3).
+            Rectangle imageRectangle = new Rectangle((e.Item.Width - 16) / 2, (e.Item.Height - 16) / 2, 16, 16);
+            base.OnRenderItemImage(new ToolStripItemImageRenderEventArgs(e.Graphics, e.Item, imageRectangle));
+        }
+
+        private ProfessionalColorTable ColorTable
+        {
+            get { return _ColorTable; }
+        }
+
+        #region Paint Methods
+
+        /// <summary>
+        /// Fills a vertical gradient over the clip rectangle and outlines it with clipped corners.
+        /// Pressed takes precedence over hovered, and both swap the table's Begin and End colours.
+        /// </summary>
+        private void PaintCommandBackground(PaintEventArgs e, bool enabled, bool pressed,
+            bool hovered, bool drawBorder)
+        {
+            // first draw the filled background
+            Color gradient1 = _ColorTable.ToolStripGradientBegin,
+                  gradient2 = _ColorTable.ToolStripGradientEnd;
+
+            if (enabled)
+            {
+                if (!pressed && hovered)
+                {
+                    gradient1 = _ColorTable.ButtonSelectedGradientEnd;
+                    gradient2 = _ColorTable.ButtonSelectedGradientBegin;
+                }
+                else if (pressed)
+                {
+                    gradient1 = _ColorTable.ButtonPressedGradientEnd;
+                    gradient2 = _ColorTable.ButtonPressedGradientBegin;
+                }
+            }
+            Rectangle fillrect = e.ClipRectangle;
+            Color c1 = Color.FromArgb((int)gradient1.A, gradient1);
+            Color c2 = Color.FromArgb((int)gradient2.A, gradient2);
+            using (Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(fillrect, c1, c2,
+                   System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+            {
+                e.Graphics.FillRectangle(brush, fillrect);
+            }
+            // clip plays funny, so I'm just using the rect.
+            using (Pen p = new Pen(Color.FromArgb((int)((double)gradient2.A * 0.35),
+                   gradient2)))
+            {
+                e.Graphics.DrawPolygon(p, GetPointsFromRectangle(fillrect));
+                if (drawBorder)
+                    using (Pen borderPen = new Pen(SystemColors.ControlDark))
+                        e.Graphics.DrawLine(borderPen, 0, 0, e.ClipRectangle.Width, 0);
+            }
+            // A disabled command gets a translucent (alpha 50) wash of the pressed-border colour
+            // over the fill.
+            if (!enabled)
+            {
+                using (SolidBrush shadow = new SolidBrush(Color.FromArgb(50,
+                       ColorTable.ButtonPressedBorder)))
+                {
+                    e.Graphics.FillRectangle(shadow, fillrect);
+                }
+            }
+        }
+
+        #endregion
+
+        #region GraphicsPath Helpers
+
+        /// <summary>
+        /// Builds an eight-point outline one pixel in from each corner, so the frame has cut
+        /// corners; the right and bottom edges use Right - 1 and Bottom - 1 so the frame stays
+        /// inside the rectangle.
+        /// </summary>
+        private Point[] GetPointsFromRectangle(Rectangle rectangle)
+        {
+            return new Point[] { new Point(rectangle.X + 1, rectangle.Y),
+    new Point(rectangle.Right - 2, rectangle.Y), new Point(rectangle.Right - 1, rectangle.Y + 1),
+    new Point(rectangle.Right - 1, rectangle.Bottom - 2), new Point(rectangle.Right - 2, rectangle.Bottom - 1),
+    new Point(rectangle.X + 1, rectangle.Bottom - 1), new Point(rectangle.X , rectangle.Bottom - 2),
+    new Point(rectangle.X, rectangle.Y + 1)
+   };
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,47 @@
+using System.Xml;
+
+namespace Basis.Windows.Forms.XamlBrowser {
+	/// <summary>
+	/// Input cell element; IsInputElement reports true for it.
+	/// </summary>
+	internal class XamlTextBox : XamlUIElement {
+
+		#region Consts
+
+		private const string XML_TEXT = "Text";
+
+		#endregion
+
+		#region Fields
+
+		private readonly string _Text;
+
+		#endregion
+
+		#region Constructors
+
+		public XamlTextBox(XmlNode node)
+			: base(node) {
+			// The last child named Text wins. With no such child, Text stays null.
+			foreach (XmlNode childNode in node.ChildNodes) {
+				if (childNode.Name == XML_TEXT)
+					_Text = childNode.Value;
+			}
+		}
+
+		#endregion
+
+		#region Properties
+
+		public string Text {
+			get { return _Text; }
+		}
+
+		internal override bool IsInputElement {
+			get {
+				return true;
+			}
+		}
+		#endregion
+	}
+}
