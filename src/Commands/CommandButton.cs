@@ -23,6 +23,7 @@ namespace Basis.Windows.Forms.Commands
             // Subscribing before anything can be added ensures every added sub-command reaches the
             // drop-down.
             _Commands.ListChanged += new ListChangedEventHandler(Commands_ListChanged);
+            _Commands.AfterClear += delegate { _ToolStripItem.DropDownItems.Clear(); };
 
             _ToolStripItem = new ToolStripMenuItem();
             _ToolStripItem.Name = key;
@@ -113,12 +114,12 @@ namespace Basis.Windows.Forms.Commands
 
         public bool Visible
         {
-            get { return _ToolStripItem.Visible; }
+            get { return _ToolStripItem.Available; }
             set
             {
-                if (_ToolStripItem.Visible != value)
+                if (_ToolStripItem.Available != value)
                 {
-                    _ToolStripItem.Visible = value;
+                    _ToolStripItem.Available = value;
                     this.OnPropertyChanged("Visible");
                 }
             }
@@ -155,9 +156,9 @@ namespace Basis.Windows.Forms.Commands
         }
 
         /// <summary>
-        /// Added sub-commands are appended to the drop-down. Deletions remove the drop-down entry
-        /// at the same index, so both lists must keep the same order. Other change types are
-        /// ignored.
+        /// Added sub-commands are inserted into the drop-down at their index. Deletions remove the
+        /// drop-down entry at the same index, so both lists keep the same order. Other change
+        /// types are ignored.
         /// </summary>
         private void Commands_ListChanged(object sender, ListChangedEventArgs e)
         {
@@ -167,7 +168,7 @@ namespace Basis.Windows.Forms.Commands
 
                 if (command != null)
                 {
-                    _ToolStripItem.DropDownItems.Add(command.ToolStripItem);
+                    _ToolStripItem.DropDownItems.Insert(e.NewIndex, command.ToolStripItem);
                 }
             }
             else if (e.ListChangedType == ListChangedType.ItemDeleted)
