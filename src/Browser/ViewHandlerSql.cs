@@ -88,9 +88,10 @@ namespace Basis.Windows.Forms.Browser
             }
             catch (Exception exception)
             {
-                // These exact SQL Server message texts for a missing table or procedure trigger
-                // schema creation; any other error is rethrown.
-                if ((exception.Message == "Invalid object name 'BrowserViews'.") || (exception.Message == "Could not find stored procedure 'SYS_BrowserViews_Get'."))
+                // SQL Server's message texts for a missing table or procedure trigger schema
+                // creation (Mono's client repeats the text, so only the start is compared); any
+                // other error is rethrown.
+                if (exception.Message.StartsWith("Invalid object name 'BrowserViews'.") || exception.Message.StartsWith("Could not find stored procedure 'SYS_BrowserViews_Get'."))
                 {
                     // Closed first because InsertTable opens the connection itself, and opening an
                     // open connection throws.
