@@ -21,8 +21,9 @@ namespace Basis.Windows.Forms
                 if (control is ToolStrip)
                 {
                     // The toolbar's hint ToolTip is a non-public instance property, so it is read
-                    // through reflection.
-                    PropertyInfo prop = control.GetType().GetProperty("ToolTip", BindingFlags.NonPublic | BindingFlags.Instance);
+                    // through reflection; Mono names it ToolTipWindow.
+                    PropertyInfo prop = control.GetType().GetProperty("ToolTip", BindingFlags.NonPublic | BindingFlags.Instance)
+                        ?? typeof(System.Windows.Forms.ToolStrip).GetProperty("ToolTipWindow", BindingFlags.NonPublic | BindingFlags.Instance);
                     toolTip = (ToolTip)prop.GetValue(control, null);
                     toolTip.RemoveAll();
                 }

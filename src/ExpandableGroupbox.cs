@@ -184,18 +184,18 @@ namespace Basis.Windows.Forms
 
         /// <summary>
         /// Does nothing if a BeforeGroupClosing handler cancels. AfterGroupClosed is raised even
-        /// when the page was not in the collection. Because the page is removed first, the index
-        /// passed to AfterGroupClosed is -1.
+        /// when the page was not in the collection, with the index the page had.
         /// </summary>
         private void ClosePanel(GroupBox.GroupPanel page)
         {
             if (OnBeforeGroupClosing(page))
             {
+                var index = _Panels.IndexOf(page);
                 if (_Panels.Contains(page))
                 {
                     _Panels.Remove(page);
                 }
-                OnAfterGroupClosed(page);
+                OnAfterGroupClosed(page, index);
             }
         }
 
@@ -262,7 +262,7 @@ namespace Basis.Windows.Forms
 
                 if (Controls.Contains(next))
                 {
-                    next.Visible = true;
+                    next.Visible = Expanded;
                     next.BringToFront();
                 }
 
@@ -337,7 +337,8 @@ namespace Basis.Windows.Forms
                     if (expanded)
                     {
                         Width = _ExpansionSize.Width == 0 ? 100 : _ExpansionSize.Width;
-                        if (ShowCloseButton)
+                        // Setting Width re-enters here through OnResize, which may have added it.
+                        if (ShowCloseButton && !_Strip.Items.Contains(_CloseButton))
                         {
                             // In vertical mode the close button is removed while collapsed and
                             // appended again on expand. It goes after the expand button, so the
@@ -797,6 +798,13 @@ namespace Basis.Windows.Forms
 
         private void Pages_AfterCleared(object sender, EventArgs e)
         {
+            foreach (GroupBox.GroupPanel panel in _Panels)
+            {
+                panel.PropertyChanged -= Page_PropertyChanged;
+                Controls.Remove(panel);
+            }
+            _CurrentPanel = null;
+            SetCloseState();
             _Strip.Items.Clear();
 
             if (ShowCloseButton)
@@ -808,6 +816,9 @@ namespace Basis.Windows.Forms
 
         private void Pages_BeforePageRemoved(object sender, GroupBox.GroupPanelEventArgs e)
         {
+            if (e.Panel != _CurrentPanel)
+                return;
+
             // The replacement is the next panel, or the previous one when the last panel is
             // removed. Removing the only panel gives 0, which no longer exists after removal; the
             // SelectedIndex range check passes beforehand, though.
@@ -972,10 +983,10 @@ namespace Basis.Windows.Forms
                 AfterGroupSelected(this, new GroupBox.GroupBoxEventArgs(group, _Panels.IndexOf(group)));
         }
 
-        protected virtual void OnAfterGroupClosed(GroupBox.GroupPanel group)
+        protected virtual void OnAfterGroupClosed(GroupBox.GroupPanel group, int index)
         {
             if (AfterGroupClosed != null)
-                AfterGroupClosed(this, new GroupBox.GroupBoxEventArgs(group, _Panels.IndexOf(group)));
+                AfterGroupClosed(this, new GroupBox.GroupBoxEventArgs(group, index));
         }
 
         protected virtual void OnAfterSelectedIndexChanged(EventArgs e)

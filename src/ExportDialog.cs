@@ -17,17 +17,17 @@ namespace Basis.Windows.Forms
     private ChangeMonitoring.ChangeMonitorContainer pnlContainer;
     private BackgroundPanel pnlFileInfo;
     private TextBoxButton txtFilename;
-    private Label lblFilename;
+    private System.Windows.Forms.Label lblFilename;
     private SeparationBar sepProgress;
     private SeparationBar sepOutput;
     private ProgressBar prbProgress;
-    private Label lblOutput;
+    private System.Windows.Forms.Label lblOutput;
     private LinkLabel llblLink;
-    private ToolStrip toolStrip;
+    private System.Windows.Forms.ToolStrip toolStrip;
     private ToolStripButton btnSave;
     private ToolStripButton btnCancel;
     private SaveFileDialog saveFileDialog;
-    private CheckBox chkBIncludeGrandTotal;
+    private System.Windows.Forms.CheckBox chkBIncludeGrandTotal;
 
     #endregion
 

@@ -95,9 +95,8 @@ namespace Basis.Windows.Forms {
 			// Centring over the owner is done here because the base centring only applies to modal
 			// display.
 			if (this.StartPosition == FormStartPosition.CenterParent && owner != null) {
-				// Only an owner of this Form type is used; any other owner falls back to the form
-				// that contains this one.
-				System.Windows.Forms.Form f = owner as Form;
+				// An owner that is not a form falls back to the form that contains this one.
+				System.Windows.Forms.Form f = owner as System.Windows.Forms.Form;
 
 				if (f == null) {
 					f = FindForm();

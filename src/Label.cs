@@ -43,6 +43,8 @@ namespace Basis.Windows.Forms
                 UnwireEvents(_Extendee);
                 _Extendee = value;
                 WireEvents(_Extendee);
+                if (_Extendee is Interfaces.ISupportsCaption)
+                    ((Interfaces.ISupportsCaption)_Extendee).Caption = this.Text;
             }
         }
         #endregion Properties

@@ -53,6 +53,7 @@ namespace Basis.Windows.Forms
 			_Items.AfterItemAdded += new EventHandler<LegendItemEventArgs>(Items_AfterItemAdded);
 			_Items.AfterItemRemoved += new EventHandler<LegendItemEventArgs>(Items_AfterItemRemoved);
 			_Items.BeforeItemRemoved += new EventHandler<LegendItemEventArgs>(Items_BeforeItemRemoved);
+			_Items.AfterCleared += (sender, e) => { foreach (LegendItem item in _Items) Items_AfterItemRemoved(sender, new LegendItemEventArgs(item)); };
 		}
 
 		//Positionierung der Items
@@ -76,6 +77,9 @@ namespace Basis.Windows.Forms
 					c.Location = new Point(nextLeft, nextTop);
 					// Adds a fixed 5 px gap between neighbouring items in a row.
 					nextLeft += c.Width + 5;
+					// The panel grows to show wrapped rows.
+					if (c.Bottom + Padding.Bottom > Height)
+						Height = c.Bottom + Padding.Bottom;
 				}
 			}
 		}
@@ -95,9 +99,9 @@ namespace Basis.Windows.Forms
 		void Items_AfterItemAdded(object sender, LegendItemEventArgs e)
 		{
 			e.Item.Resize += new EventHandler(Item_Resize);
-			// The height is fitted to the panel's inner height only when the item is added. A
+			// The first item is fitted to the panel's inner height and later ones take its height. A
 			// later resize of the panel does not change item heights.
-			e.Item.Height = Height - Padding.Vertical;
+			e.Item.Height = _Items.Count > 1 ? _Items[0].Height : Height - Padding.Vertical;
 			Controls.Add(e.Item);
 		}
 

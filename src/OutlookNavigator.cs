@@ -133,8 +133,8 @@ namespace Basis.Windows.Forms {
             set {
                 if(_MaxDisplayedButtons != value) {
                     _MaxDisplayedButtons = value;
-                    if(_MaxDisplayedButtons < _DisplayedButtons) {
-                        _DisplayedButtons = _MaxDisplayedButtons;
+                    if(MaxDisplayedButtons < _DisplayedButtons) {
+                        _DisplayedButtons = MaxDisplayedButtons;
                     }
                     ReOrganizeLayout(_DisplayedButtons);
                 }
@@ -565,7 +565,6 @@ namespace Basis.Windows.Forms {
                     if(_Buttons.ContainsKey(_CurrentGroup)) {
                         _Buttons[_CurrentGroup].Checked = true;
                     }
-                    _CurrentGroup.Visible = true;
                     // The group is docked Fill but is still sized to ClientArea explicitly, so
                     // that it does not cover the splitter and buttons before the next layout.
                     _CurrentGroup.Bounds = ClientArea;
@@ -653,6 +652,7 @@ namespace Basis.Windows.Forms {
         #region Event-Processing
         #region Group-Events
         void Groups_BeforeGroupRemoved(object sender, NavigatorGroupEventArgs e) {
+            if(e.Group != _CurrentGroup) return;
             // Picks the neighbor that takes over the selection: the previous group if the removed
             // one is last, otherwise the next. The index refers to the list before the removal.
             int index = _Groups.IndexOf(e.Group);
@@ -703,9 +703,9 @@ namespace Basis.Windows.Forms {
             this.Controls.Remove(e.Group);
             _OverflowButtons.Remove(e.Group);
             _Buttons.Remove(e.Group);
-            // Resets the count to the new group total. MaxDisplayedButtons still limits it through
-            // the DisplayedButtons setter.
-            DisplayedButtons = _Groups.Count;
+            // Resets the count to the non-hidden groups left. MaxDisplayedButtons still limits it
+            // through the DisplayedButtons setter.
+            DisplayedButtons = GetVisibleButtonCount(VisibleType.Visible);
         }
         /// <summary>
         /// Handles the AfterGroupAdded event of the Groups control.
@@ -1038,6 +1038,7 @@ namespace Basis.Windows.Forms {
                                 }
                             }
                             _Groups.EndUpdate();
+                            if(_CurrentGroup != null && _CurrentGroup.Hidden) CurrentGroup = FindAnotherGroup(_CurrentGroup);
                         }
                         break;
                     default:
@@ -1476,7 +1477,6 @@ namespace Basis.Windows.Forms {
                 if(m.Msg == 0x200) {
                     foreach(OutlookNavigator item in _Navigators) {
                         item.OnValidateMouseMove(EventArgs.Empty);
-                        return false;
                     }
                 }
                 return false;

@@ -10,7 +10,7 @@ namespace Basis.Windows.Forms
     [ToolboxItem(true)]
     [ToolboxBitmap(typeof(System.Windows.Forms.RichTextBox))]
     [Designer(typeof(TextBoxDesigner))]
-    public class RichTextBox : EmbedControlHost
+    public class RichTextBox : EmbedControlHost, Validation.ISupportsValidation
     {
         /// <summary>
         /// Default height used by DefaultSize; the width there is fixed at 100.
@@ -201,6 +201,13 @@ namespace Basis.Windows.Forms
             // triggered from the base already sees both in step.
             this._TextBox.ReadOnly = this.ReadOnly;
             base.OnReadOnlyChanged(e);
+        }
+
+        Validation.ErrorInfo Validation.ISupportsValidation.ErrorInfo { get; set; } = new Validation.ErrorInfo();
+
+        object Validation.ISupportsValidation.GetValue()
+        {
+            return GetValidationValue();
         }
 
         protected virtual object GetValidationValue()

@@ -10,7 +10,7 @@ namespace Basis.Windows.Forms
 
     /// <summary>Represents the SeparationBar Class.</summary>
     [ToolboxItem(true)]
-    [Designer(typeof(LineDesigner))]
+    [Designer(typeof(SeparationBarDesigner))]
     public class SeparationBar : System.Windows.Forms.Panel, IDecorated
     {      
         private Decorator _Decorator;

@@ -4,6 +4,8 @@ namespace Basis.Windows.Forms.Browser
 {
 	internal class ViewHandlerInternal : ViewHandlerBase
 	{
+		private int _LastIdentity;
+
 		public ViewHandlerInternal(int employeeId, string programKey) : base(employeeId, programKey)
 		{
 
@@ -15,7 +17,9 @@ namespace Basis.Windows.Forms.Browser
 
 		public override bool Persist(ViewObject view)
 		{
-			// Reports success without storing the view anywhere.
+			// Reports success without storing the view anywhere; a new view gets the next identity,
+			// which its View-menu entry needs.
+			view.Identity = view.Identity ?? ++_LastIdentity;
 			return true;
 		}
 

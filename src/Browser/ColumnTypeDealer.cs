@@ -55,7 +55,7 @@ namespace Basis.Windows.Forms.Browser
         /// <summary>
         /// Returns a list of summations used by the column
         /// </summary>
-        public virtual IEnumerable<SummaryTypes> SupportedSummaries { get { return null; } }
+        public virtual IEnumerable<SummaryTypes> SupportedSummaries { get { return new SummaryTypes[0]; } }
 
         #endregion
         #endregion

@@ -80,17 +80,15 @@ namespace Basis.Windows.Forms.Browser
                         default:
                             break;
                     }
-                    // String.Contains tests for a substring, not a single character. "jy" or "1J"
-                    // would match here, while "yes" or "true" would match neither set and add no
-                    // condition.
-                    if (POSITIVEVALUES.Contains(value))
+                    // The first character decides, so "ja", "yes" and "true" count as positive.
+                    if (POSITIVEVALUES.IndexOf(value[0]) >= 0)
                     {
                         conditions.Add(new FilterCondition(column, FilterComparisionOperator.Equals, true));
                         continue;
                     }
                     // An entry that matches neither set is ignored without an error, so the filter
                     // may end up with fewer conditions than entries.
-                    if (NEGATIVEVALUES.Contains(value))
+                    if (NEGATIVEVALUES.IndexOf(value[0]) >= 0)
                     {
                         conditions.Add(new FilterCondition(column, FilterComparisionOperator.Equals, false));
                         continue;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
-using Basis.Data;
 
 namespace Basis.Windows.Forms.Browser
 {
@@ -45,7 +44,7 @@ namespace Basis.Windows.Forms.Browser
          if (needle.StartsWith("="))
          {
             int value;
-            if (!int.TryParse(needle, out value))
+            if (includeNulls || !int.TryParse(needle.TrimStart('='), out value))
                return new FilterCondition(column, ValidateOperator(includeNulls, FilterComparisionOperator.Equals), needle.TrimStart("=".ToCharArray()));
             return new FilterConditionList(new[] { ParseCondition(">=" + value.ToString(), column), ParseCondition("<" + (value + 1).ToString(), column) });
          }

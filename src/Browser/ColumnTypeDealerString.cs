@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
-using Basis.Data;
 
 namespace Basis.Windows.Forms.Browser
 {

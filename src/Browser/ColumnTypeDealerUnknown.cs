@@ -1,5 +1,3 @@
-using Basis.Data;
-
 namespace Basis.Windows.Forms.Browser
 {
    /// <summary>

@@ -56,7 +56,7 @@ namespace Basis.Windows.Forms.Browser
             this.tpgColumns = new Basis.Windows.Forms.TabStrip.TabStripPage();
             this.splitContainer = new SplitContainer();
             this.treeView = new TreeView();
-            this.backgroundPanel = new Basis.Windows.Forms.Browser.BackgroundPanel();
+            this.backgroundPanel = new Basis.Windows.Forms.BackgroundPanel();
             this.picColumnHeader = new System.Windows.Forms.PictureBox();
             this.chkFixed = new CheckBox();
             this.chkVisible = new CheckBox();

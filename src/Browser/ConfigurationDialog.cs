@@ -83,7 +83,7 @@ namespace Basis.Windows.Forms.Browser
                     this.txtCaption.Text = " ";
                 }
 
-                this.picColumnHeader.Image = column.HeaderImage;
+                this.picColumnHeader.Image = column.HeaderImage as Image;
 
                 this.txtFormat.Text = column.Format;
                 this.chkVisible.Checked = column.Visible;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Basis.Windows.Forms.Export;
 using Infragistics.Win.UltraWinGrid;
@@ -258,9 +259,13 @@ namespace Basis.Windows.Forms.Browser {
       var template = _Grid.Rows.VisibleRowCount == 1 ? TEMPLATESINGULAR : TEMPLATE;
 
       template = template.Replace("{ROWCURRENT}", _Grid.FilteredInRowCount.ToString());
-      template = template.Replace("{ROWCOUNT}", _Grid.Rows.VisibleRowCount.ToString());
+      template = template.Replace("{ROWCOUNT}", CountDataRows(_Grid.Rows).ToString());
 
       _Grid.DataText = template;
+    }
+
+    private static int CountDataRows(DataGridRowList rows) {
+      return rows.Sum(r => r.IsGroupByRow ? CountDataRows(r.ChildRows) : r.IsDataRow ? 1 : 0);
     }
 
     private bool HandleViewCommand(string commandKey) {

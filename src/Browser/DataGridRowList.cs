@@ -49,10 +49,8 @@ namespace Basis.Windows.Forms.Browser {
     }
 
     public void CopyTo(DataGridRow[] array, int index) {
-      // Starts reading at index and writes to the same index, so array slots below index are left
-      // untouched.
-      for (int i = index; i < this.Count; i++)
-        array[i] = new DataGridRow(_Rows[i]);
+      for (int i = 0; i < this.Count; i++)
+        array[index + i] = new DataGridRow(_Rows[i]);
     }
 
     public void ExpandAll(bool recursive) {

@@ -18,9 +18,8 @@ namespace Basis.Windows.Forms.Browser {
     }
 
     public void CopyTo(DataGridRow[] array, int index) {
-      // Slots below index in the target array are skipped rather than filled from zero.
-      for (int i = index; i < this.Count; i++)
-        array[i] = new DataGridRow(_Rows[i]);
+      for (int i = 0; i < this.Count; i++)
+        array[index + i] = new DataGridRow(_Rows[i]);
     }
 
     public void Add(DataGridRow row) {

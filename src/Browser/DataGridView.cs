@@ -72,7 +72,7 @@ namespace Basis.Windows.Forms.Browser
         {
             get
             {
-                var x = LayoutHolder.ViewHandler.Views.Current.Bands[GridControl.ActiveRow.Band.Key].Columns;
+                var x = LayoutHolder.ViewHandler.Views.Current.Bands[CurrentBandKey ?? LayoutHolder.Bands[0].Key].Columns;
                 return x;
             }
         }
@@ -181,8 +181,7 @@ namespace Basis.Windows.Forms.Browser
 
         /// <summary>
         /// Every access runs ValidateGridControl, so reading this property outside design mode
-        /// creates the inner grid on first use and rebuilds the Rows and SelectedRows wrappers on
-        /// every call.
+        /// creates the inner grid on first use.
         /// </summary>
         private UltraGrid GridControl
         {
@@ -465,6 +464,7 @@ namespace Basis.Windows.Forms.Browser
                             EmployeeId = LayoutHolder.ViewHandler.EmployeeId,
                             PersistFilters = true,
                             Name = "<Aktuell>",
+                            Identity = -1,
                             Bands = LayoutHolder.Bands.Copy()
                         };
 
@@ -669,12 +669,6 @@ namespace Basis.Windows.Forms.Browser
                 _CommandController = new DataGridCommandController(this);
                 _Decorator = StyleManager.Decorate(this);
             }
-
-            // These wrappers are replaced on every access to GridControl, so a reference a caller
-            // keeps to Rows or SelectedRows may stop being the current instance after any later
-            // grid access.
-            Rows = new DataGridRowList(_UltraGrid.Rows);
-            SelectedRows = new DataGridSelectedRowsList(_UltraGrid.Selected.Rows);
         }
 
         /// <summary>
@@ -955,6 +949,7 @@ namespace Basis.Windows.Forms.Browser
         {
             get
             {
+                this.ValidateGridControl();
                 return _CommandController.Commands;
             }
         }
@@ -1059,11 +1054,11 @@ namespace Basis.Windows.Forms.Browser
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         [Browsable(false)]
-        public DataGridRowList Rows { get; private set; }
+        public DataGridRowList Rows => new DataGridRowList(GridControl.Rows);
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         [Browsable(false)]
-        public DataGridSelectedRowsList SelectedRows { get; private set; }
+        public DataGridSelectedRowsList SelectedRows => new DataGridSelectedRowsList(GridControl.Selected.Rows);
 
         [DefaultValue(true)]
         public bool ShowBorder
@@ -1282,7 +1277,9 @@ namespace Basis.Windows.Forms.Browser
                     GridControl.DisplayLayout.BandsSerializer.Add(gridBand);
                 }
 
-                foreach (var column in band.Columns)
+                // The view's sort replaces the grid's and is added in the view's sort order.
+                gridBand.Columns.ToList().ForEach(c => c.SortIndicator = SortIndicator.None);
+                foreach (var column in band.Columns.OrderBy(c => c.SortIndex))
                 {
                     if (!column.Sortable)
                     {
@@ -1393,6 +1390,14 @@ namespace Basis.Windows.Forms.Browser
                             band.Columns[column.Key].Filter = this.ConvertFilterComparisionOperator(fc);
                             break;
                         }
+                    }
+
+                    // The text typed in the filter row is kept as it is, since the type dealers
+                    // read it back when the view is applied.
+                    if (this.FilterObersteEbene(band.Key) && GridControl.Rows.FilterRow.Cells.Exists(column.Key)
+                        && !string.IsNullOrEmpty(GridControl.Rows.FilterRow.Cells[column.Key].Text))
+                    {
+                        band.Columns[column.Key].Filter = GridControl.Rows.FilterRow.Cells[column.Key].Text;
                     }
                 }
 

@@ -57,65 +57,17 @@ namespace Basis.Windows.Forms.Browser
             if (false == value.HasValue) // egal welcher Operator, IMMER negativ
                 return false;
 
-            // Parts are compared from largest to smallest and the first unequal part decides; with
-            // GreaterThan, 15.03.2020 against "10.02.2020" fails because the year 2020 is not
-            // greater than 2020.
-            if (this.Day.HasValue)
-            {
-                if (this.Month.HasValue)
-                {
-                    if (this.Year.HasValue)
-                    {
-                        if (this.MeetsCondition(value.Value.Year, this.Year.Value))
-                        {
-                            if (this.MeetsCondition(value.Value.Month, this.Month.Value))
-                                return this.MeetsCondition(value.Value.Day, this.Day.Value);
-                        }
-                        return false;
-                    }
-                }
-            }
-
-            // Month and year are checked together before any pair with the day, so a filter
-            // holding all three never gets this far.
-            if (this.Month.HasValue)
-            {
-                if (this.Year.HasValue)
-                {
-                    if (this.MeetsCondition(value.Value.Year, this.Year.Value))
-                        return this.MeetsCondition(value.Value.Month, this.Month.Value);
-                    return false;
-                }
-            }
-
-            // Day and month without a year ignore the year of the row, e.g. "24.12" matches every
-            // Christmas Eve.
-            if (this.Day.HasValue)
-            {
-                if (this.Month.HasValue)
-                {
-                    if (this.MeetsCondition(value.Value.Month, this.Month.Value))
-                        return this.MeetsCondition(value.Value.Day, this.Day.Value);
-                    return false;
-                }
-            }
-
-            if (this.Day.HasValue)
-            {
-                return this.MeetsCondition(value.Value.Day, this.Day.Value);
-            }
-
-            if (this.Year.HasValue)
-            {
-                return this.MeetsCondition(value.Value.Year, this.Year.Value);
-            }
-
-            if (this.Month.HasValue)
-            {
-                return this.MeetsCondition(value.Value.Month, this.Month.Value);
-            }
-            // Only reached when no part is above zero, e.g. "0.0", which parsed as valid.
-            return false;
+            // The given parts are compared as one value, year before month before day: "24.12"
+            // matches every Christmas Eve, ">10.02.2020" takes 15.03.2020. A filter without any
+            // part above zero (e.g. "0.0") matches no row.
+            if (!this.Year.HasValue && !this.Month.HasValue && !this.Day.HasValue)
+                return false;
+            int compare = this.Year.HasValue ? value.Value.Year.CompareTo(this.Year.Value) : 0;
+            if (compare == 0 && this.Month.HasValue)
+                compare = value.Value.Month.CompareTo(this.Month.Value);
+            if (compare == 0 && this.Day.HasValue)
+                compare = value.Value.Day.CompareTo(this.Day.Value);
+            return this.MeetsCondition(compare, 0);
         }
 
         ////* ================================================================

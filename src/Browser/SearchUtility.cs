@@ -171,7 +171,7 @@ namespace Basis.Windows.Forms.Browser
 			// The search starts one row past the active row in the search direction, so repeating
 			// a search moves on to the next match.
 			var startIndex = (_DataGrid.ActiveRow == null 
-				? 0 
+				? ((int)Direction == 0 ? -1 : _DataGrid.Rows.Count) 
 				: _DataGrid.ActiveRow.Index) + ((int)Direction == 0 ? 1 : -1);
 			// Forward searches stop before Rows.Count; backward searches include row 0.
 			var endIndex = ((int)(Direction) == 0 ? _DataGrid.Rows.Count : 0);
@@ -198,7 +198,7 @@ namespace Basis.Windows.Forms.Browser
 			get { return _DataGrid.SearchBandColumns; }
 		}
 
-		private int Find(int startIndex, int endIndex)
+		private int Find(int startIndex, int endIndex, bool wrapped = false)
 		{
 			_DataGrid.Cursor = Cursors.WaitCursor;
 			try
@@ -225,8 +225,8 @@ namespace Basis.Windows.Forms.Browser
 				}
 				// This holds for every call from Run, so reaching the end always offers to wrap
 				// around once; the wrapped call ends at the original start and does not ask again.
-				if (endIndex == _DataGrid.Rows.Count ||
-					endIndex == 0)
+				if (!wrapped && (endIndex == _DataGrid.Rows.Count ||
+					endIndex == 0))
 				{
 					var result = MessageBox.Show(
 									(Direction == SearchDirectionTypes.Forward ? Strings.DGV_FindEndMsg : Strings.DGV_FindStartMsg), 
@@ -237,7 +237,7 @@ namespace Basis.Windows.Forms.Browser
 					{
 						// Wrapping restarts from the first row going forward, or from the last row
 						// going backward.
-						return Find((Direction == SearchDirectionTypes.Forward ? 0 : _DataGrid.Rows.Count - 1), startIndex);
+						return Find((Direction == SearchDirectionTypes.Forward ? 0 : _DataGrid.Rows.Count - 1), startIndex, true);
 					}
 				}
 			}
@@ -312,7 +312,7 @@ namespace Basis.Windows.Forms.Browser
 				{
 					Direction = (e.KeyCode == Keys.Down ?
 						SearchDirectionTypes.Forward : 
-						SearchDirectionTypes.Backwards);
+						SearchDirectionTypes.Backward);
 					Find(_DataGrid.SearchBox.Text);
 					e.Handled = true;
 				}

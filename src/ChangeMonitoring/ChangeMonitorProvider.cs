@@ -134,7 +134,9 @@ namespace Basis.Windows.Forms.ChangeMonitoring
       {
         ChangeEventMonitor monitor = _Monitors[ctrl];
 
-        _ChangedControls.Add(monitor);
+        monitor.Changed = true;
+        if (!_ChangedControls.Contains(monitor))
+          _ChangedControls.Add(monitor);
 
         this.OnAfterChangeCountChanged();
       }
@@ -149,6 +151,7 @@ namespace Basis.Windows.Forms.ChangeMonitoring
       
       if (monitor != null)
       {
+        monitor.EventName = monitor.ValueName = null;
         // Raises a synthetic ItemChanged so the default event and value lookup below runs again
         // for this control.
         Monitors_Changed(this, new ListChangedEventArgs(ListChangedType.ItemChanged, _Monitors.IndexOf(monitor)));

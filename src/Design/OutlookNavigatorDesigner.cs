@@ -82,13 +82,13 @@ namespace Basis.Windows.Forms.Design
 			{
 				foreach (NavigatorGroup group in _Control.Groups)
 				{
-					Rectangle rect = _Control.Buttons[group].RectangleToScreen(_Control.Buttons[group].Bounds);
+					Rectangle rect = _Control.ButtonContainer.RectangleToScreen(_Control.Buttons[group].Bounds);
 					if (rect.Contains(point))
 					{
 						return true;
 					}
 					
-					if (_Control.ClientArea.Contains(point))
+					if (_Control.RectangleToScreen(_Control.ClientArea).Contains(point))
 					{
 						return true;
 					}

@@ -143,7 +143,7 @@ namespace Basis.Windows.Forms.ExtendedControls
 
 			// A DropDownList combo has no child edit window, so the combo window itself is
 			// subclassed.
-			if (comboBox.DropDownStyle == ComboBoxStyle.DropDownList)
+			if (comboBox.DropDownStyle == System.Windows.Forms.ComboBoxStyle.DropDownList)
 				AssignHandle(comboBox.Handle);
 			else
 				AssignHandle(ComboEdithWnd(comboBox.Handle));

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace Basis.Windows.Forms.ExtendedControls
 {
 
-	class ExtendedListView : ListView
+	class ExtendedListView : System.Windows.Forms.ListView
 	{
 		protected override void OnHandleCreated(EventArgs e)
 		{

@@ -5,7 +5,7 @@ using Basis.Windows.Forms.Validation;
 namespace Basis.Windows.Forms.ExtendedControls
 {
 	/// <summary>The modified maked text box.</summary>
-	class ExtendedMaskedTextBox : MaskedTextBox
+	class ExtendedMaskedTextBox : System.Windows.Forms.MaskedTextBox
 	{
 		private const int ECM_FIRST = 0x1500;
 		/// <summary>
@@ -16,7 +16,7 @@ namespace Basis.Windows.Forms.ExtendedControls
 		private readonly Panel _Panel;
 		private readonly ToolTip _ToolTip;
 		private Image _Image;
-		private ErrorInfo _ErrorInfo;
+		private ErrorInfo _ErrorInfo = new ErrorInfo();
 		private string _CueBanner;
 
 		/// <summary>Initializes a new instance of the <see cref="ExtendedMaskedTextBox" /> class.</summary>
@@ -52,13 +52,13 @@ namespace Basis.Windows.Forms.ExtendedControls
 				{
 					switch (_ErrorInfo.HighestErrorWeight)
 					{
-						case Validation.ErrorWeightTypes.Error:
+						case ErrorWeightTypes.Error:
 							this.Image = Basis.Windows.Forms.Resources.Images.Error;
 							break;
-						case Validation.ErrorWeightTypes.Warning:
+						case ErrorWeightTypes.Warning:
 							this.Image = Basis.Windows.Forms.Resources.Images.Warning;
 							break;
-						case Validation.ErrorWeightTypes.Information:
+						case ErrorWeightTypes.Information:
 							this.Image = Basis.Windows.Forms.Resources.Images.Information;
 							break;
 					}

@@ -54,7 +54,7 @@ namespace Basis.Windows.Forms.ExtendedControls
 			bool focused = (e.State & TreeNodeStates.Focused) == TreeNodeStates.Focused;
 			bool selected = (e.State & TreeNodeStates.Selected) == TreeNodeStates.Selected;
 
-			Font font = e.Node.NodeFont ?? (sender as TreeView).Font;
+			Font font = e.Node.NodeFont ?? (sender as System.Windows.Forms.TreeView).Font;
 			Color foreColor = e.Node.TreeView.ForeColor;
 			Color backColor = e.Node.TreeView.BackColor;
 

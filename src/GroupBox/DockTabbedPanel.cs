@@ -250,12 +250,20 @@ namespace Basis.Windows.Forms.GroupBox
 
         public void Remove(GroupPanel item)
         {
-            // This is raised before membership is checked. RemoveAt bypasses it.
+            // This is raised before membership is checked.
             if (BeforePageRemoved != null)
             {
                 BeforePageRemoved(this, new GroupPanelEventArgs(item));
             }
             List.Remove(item);
+        }
+
+        public new void RemoveAt(int index) => Remove(this[index]);
+
+        internal void Move(GroupPanel item, int index)
+        {
+            InnerList.Remove(item);
+            InnerList.Insert(index, item);
         }
 
         public GroupPanel this[int index] => (GroupPanel)List[index];

@@ -42,7 +42,7 @@ namespace Basis.Windows.Forms.Navigator
       _Expanded = true;
 
       _ExpandButton = new ToolStripButton();
-      _ExpandButton.Image = _Decorator.GetExpandGlyph(Expanded ? ExpandButtonGlyphTypes.FullRight : ExpandButtonGlyphTypes.DownArrow);
+      _ExpandButton.Image = _Decorator.GetExpandGlyph(Expanded ? ExpandButtonGlyphTypes.Left : ExpandButtonGlyphTypes.Right);
       _ExpandButton.Alignment = ToolStripItemAlignment.Right;
       // Never overflows, so the button stays on the strip however narrow the caption gets.
       _ExpandButton.Overflow = ToolStripItemOverflow.Never;

@@ -198,7 +198,7 @@ namespace Basis.Windows.Forms.Renderer
 				{
 					g.FillPolygon(Brushes.Black, arrowPoints);
 				}
-				_DropDownGlyphs[(int)DropDownGlyps.Triangle] = triangle;
+				_DropDownGlyphs[(int)DropDownGlyps.Normal] = triangle;
 
 
 				// A triangle above a line, both facing down
@@ -211,7 +211,7 @@ namespace Basis.Windows.Forms.Renderer
 					g.DrawLine(Pens.Black, center.X - 4, center.Y - 4, center.X + 4, center.Y - 4);
 					g.FillPolygon(Brushes.Black, arrowPoints);
 				}
-				_DropDownGlyphs[(int)DropDownGlyps.TriangleLine] = triangleLine;
+				_DropDownGlyphs[(int)DropDownGlyps.NormalWithUnvisible] = triangleLine;
 			}
 			// Return array item.
 			return _DropDownGlyphs[(int)glyph];

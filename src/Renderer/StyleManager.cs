@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Basis.Windows.Forms.Renderer.Blue;
 using Basis.Windows.Forms.Renderer.Default;
-using Infragistics.Win;
 
 namespace Basis.Windows.Forms.Renderer
 {
@@ -42,10 +41,10 @@ namespace Basis.Windows.Forms.Renderer
         // public implementations.
         internal static Decorator Decorate(IDecorated control)
         {
-            // A null decorator means the provider does not handle this control, and such a control
-            // is neither registered nor hooked.
+            // A null decorator means the provider does not handle this control; it is registered
+            // all the same, so a later style switch reaches it.
             Decorator decorator = _Provider.GetDecorator(control as Control);
-            if (decorator != null)
+            if (!_Controls.Contains(control))
             {
                 _Controls.Add(control);
                 if (control is Control)
@@ -114,7 +113,7 @@ namespace Basis.Windows.Forms.Renderer
             if (instance == null || !_Controls.Contains(instance))
                 return;
 
-            instance.Decorator.Dispose();
+            instance.Decorator?.Dispose();
             ReleaseControl(instance);
             ResetForm();
         }

@@ -207,11 +207,12 @@ namespace Basis.Windows.Forms.TabStrip
 		{
 			if (OnBeforePageClosing(page))
 			{
+				var index = _Pages.IndexOf(page);
 				if (_Pages.Contains(page))
 					_Pages.Remove(page);
 
 				//raise after page closed
-				OnAfterPageClosed(page);
+				OnAfterPageClosed(page, index);
 
 				//we need to scroll to the selected tab (after tabpage remove)
 				if (SelectedTab != null)
@@ -233,6 +234,8 @@ namespace Basis.Windows.Forms.TabStrip
 
 			//for page select
 			var isPageSelectable = newValue == null || OnBeforePageSelecting(newValue);
+			if (!isPageDeselectable || !isPageSelectable)
+				return;
 
 			//check void sender;
 			var hasOldSender = (oldValue != null && isPageDeselectable);
@@ -342,7 +345,7 @@ namespace Basis.Windows.Forms.TabStrip
 				}
 				//Item
 				ToolStripMenuItem menuItem = new ToolStripMenuItem(text);
-				menuItem.Name = page.Name;
+				menuItem.Name = page.Key;
 				menuItem.Image = page.Icon == null ? null : page.Icon.ToBitmap();
 				menuItem.Click += ContextMenuItem_Click;
 
@@ -842,6 +845,7 @@ namespace Basis.Windows.Forms.TabStrip
 
         private void Pages_AfterCleared(Object sender, EventArgs e)
         {
+            _SelectedTab = null;
             _Strip.Items.Clear();
 
             if (ShowNewPageButton)
@@ -849,6 +853,8 @@ namespace Basis.Windows.Forms.TabStrip
 
             if (ShowCloseButton)
                 _Strip.Items.Add(_CloseButton);
+
+            _Strip.Items.Add(_DropDownButton);
         }
 
         private void Pages_BeforePageRemoved(Object sender, TabStripPageEventArgs e)
@@ -1123,10 +1129,11 @@ namespace Basis.Windows.Forms.TabStrip
 		/// Raises the after page closed event.
 		/// </summary>
 		/// <param name="page">page which is closed.</param>
-		virtual protected void OnAfterPageClosed(TabStripPage page)
+		/// <param name="index">index the page had.</param>
+		virtual protected void OnAfterPageClosed(TabStripPage page, Int32 index)
 		{
 			if (AfterPageClosed != null)
-				AfterPageClosed(this, new TabStripEventArgs(page, _Pages.IndexOf(page)));
+				AfterPageClosed(this, new TabStripEventArgs(page, index));
 		}
 
 		/// <summary>

@@ -31,7 +31,7 @@ namespace Basis.Windows.Forms.Validation {
 				Type[] types = new Type[0];
 				// An empty type array selects the parameterless constructor. The descriptor is
 				// marked incomplete, so the serializer also writes property values.
-				ConstructorInfo ctor = typeof(ValidationRuleBase).GetConstructor(types);
+				ConstructorInfo ctor = value.GetType().GetConstructor(types);
 				//Erzeugen des InstanceDescribters
 				return new InstanceDescriptor(ctor, (ICollection)types, false);
 			}

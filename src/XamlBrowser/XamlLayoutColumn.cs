@@ -47,12 +47,13 @@ namespace Basis.Windows.Forms.XamlBrowser
 
     private void ParseWidth(string value)
     {
-      // A trailing "*" marks a proportional width: "2*" gives Percent with width 2, and "150"
+      // A trailing "*" marks a proportional width: "2*" gives Star with width 2, and "150"
       // gives Pixel with width 150.
-      _UnitType = value.EndsWith("*") ? GridUnitType.Percent : GridUnitType.Pixel;
+      _UnitType = value.EndsWith("*") ? GridUnitType.Star : GridUnitType.Pixel;
       if (value.EndsWith("*"))
       {
-        value = value.TrimEnd('*');
+        // A bare "*" weighs 1, as "1*".
+        value = value == "*" ? "1" : value.TrimEnd('*');
       }
       int width;
       // If the number can't be parsed, the width stays 100 (or its last value), but the unit type

@@ -134,8 +134,8 @@ namespace Basis.Windows.Forms.XamlBrowser
               throw new ApplicationException("Rowindex invalid!");
             }
             // The last spanned column must lie within the defined columns. Example: ColumnIndex 1
-            // with ColumnSpan 3 ends at column 3, which needs Columns.Count of at least 3.
-            if (element.ColumnIndex + (element.ColumnSpan - 1) > Columns.Count)
+            // with ColumnSpan 3 ends at column 3, which needs Columns.Count of at least 4.
+            if (element.ColumnIndex + (element.ColumnSpan - 1) >= Columns.Count)
             {
               throw new ApplicationException("Columnindex invalid!");
             }

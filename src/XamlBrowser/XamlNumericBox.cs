@@ -14,7 +14,7 @@ namespace Basis.Windows.Forms.XamlBrowser
 
     public XamlNumericBox(XmlNode node) : base(node)
     {
-      foreach (XmlNode childNode in node.ChildNodes)
+      foreach (XmlNode childNode in node.Attributes)
       {
         switch (childNode.Name)
         {

@@ -22,8 +22,8 @@ namespace Basis.Windows.Forms.XamlBrowser {
 
 		public XamlTextBox(XmlNode node)
 			: base(node) {
-			// The last child named Text wins. With no such child, Text stays null.
-			foreach (XmlNode childNode in node.ChildNodes) {
+			// The Text attribute gives the text. Without it, Text stays null.
+			foreach (XmlNode childNode in node.Attributes) {
 				if (childNode.Name == XML_TEXT)
 					_Text = childNode.Value;
 			}

@@ -47,6 +47,7 @@ namespace Basis.Windows.Forms.XmlBrowser
         private ExportDialog _ExportDialog;
 
         private bool _Border;
+        private int _ShownBorderWidth;
         /// <summary>
         /// Set once the document's ContextMenuShowing handler is attached, so it is hooked only one
         /// time across reloads.
@@ -56,9 +57,6 @@ namespace Basis.Windows.Forms.XmlBrowser
         private string _DefaultPath;
 
         private ExportTypes _ExportType;
-        /// <summary>
-        /// Kept only to be handed back through IExport.SetStateMethod; this class never calls it.
-        /// </summary>
         private SetExportState _SetExportStateMethod;
         private string _ExportResultMessage;
 
@@ -250,7 +248,7 @@ namespace Basis.Windows.Forms.XmlBrowser
         {
             using (StreamWriter writer = new StreamWriter(filename, false, System.Text.Encoding.Unicode))
             {
-                writer.Write(_Browser.DocumentText);
+                writer.Write(DocumentText);
                 writer.Flush();
             }
         }
@@ -262,6 +260,7 @@ namespace Basis.Windows.Forms.XmlBrowser
         /// </summary>
         private void SetDocumentText(string text)
         {
+            DocumentText = text;
             try
             {
                 if (_Browser.Document != null)
@@ -292,21 +291,21 @@ namespace Basis.Windows.Forms.XmlBrowser
         /// <summary>
         /// Writes the HTML with Word meta tags injected so Word opens the .doc file as its own
         /// document. The tags go right after the first lowercase head tag, or a new head is added
-        /// after the html tag; the match is case-sensitive, so uppercase tags get nothing added.
+        /// after the html tag; the match ignores case.
         /// </summary>
         private void ExportWord(string filename)
         {
-            string text = _Browser.DocumentText;
+            string text = DocumentText;
 
-            if (text.Contains("<head>"))
+            if (text.IndexOf("<head>", StringComparison.OrdinalIgnoreCase) >= 0)
             {
-                text = text.Insert(text.IndexOf("<head>") + "<head>".Length, "<meta name=ProgId content=Word.Document>\r\n" +
+                text = text.Insert(text.IndexOf("<head>", StringComparison.OrdinalIgnoreCase) + "<head>".Length, "<meta name=ProgId content=Word.Document>\r\n" +
                                                                               "<meta name=Generator content=\"Microsoft Word 10\">\r\n" +
                                                                               "<meta name=Originator content=\"Microsoft Word 10\">\r\n");
             }
-            else if (text.Contains("<html>"))
+            else if (text.IndexOf("<html>", StringComparison.OrdinalIgnoreCase) >= 0)
             {
-                text = text.Insert(text.IndexOf("<html>") + "<html>".Length, "<head>\r\n" +
+                text = text.Insert(text.IndexOf("<html>", StringComparison.OrdinalIgnoreCase) + "<html>".Length, "<head>\r\n" +
                                                                               "<meta name=ProgId content=Word.Document>\r\n" +
                                                                               "<meta name=Generator content=\"Microsoft Word 10\">\r\n" +
                                                                               "<meta name=Originator content=\"Microsoft Word 10\">\r\n</head>\r\n");
@@ -324,17 +323,17 @@ namespace Basis.Windows.Forms.XmlBrowser
         /// </summary>
         private void ExportExcel(string filename)
         {
-            string text = _Browser.DocumentText;
+            string text = DocumentText;
 
-            if (text.Contains("<head>"))
+            if (text.IndexOf("<head>", StringComparison.OrdinalIgnoreCase) >= 0)
             {
-                text = text.Insert(text.IndexOf("<head>") + "<head>".Length, "<meta name=ProgId content=Excel.Document>\r\n" +
+                text = text.Insert(text.IndexOf("<head>", StringComparison.OrdinalIgnoreCase) + "<head>".Length, "<meta name=ProgId content=Excel.Document>\r\n" +
                                                                               "<meta name=Generator content=\"Microsoft Excel 10\">\r\n" +
                                                                               "<meta name=Originator content=\"Microsoft Excel 10\">\r\n");
             }
-            else if (text.Contains("<html>"))
+            else if (text.IndexOf("<html>", StringComparison.OrdinalIgnoreCase) >= 0)
             {
-                text = text.Insert(text.IndexOf("<html>") + "<html>".Length, "<head>\r\n" +
+                text = text.Insert(text.IndexOf("<html>", StringComparison.OrdinalIgnoreCase) + "<html>".Length, "<head>\r\n" +
                                                                               "<meta name=ProgId content=Excel.Document>\r\n" +
                                                                               "<meta name=Generator content=\"Microsoft Excel 10\">\r\n" +
                                                                               "<meta name=Originator content=\"Microsoft Excel 10\">\r\n</head>\r\n");
@@ -353,15 +352,14 @@ namespace Basis.Windows.Forms.XmlBrowser
             {
                 HtmlToPdfConverter htmlToPdf = new HtmlToPdfConverter();
 
-                // Always portrait A4; ForceLandscapePDFExport is not read here.
                 PdfConverterSettings settings = new PdfConverterSettings
                 {
-                    Landscape = false,
+                    Landscape = ForceLandscapePDFExport,
                     PageSize = PageSize.A4,
                     Margin = new Padding(50, 30, 30, 30)
                 };
 
-                htmlToPdf.Convert(_Browser.DocumentText, settings, fs);
+                htmlToPdf.Convert(DocumentText, settings, fs);
             }
         }
 
@@ -457,7 +455,7 @@ namespace Basis.Windows.Forms.XmlBrowser
             RichEditControl rtf = new RichEditControl();
             // An empty HR pair is swapped for a one-cell table with a top border so the rule
             // survives the HTML import into RichEdit.
-            rtf.HtmlText = _IntegrateExternalStyleSheet(_Browser.DocumentText.Replace("<HR>\r\n    </HR>", 
+            rtf.HtmlText = _IntegrateExternalStyleSheet(DocumentText.Replace("<HR>\r\n    </HR>", 
                                        "<TABLE WIDTH=\"100%\"><tr><td style=\"height:1px;border-top:1px solid #000000;\"></td></tr></TABLE>"));
 
             rtf.Document.Sections[0].Page.PaperKind = System.Drawing.Printing.PaperKind.A4;
@@ -563,16 +561,24 @@ namespace Basis.Windows.Forms.XmlBrowser
             }
             set
             {
+                if (!value && _Border) _ShownBorderWidth = BorderWidth;
                 _Border = value;
-                // Turning the border off sets the width to 0, but turning it back on leaves the
-                // width at 0.
-                BorderWidth = _Border ? BorderWidth : 0;
+                // Turning the border off sets the width to 0; turning it back on restores the width.
+                BorderWidth = _Border ? Math.Max(BorderWidth, _ShownBorderWidth) : 0;
             }
         }
 
         public string NoDataMessage
         {
             get; set;
+        }
+
+        /// <summary>
+        /// The page last handed to the browser; exports and print read it (Mono's browser keeps none).
+        /// </summary>
+        internal string DocumentText
+        {
+            get; private set;
         }
         #endregion
 
@@ -664,7 +670,7 @@ namespace Basis.Windows.Forms.XmlBrowser
                 // With no source assigned, a file source is created and subscribed so content can
                 // arrive later; the no-data text goes straight into DocumentText because no
                 // document exists yet.
-                _Browser.DocumentText = GetNoDataMessage();
+                _Browser.DocumentText = DocumentText = GetNoDataMessage();
 
                 _DataSource = new XmlViewerFileSource();
                 _DataSource.ContentChanged += OnContentChanged;
@@ -800,8 +806,7 @@ namespace Basis.Windows.Forms.XmlBrowser
 
         /// <summary>
         /// Remembers the target and, on success, makes its folder the next DefaultPath. Any
-        /// exception becomes ResultMessage and a false return, not a throw. After Print the file
-        /// name may be empty, and GetDirectoryName then throws.
+        /// exception becomes ResultMessage and a false return, not a throw. Print keeps DefaultPath.
         /// </summary>
         bool IExport.Run(string fileName)
         {
@@ -829,7 +834,8 @@ namespace Basis.Windows.Forms.XmlBrowser
                         break;
                 }
                 _ExportResultMessage = Strings.ExportSuccess;
-                _DefaultPath = Path.GetDirectoryName(_ExportFile);
+                _SetExportStateMethod?.Invoke(1, _ExportResultMessage);
+                if (_ExportType != ExportTypes.Print) _DefaultPath = Path.GetDirectoryName(_ExportFile);
             }
             catch (Exception ex)
             {

@@ -129,12 +129,12 @@ namespace Basis.Windows.Forms.XmlBrowser
 
 		private static XmlDocument LoadDocument(Uri uri)
 		{
-			// Only AbsolutePath is used, so the Uri must point to a local file. A missing file
+			// Only LocalPath is used, so the Uri must point to a local file. A missing file
 			// gives null, which makes Generate skip quietly; a null Uri throws here.
-			if (System.IO.File.Exists(uri.AbsolutePath))
+			if (System.IO.File.Exists(uri.LocalPath))
 			{
 				XmlDocument d = new XmlDocument();
-				d.Load(uri.AbsolutePath);
+				d.Load(uri.LocalPath);
 				return d;
 			}
 			else
@@ -145,10 +145,10 @@ namespace Basis.Windows.Forms.XmlBrowser
 
 		private static XslCompiledTransform LoadLayout(Uri uri)
 		{
-			if (System.IO.File.Exists(uri.AbsolutePath))
+			if (System.IO.File.Exists(uri.LocalPath))
 			{
 				XslCompiledTransform xt = new XslCompiledTransform();
-				xt.Load( uri.AbsolutePath );
+				xt.Load( uri.LocalPath );
 				return xt;
 			}
 			else

@@ -17,6 +17,8 @@ namespace Basis.Windows.Forms.Renderer.Blue
             : base(control, colorTable)
         {
             this._Control = control as CaptionPanel;
+            // The base constructor reset the font, so the bold title font is derived again.
+            this._Control.Font = new Font(this._Control.Font, FontStyle.Bold);
 
         }
 

@@ -109,8 +109,8 @@ namespace Basis.Windows.Forms.Renderer.Blue
 		private Image[] _DropDownGlyphs;
 		/// <summary>
 		/// The images are built once on first call and cached for the life of the decorator, so
-		/// later color table changes do not affect them. The array has three slots but only None
-		/// and Normal are filled; the result is indexed directly by the enum value.
+		/// later color table changes do not affect them. The array has three slots but only Normal
+		/// and NormalWithUnvisible are filled; the result is indexed directly by the enum value.
 		/// </summary>
 		public override Image GetDropDownGlyph(DropDownGlyps glyph)
 		{
@@ -136,7 +136,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
 						g.FillPolygon(brush, polygon);
 					}
 				}
-				_DropDownGlyphs[(int)DropDownGlyps.None] = bitmap;
+				_DropDownGlyphs[(int)DropDownGlyps.Normal] = bitmap;
 
 				//Frame
 				bitmap = new Bitmap(16, 16);
@@ -154,7 +154,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
 						g.FillPolygon(brush, polygon);
 					}
 				}
-				_DropDownGlyphs[(int)DropDownGlyps.Normal] = bitmap;
+				_DropDownGlyphs[(int)DropDownGlyps.NormalWithUnvisible] = bitmap;
 			}
 			return _DropDownGlyphs[(int)glyph];
 		}

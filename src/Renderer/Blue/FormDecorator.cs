@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Forms.VisualStyles;
 using System.Drawing.Drawing2D;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -46,8 +45,10 @@ namespace Basis.Windows.Forms.Renderer.Blue
             // Shown is not unhooked, so Control_Shown can still run after disposal if the form is
             // shown again.
             _Control.Resize -= Control_Resize;
-            // Clearing the region restores the default window shape set by Resize and Shown.
+            // Clearing the region restores the default window shape set by Resize and Shown, and
+            // the back colour set in the constructor goes back to the default.
             _Control.Region = null;
+            _Control.ResetBackColor();
         }
 
         public override bool BeforeWndProc(ref Message m)
@@ -56,8 +57,9 @@ namespace Basis.Windows.Forms.Renderer.Blue
             // but just in case
             var msg = (NativeMethods.Msg)m.Msg;
             // When visual styles are on under Windows 6 or later the system frame is left alone
-            // and every message goes to the default procedure.
-            if (IsVistaStyleEnabled)
+            // and every message goes to the default procedure; so it is off Windows, where the
+            // window manager draws the frame.
+            if (IsVistaStyleEnabled || Environment.OSVersion.Platform != PlatformID.Win32NT)
                 return false;
 
             switch (msg)

@@ -54,7 +54,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
             {
                 // Hover on a checked button combines both flags so the color table can give it its
                 // own look.
-                PaintGradientBack(args, this._Control.Checked ? PaintType.Hover | PaintType.Selected : PaintType.Hover);
+                PaintGradientBack(args, this._Control.Checked ? PaintType.MouseOverSelected : PaintType.MouseOver);
             }
             else if (this._Control.Checked)
             {

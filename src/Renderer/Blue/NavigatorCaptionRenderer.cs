@@ -57,21 +57,12 @@ namespace Basis.Windows.Forms.Renderer.Blue
                 Rectangle textRectangle = this._Control.ClientRectangle;
 
                 TextFormatFlags flags = TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
-                IntPtr ptr;
                 using (Font textFont = new Font(_Control.Font.Name, (float)10, System.Drawing.FontStyle.Bold))
                 {
-                    ptr = textFont.ToHfont();
-                    using (Font iconFont = Font.FromHfont(ptr))
-                    {
-                        // Reads Items[0], so an expanded caption must hold at least one item; the
-                        // title width shrinks by the item count plus that first item's width.
-                        textRectangle.Width -= (this._Control.Items.Count + this._Control.Items[0].Width);
-                        TextRenderer.DrawText(e.Graphics, this._Control.Text, iconFont, textRectangle, _ColorTable.ButtonForeColor, flags);
-
-                        // The HFONT from ToHfont has to be released explicitly once the derived
-                        // font is done with.
-                        NativeMethods.DeleteObject(ptr);
-                    }
+                    // Reads Items[0], so an expanded caption must hold at least one item; the
+                    // title width shrinks by the item count plus that first item's width.
+                    textRectangle.Width -= (this._Control.Items.Count + this._Control.Items[0].Width);
+                    TextRenderer.DrawText(e.Graphics, this._Control.Text, textFont, textRectangle, _ColorTable.ButtonForeColor, flags);
                 }
             }
 
@@ -97,7 +88,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
         protected override void OnRenderItemImage(ToolStripItemImageRenderEventArgs e)
         {
             Rectangle bounds = new Rectangle((e.Item.Width - 16) / 2, (e.Item.Height - 16) / 2, 16, 16);
-            base.OnRenderItemImage(new ToolStripItemImageRenderEventArgs(e.Graphics, e.Item, bounds));
+            base.OnRenderItemImage(new ToolStripItemImageRenderEventArgs(e.Graphics, e.Item, e.Image, bounds));
 
         }
 

@@ -61,7 +61,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
                     else if (button.Selected)
                     {
                         // Selected on a ToolStripItem means hot-tracked, so it maps to Hover here.
-                        this._Decorator.PaintGradientBack(newArgs, button.Checked ? Decorator.PaintType.Hover | Decorator.PaintType.Selected : Decorator.PaintType.Hover);
+                        this._Decorator.PaintGradientBack(newArgs, button.Checked ? Decorator.PaintType.MouseOverSelected : Decorator.PaintType.MouseOver);
                     }
                     else if (button.Checked)
                     {
@@ -75,7 +75,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
         {
             // Centres a fixed 16x16 image; a 24x24 item gives an origin of (4, 4).
             Rectangle bounds = new Rectangle((e.Item.Width - 16) / 2, (e.Item.Height - 16) / 2, 16, 16);
-            base.OnRenderItemImage(new ToolStripItemImageRenderEventArgs(e.Graphics, e.Item, bounds));
+            base.OnRenderItemImage(new ToolStripItemImageRenderEventArgs(e.Graphics, e.Item, e.Image, bounds));
 
         }
 

@@ -172,19 +172,9 @@ namespace Basis.Windows.Forms.Renderer.Blue
 				formatFlags = TextFormatFlags.Bottom | TextFormatFlags.Right | TextFormatFlags.WordEllipsis;
 			}
 
-            IntPtr ptr;
-            // The bold 10 point font goes through an HFONT and back; the handle is deleted by hand
-            // because a GDI handle from ToHfont is not freed by disposing the Font.
             using (Font textFont = new Font(_Control.Font.Name, (float)10, System.Drawing.FontStyle.Bold))
             {                
-                ptr = textFont.ToHfont();
-                using (Font iconFont = Font.FromHfont(ptr))
-                {
-                    TextRenderer.DrawText(e.Graphics, _Control.Text, iconFont, rect, _Control.ForeColor, formatFlags);
-
-                }
-
-                NativeMethods.DeleteObject(ptr);                
+                TextRenderer.DrawText(e.Graphics, _Control.Text, textFont, rect, _Control.ForeColor, formatFlags);
             }
         }
 

@@ -30,15 +30,11 @@ namespace Basis.Windows.Forms.Renderer.Blue
 		/// base type or it gets the base type's decorator. Returns null for a control that no test
 		/// matches.
 		/// </summary>
-		public Decorator GetDecorator(Control control)
+		public Renderer.Decorator GetDecorator(Control control)
 		{
 			if (control is EmbedControlHost)
 			{
 				return new EmbedControlHostDecorator(control, _ColorTable);
-			}
-			if (control is Button)
-			{
-				return new ButtonDecorator(control, _ColorTable);
 			}
 			if (control is EmbedButton)
 			{
@@ -66,13 +62,13 @@ namespace Basis.Windows.Forms.Renderer.Blue
 			}
             if (control is XamlDataGridView)
             {
-                return new XamlDataGridViewDecorator(control, _ColorTable);
+                return new Default.XamlDataGridViewDecorator(control);
             }
 			if (control is ComboBox) 
 			{
-				return new ComboBoxDecorator(control, _ColorTable);
+				return new Default.ComboBoxDecorator(control);
 			}
-			if (control is Basis.Windows.Forms.Navigator.OutlookNavigator) 
+			if (control is Basis.Windows.Forms.OutlookNavigator) 
 			{
 				return new OutlookNavigatorDecorator(control, _ColorTable);
 			}
@@ -102,7 +98,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
 			}
 			if (control is LegendPanel) 
 			{
-				return new LegendPanelDecorator(control, _ColorTable);
+				return new Default.LegendPanelDecorator(control);
 			}
 			if (control is CaptionPanel) 
 			{
@@ -110,11 +106,11 @@ namespace Basis.Windows.Forms.Renderer.Blue
 			}
 			if (control is DocumentStrip) 
 			{
-				return new FooterStripDecorator(control, _ColorTable);
+				return new Default.FooterStripDecorator(control);
 			}
 			if (control is FastStartStrip) 
 			{
-				return new FastStartStripDecorator(control, _ColorTable);
+				return new Default.FastStartStripDecorator(control);
 			}
 			if (control is Basis.Windows.Forms.TabStrip.TabStrip) 
 			{
@@ -122,7 +118,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
 			}
 			if (control is ExpandableGroupBox) 
 			{
-				return new ExpandableGroupBoxDecorator(control, _ColorTable);
+				return new Default.ExpandableGroupBoxDecorator(control);
 			}
 			if (control is Splitter) 
 			{
@@ -149,6 +145,10 @@ namespace Basis.Windows.Forms.Renderer.Blue
             {
                 return new ButtonListDecorator(control, _ColorTable);
             }
+			if (control is Button)
+			{
+				return new ButtonDecorator(control, _ColorTable);
+			}
             // Form comes last because many of the controls above are not forms, and only forms
             // that matched nothing earlier fall through to here.
             if (control is Form)

@@ -59,7 +59,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
             if (this._Control.IsCollapsable)
             {
                 Image img = GetExpandGlyph(this._Control.Collapsed
-                    ? ExpandButtonGlyphTypes.Collapsed : ExpandButtonGlyphTypes.Expanded);
+                    ? ExpandButtonGlyphTypes.Up : ExpandButtonGlyphTypes.Down);
                 // Places the glyph 2 pixels in from the top right corner.
                 e.Graphics.DrawImage(img, new Point(this._Control.Width - img.Width - 2, 2));
                 if(this._Control.IsCollapsable)

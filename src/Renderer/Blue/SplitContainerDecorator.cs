@@ -36,6 +36,13 @@ namespace Basis.Windows.Forms.Renderer.Blue
                 _LightPen = new Pen(new SolidBrush(ColorTable.SystemGlyphHighlight), 1);
 		}
 
+		public override void Dispose()
+		{
+			// A theme colour set above goes back to the default, so the next style starts clean.
+			if (!_Control.IsBackColorSet)
+				_Control.InternalBackColor = Color.Empty;
+		}
+
 		public override void AfterPaint(PaintEventArgs e)
 		{
 			OnPaint(e);

@@ -16,6 +16,8 @@ namespace Basis.Windows.Forms.Renderer.Default
             : base(control)
         {
             _Control = control as CaptionPanel;
+            // The base constructor reset the font, so the bold title font is derived again.
+            _Control.Font = new Font(_Control.Font, FontStyle.Bold);
         }
 
         public override bool BeforePaintBackground(PaintEventArgs e)

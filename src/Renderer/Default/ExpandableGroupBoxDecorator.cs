@@ -205,15 +205,8 @@ namespace Basis.Windows.Forms.Renderer.Default
             using ( Font newFont =
                     new Font(_Control.Font.Name, 10, FontStyle.Bold))
             {
-                // The GDI handle from ToHfont must be deleted by the caller, so it is released
-                // after the text is drawn.
-                var hFont = newFont.ToHfont();
-                using (Font font = Font.FromHfont(hFont))
-                {
-                    TextRenderer.DrawText(e.Graphics, text, font, rect, _Control.ForeColor, flags);
-                    NativeMethods.DeleteObject(hFont);
-                }
-
+                // Drawn with the font itself: Mono cannot build a font from a GDI handle.
+                TextRenderer.DrawText(e.Graphics, text, newFont, rect, _Control.ForeColor, flags);
             }
         }
 

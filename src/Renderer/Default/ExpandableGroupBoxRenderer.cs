@@ -73,7 +73,7 @@ namespace Basis.Windows.Forms.Renderer.Default
             // Centres a 16x16 icon. Left-aligned items use the height for both axes, so the icon
             // sits in a square at the left edge; e.g. a 24-pixel-high item puts it at 4,4.
             Rectangle ImageSize = new Rectangle(e.Item.Alignment == ToolStripItemAlignment.Left ? (e.Item.Height - 16) / 2 : (e.Item.Width - 16) / 2, (e.Item.Height - 16) / 2, 16, 16);
-            base.OnRenderItemImage(new ToolStripItemImageRenderEventArgs(e.Graphics, e.Item, ImageSize));
+            base.OnRenderItemImage(new ToolStripItemImageRenderEventArgs(e.Graphics, e.Item, e.Image, ImageSize));
         }
 
         #endregion

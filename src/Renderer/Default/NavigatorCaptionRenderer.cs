@@ -61,15 +61,8 @@ namespace Basis.Windows.Forms.Renderer.Default
                 using (Font newFont = 
                     new Font(_Control.Font.Name, 10, FontStyle.Bold))
                 {
-                    // ToHfont hands out a GDI font handle that the caller must delete, so it is
-                    // released with DeleteObject once the text is drawn.
-                    var hFont = newFont.ToHfont();
-                    using ( Font font = Font.FromHfont(hFont) )
-                    {
-                        textBounds.Width -= (_Control.Items.Count + _Control.Items[0].Width);
-                        TextRenderer.DrawText(e.Graphics, _Control.Text, font, textBounds, SystemColors.ControlText, textFormat);
-                        NativeMethods.DeleteObject(hFont);
-                    }
+                    textBounds.Width -= (_Control.Items.Count + _Control.Items[0].Width);
+                    TextRenderer.DrawText(e.Graphics, _Control.Text, newFont, textBounds, SystemColors.ControlText, textFormat);
                 }
                 
                 
@@ -98,7 +91,7 @@ namespace Basis.Windows.Forms.Renderer.Default
         {
             // Centres a 16x16 image in the item; for example, a 24x22 item places it at (4, 3).
             Rectangle imageRectangle = new Rectangle((e.Item.Width - 16) / 2, (e.Item.Height - 16) / 2, 16, 16);
-            base.OnRenderItemImage(new ToolStripItemImageRenderEventArgs(e.Graphics, e.Item, imageRectangle));
+            base.OnRenderItemImage(new ToolStripItemImageRenderEventArgs(e.Graphics, e.Item, e.Image, imageRectangle));
         }
 
         private ProfessionalColorTable ColorTable

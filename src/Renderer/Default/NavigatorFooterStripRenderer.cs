@@ -39,7 +39,7 @@ namespace Basis.Windows.Forms.Renderer.Default
             // Icons are drawn at 16x16, centred in the item. In a 24 pixel item the icon starts at
             // (24-16)/2 = 4.
             System.Drawing.Rectangle rect = new System.Drawing.Rectangle((e.Item.Width - 16) / 2, (e.Item.Height - 16) / 2, 16, 16);
-            base.OnRenderItemImage(new ToolStripItemImageRenderEventArgs(e.Graphics, e.Item, rect));
+            base.OnRenderItemImage(new ToolStripItemImageRenderEventArgs(e.Graphics, e.Item, e.Image, rect));
         }
 
         #region Propert

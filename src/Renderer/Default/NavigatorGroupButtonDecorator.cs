@@ -169,15 +169,7 @@ namespace Basis.Windows.Forms.Renderer.Default
             // the 11 point font set in the constructor.
             using (System.Drawing.Font boldFont = new System.Drawing.Font(this._Control.Font.Name, 10, System.Drawing.FontStyle.Bold))
             {
-                // The font is sent through a GDI handle and rebuilt from it. The handle has to be
-                // deleted afterwards or it leaks, one per paint.
-                IntPtr hFont = boldFont.ToHfont();
-                using (System.Drawing.Font font = System.Drawing.Font.FromHfont(hFont))
-                {
-                    System.Windows.Forms.TextRenderer.DrawText(e.Graphics, this._Control.Text, font, invalidated, this._Control.ForeColor, flags);
-                }
-                // Deleted only after the font made from it has been disposed.
-                NativeMethods.DeleteObject(hFont);
+                System.Windows.Forms.TextRenderer.DrawText(e.Graphics, this._Control.Text, boldFont, invalidated, this._Control.ForeColor, flags);
             }
         }
         #endregion

@@ -1,0 +1,37 @@
+using System;
+using System.Configuration;
+
+namespace Basis.Tools
+{
+    /// <summary>
+    /// Stand-in for the help settings of the larger program, written from this project's calls.
+    /// </summary>
+    public enum HelpProviderTypes
+    {
+        None,
+        Wiki,
+        Chm
+    }
+
+    /// <summary>
+    /// Stand-in for the program's settings, written from this project's calls: HelpProvider and
+    /// HelpPath come from the application's appSettings.
+    /// </summary>
+    public class TampaSettings
+    {
+        public TampaSettings()
+        {
+            HelpProviderTypes provider;
+            Enum.TryParse(ConfigurationManager.AppSettings["HelpProvider"], true, out provider);
+            HelpProvider = provider;
+            HelpPath = ConfigurationManager.AppSettings["HelpPath"];
+        }
+
+        public HelpProviderTypes HelpProvider { get; internal set; }
+
+        /// <summary>
+        /// The CHM folder or the wiki address, ending with a separator.
+        /// </summary>
+        public string HelpPath { get; internal set; }
+    }
+}
