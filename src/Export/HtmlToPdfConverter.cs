@@ -33,7 +33,7 @@ namespace Basis.Tools.Output
     /// </summary>
     public class HtmlToPdfConverter
     {
-        private const string FONT = "DejaVu Sans";
+        private const string FONT = "Arial";
         private const double SIZE = 9, PAD = 2;
 
         private static readonly Regex Skip = new Regex(@"<!--.*?-->|<(head|style|script)\b.*?</\1\s*>", RegexOptions.Singleline | RegexOptions.IgnoreCase);
@@ -228,7 +228,7 @@ namespace Basis.Tools.Output
         }
 
         /// <summary>
-        /// Serves DejaVu Sans (regular and bold, italic simulated) from /usr/share/fonts.
+        /// Serves DejaVu Sans (regular and bold, italic simulated) from /usr/share/fonts for any family.
         /// </summary>
         private class UnixFontResolver : IFontResolver
         {

@@ -27,9 +27,16 @@ namespace Basis.Windows.Forms.Renderer
 		public List<IDecorated> Decoratees { get; set; }
 
 		/// <summary>
-		/// Lists the registered controls again.
+		/// Lists the registered controls again once the message loop runs, because a control
+		/// registers before it has stored its decorator.
 		/// </summary>
 		public void Reset()
+		{
+			if (IsHandleCreated && !IsDisposed)
+				BeginInvoke(new MethodInvoker(Fill));
+		}
+
+		private void Fill()
 		{
 			if (IsDisposed || Decoratees == null)
 				return;

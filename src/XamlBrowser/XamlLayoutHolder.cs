@@ -129,7 +129,7 @@ namespace Basis.Windows.Forms.XamlBrowser
             {
               throw new ApplicationException(String.Format("Can't identify type of element! ({0})", node.Name));
             }
-            if (element.RowIndex > Rows.Count)
+            if (element.RowIndex >= Rows.Count)
             {
               throw new ApplicationException("Rowindex invalid!");
             }

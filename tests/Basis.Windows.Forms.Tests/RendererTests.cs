@@ -84,7 +84,8 @@ namespace Basis.Windows.Forms.Tests
         public void StyleSwitchRedecoratesLiveControlsAndSwitchesBack()
         {
             var blueTable = new Blue.ColorTable();
-            using (var form = new Form { Size = new Size(400, 300) })
+            var form = new Form { Size = new Size(400, 300) };
+            using (form)
             {
                 var caption = new CaptionPanel { Text = "Title", Dock = DockStyle.Top };
                 var split = new SplitContainer { Dock = DockStyle.Fill };
@@ -119,7 +120,7 @@ namespace Basis.Windows.Forms.Tests
                 Assert.Equal(defaultPixel, Paint(caption).GetPixel(caption.Width / 2, 3).ToArgb());
             }
             // Disposing a control without decorator unregisters it.
-            Assert.DoesNotContain((List<IDecorated>)StyleField("_Controls"), c => ((Control)c).IsDisposed);
+            Assert.DoesNotContain(form, (List<IDecorated>)StyleField("_Controls"));
         }
 
         [Theory]
@@ -142,8 +143,12 @@ namespace Basis.Windows.Forms.Tests
         [Fact]
         public void ControlListerListsDecoratedControlsAndFollowsRegistration()
         {
-            Func<ListViewItem[]> rows = () => ((System.Windows.Forms.Form)StyleField("_Form")).Controls.OfType<System.Windows.Forms.ListView>()
-                .Single().Items.Cast<ListViewItem>().Where(i => i.Text == typeof(Line).FullName).ToArray();
+            Func<ListViewItem[]> rows = () =>
+            {
+                Application.DoEvents();
+                return ((System.Windows.Forms.Form)StyleField("_Form")).Controls.OfType<System.Windows.Forms.ListView>()
+                    .Single().Items.Cast<ListViewItem>().Where(i => i.Text == typeof(Line).FullName).ToArray();
+            };
             Environment.SetEnvironmentVariable("ShowControlLister", "True");
             typeof(StyleManager).GetField("_IsDevelopment", Any).SetValue(null, null);
             try

@@ -1,0 +1,145 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Basis.Windows.Forms.Browser;
+using SqlServerStandIn;
+using Xunit;
+using DataGridView = Basis.Windows.Forms.Browser.DataGridView;
+using SWF = System.Windows.Forms;
+
+namespace Basis.Windows.Forms.Tests
+{
+    /// <summary>DataGridSourceSql and ViewHandlerSql against the SQL Server stand-in, one fresh server per test.</summary>
+    public class SqlTests : IDisposable
+    {
+        private const string Query = "SELECT Id, Name, Amount, Due FROM Orders ORDER BY Id";
+        private readonly Server _Server = Server.Start(0);
+
+        private string ConnectionString => "Server=127.0.0.1," + _Server.Port + ";User Id=sa;Password=x;";
+
+        public void Dispose() => _Server.Stop();
+
+        private object Execute(string sql)
+        {
+            using (var connection = new SqlConnection(ConnectionString))
+            {
+                connection.Open();
+                return new SqlCommand(sql, connection).ExecuteScalar();
+            }
+        }
+
+        private void CreateOrders()
+        {
+            Execute("CREATE TABLE Orders (Id int NOT NULL, Name nvarchar(50), Amount decimal(10,2), Due datetime)");
+            Execute("INSERT INTO Orders (Id, Name, Amount, Due) VALUES (1, 'Apfel', 2.50, '2024-01-02'), (2, 'Birne', 3.75, '2024-02-03')");
+        }
+
+        private static DataGridView Show(out SWF.Form form, Action<DataGridView> setup = null)
+        {
+            var grid = new DataGridView { Dock = DockStyle.Fill };
+            setup?.Invoke(grid);
+            form = new SWF.Form { Size = new Size(700, 400) };
+            form.Controls.Add(grid);
+            form.Show();
+            return grid;
+        }
+
+        private ViewObject[] Stored(int employeeId)
+        {
+            var handler = new ViewHandlerSql(employeeId, "Orders", ConnectionString);
+            handler.Populate();
+            return handler.Views.ToArray();
+        }
+
+        [Fact]
+        public void Query_GivesColumnsRowsAndGridRows()
+        {
+            CreateOrders();
+            var source = new DataGridSourceSql(ConnectionString, Query, "Orders");
+
+            var columns = source.GetColumns();
+            var table = (DataTable)source.GetData();
+
+            Assert.Equal(new[] { "Id", "Name", "Amount", "Due" }, columns.Select(c => c.Key));
+            Assert.Equal(new[] { typeof(int), typeof(string), typeof(decimal), typeof(DateTime) }.Select(t => t.FullName), columns.Select(c => c.Type));
+            Assert.Equal("Orders", table.TableName);
+            Assert.Equal(new object[] { 2, "Birne", 3.75m, new DateTime(2024, 2, 3) }, table.Rows[1].ItemArray);
+
+            var grid = Show(out var form);
+            using (form)
+            {
+                grid.DataSource = new DataGridSourceSql(ConnectionString, Query, "Orders");
+                Assert.Equal(2, grid.Rows.Count);
+                Assert.Equal("Birne", grid.Rows[1].Cells["Name"].Value);
+            }
+        }
+
+        [Theory]
+        [InlineData(true, "")]
+        [InlineData(false, Query)]
+        public void Query_WithoutSqlOrConnectionString_GivesNoColumns(bool connected, string sql)
+        {
+            var source = new DataGridSourceSql(connected ? ConnectionString : "", sql);
+
+            Assert.Null(source.GetColumns());
+            Assert.Null(source.GetData());
+        }
+
+        [Fact]
+        public void Views_AreCreatedStoredUpdatedAndDeleted()
+        {
+            Assert.Empty(Stored(5));
+            Assert.Equal(0, Convert.ToInt32(Execute("SELECT COUNT(*) FROM BrowserViews")));
+
+            var handler = new ViewHandlerSql(5, "Orders", ConnectionString);
+            var view = new ViewObject { Name = "Meine", EmployeeId = 5, PersistFilters = true };
+            Assert.True(handler.Persist(view));
+            Assert.NotNull(view.Identity);
+            Assert.True(handler.Persist(new ViewObject { Name = "Fremde", EmployeeId = 6 }));
+            Assert.True(handler.Persist(new ViewObject { Name = "Alle" }));
+
+            Assert.Equal(new[] { "Alle", "Meine" }, Stored(5).Select(v => v.Name));
+            var read = Stored(5)[1];
+            Assert.Equal(new object[] { view.Identity, 5, "Orders", "Meine", true }, new object[] { read.Identity, read.EmployeeId, read.Key, read.Name, read.PersistFilters });
+
+            view.Name = "Neu";
+            Assert.True(handler.Persist(view));
+            read = Stored(5)[1];
+            Assert.Equal(new object[] { view.Identity, "Neu" }, new object[] { read.Identity, read.Name });
+
+            Assert.True(handler.Delete(view));
+            Assert.False(handler.Delete(view));
+            Assert.Equal("Alle", Stored(5).Single().Name);
+        }
+
+        [Fact]
+        public void SaveView_FromTheGridStoresTheEmployeesView()
+        {
+            CreateOrders();
+            var grid = Show(out var form, g => g.InitializeLayout += (s, e) => e.ViewHandler = new ViewHandlerSql(5, "Orders", ConnectionString));
+            using (form)
+            using (var timer = new Timer { Interval = 50 })
+            {
+                grid.DataSource = new DataGridSourceSql(ConnectionString, Query, "Orders");
+                grid.UltraGrid.DisplayLayout.Bands[0].Columns["Name"].Width = 222;
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.Cast<SWF.Form>().FirstOrDefault(f => f.Modal);
+                    if (dialog == null) return;
+                    timer.Stop();
+                    dialog.Controls.OfType<SWF.TextBox>().Single().Text = "Meine";
+                    dialog.Controls.OfType<ToolStrip>().Single().Items[0].PerformClick();
+                };
+                timer.Start();
+                grid.DefaultCommands.Find(DataGridCommandKeys.CMD_SAVECONFIG).Execute();
+            }
+
+            var read = Stored(5).Single();
+            Assert.Equal(new object[] { "Meine", 5 }, new object[] { read.Name, read.EmployeeId });
+            Assert.Equal(222, read.Bands[0].Columns["Name"].Width);
+        }
+    }
+}
