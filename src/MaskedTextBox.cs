@@ -424,7 +424,7 @@ namespace Basis.Windows.Forms
         [Browsable(false), DefaultValue(true), EditorBrowsable(EditorBrowsableState.Never)]
         public override bool AutoSize
         {
-            get { return this._MaskedTextBox.AutoSize; }
+            get { return this._MaskedTextBox != null && this._MaskedTextBox.AutoSize; }
             set
             {
                 // Same-value assignments do nothing and raise no AutoSizeChanged.

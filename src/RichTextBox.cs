@@ -45,7 +45,7 @@ namespace Basis.Windows.Forms
         {
             // AutoSize lives on the inner box, which Initialize sets to false, so a new control
             // reports false here.
-            get { return this._TextBox.AutoSize; }
+            get { return this._TextBox != null && this._TextBox.AutoSize; }
             set
             {
                 if (_TextBox.AutoSize != value)

@@ -53,7 +53,7 @@ namespace Basis.Windows.Forms
         [Browsable(false), DefaultValue(true), EditorBrowsable(EditorBrowsableState.Never), RefreshProperties(RefreshProperties.Repaint)]
         public override bool AutoSize
         {
-            get { return _TextBox.AutoSize; }
+            get { return _TextBox != null && _TextBox.AutoSize; }
             set
             {
                 if (_TextBox.AutoSize != value){
