@@ -128,6 +128,7 @@ namespace Basis.Windows.Forms.Tests
         [InlineData(StyleManager.Styles.Blue, typeof(DropDownButton), typeof(Blue.DropDownButtonDecorator))]
         [InlineData(StyleManager.Styles.Blue, typeof(FastStartStrip), typeof(Default.FastStartStripDecorator))]
         [InlineData(StyleManager.Styles.Blue, typeof(Form), typeof(Blue.FormDecorator))]
+        [InlineData(StyleManager.Styles.Blue, typeof(TextBox), typeof(Blue.EmbedControlHostDecorator))]
         [InlineData(StyleManager.Styles.Default, typeof(DescriptionPanel), typeof(Default.DescriptionPanelDecorator))]
         [InlineData(StyleManager.Styles.Default, typeof(Form), null)]
         public void ProvidersPickTheDecoratorOfTheMostDerivedType(StyleManager.Styles style, Type control, Type decorator)
