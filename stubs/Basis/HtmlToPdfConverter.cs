@@ -1,3 +1,5 @@
+// Stand-in for the maker's HTML-to-PDF converter (Basis.Tools.Output), written from this project's
+// calls; the PDF itself is made with PDFsharp.
 using System;
 using System.Collections.Generic;
 using System.IO;

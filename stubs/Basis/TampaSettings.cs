@@ -1,3 +1,4 @@
+// Stand-in for the maker's program settings (Basis.Tools), written from this project's calls.
 using System;
 using System.Configuration;
 
@@ -27,11 +28,11 @@ namespace Basis.Tools
             HelpPath = ConfigurationManager.AppSettings["HelpPath"];
         }
 
-        public HelpProviderTypes HelpProvider { get; internal set; }
+        public HelpProviderTypes HelpProvider { get; set; }
 
         /// <summary>
         /// The CHM folder or the wiki address, ending with a separator.
         /// </summary>
-        public string HelpPath { get; internal set; }
+        public string HelpPath { get; set; }
     }
 }
