@@ -68,6 +68,9 @@ namespace Basis.Windows.Forms.Example
             var xml = new XmlDocument();
             xml.LoadXml("<list><item>Apfel</item><item>Birne</item></list>");
             var viewer = new XmlViewer { Dock = DockStyle.Fill, DataSource = new XmlViewerSource { XmlDocument = xml, XslLayout = xslt } };
+            var viewerBar = new System.Windows.Forms.ToolStrip();
+            foreach (CommandBase command in viewer.DefaultCommands)
+                viewerBar.Items.Add(command.ToolStripItem);
 
             var navigator = new OutlookNavigator { Dock = DockStyle.Fill };
             var pages = new[] { new NavigatorGroup { Key = "Grid", Text = "Daten" }, new NavigatorGroup { Key = "Inputs", Text = "Eingaben" }, new NavigatorGroup { Key = "Xml", Text = "XML" } };
@@ -75,7 +78,7 @@ namespace Basis.Windows.Forms.Example
                 navigator.Groups.Add(page);
             pages[0].Controls.AddRange(new Control[] { grid, gridBar, new CaptionPanel { Dock = DockStyle.Top, Text = "Artikel" } });
             pages[1].Controls.Add(tabs);
-            pages[2].Controls.Add(viewer);
+            pages[2].Controls.AddRange(new Control[] { viewer, viewerBar });
 
             var toolStrip = new System.Windows.Forms.ToolStrip();
             foreach (CommandBase command in commands)
