@@ -105,17 +105,5 @@ namespace Basis.Windows.Forms
             _Owner.Controls.Remove(this[index]);
             base.RemoveItem(index);
         }
-
-        protected override void SetItem(int index, ButtonListItem item)
-        {
-            RemoveItem(index);
-            InsertItem(index, item);
-        }
-
-        protected override void ClearItems()
-        {
-            while (Count > 0)
-                RemoveItem(0);
-        }
     }
 }

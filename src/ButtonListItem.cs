@@ -7,13 +7,12 @@ namespace Basis.Windows.Forms
     using Basis.Windows.Forms.Renderer;
 
     /// <summary>
-    /// One command of a ButtonList: an image and a text, highlighted under the mouse.
+    /// One command of a ButtonList: a text, highlighted under the mouse.
     /// </summary>
     [ToolboxItem(false)]
     public class ButtonListItem : Control, IDecorated
     {
         private Decorator _Decorator;
-        private Image _Image;
         private bool _IsHovered;
         private bool _IsPressed;
 
@@ -27,18 +26,6 @@ namespace Basis.Windows.Forms
         protected override Size DefaultSize
         {
             get { return new Size(150, 28); }
-        }
-
-        /// <summary>Gets or sets the image shown left of the text.</summary>
-        [DefaultValue(null)]
-        public Image Image
-        {
-            get { return _Image; }
-            set
-            {
-                _Image = value;
-                Invalidate();
-            }
         }
 
         /// <summary>Gets the item's bounds in the list's client coordinates.</summary>
@@ -95,7 +82,7 @@ namespace Basis.Windows.Forms
 
         /// <summary>
         /// Without a decorator the item draws a raised frame under the mouse, a sunken one while
-        /// pressed, then its image and text.
+        /// pressed, then its text.
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
@@ -124,17 +111,11 @@ namespace Basis.Windows.Forms
         }
 
         /// <summary>
-        /// Draws the image at the left, vertically centred, and the text after it.
+        /// Draws the text, vertically centred.
         /// </summary>
         internal void PaintContent(Graphics g, Color foreColor)
         {
-            int x = 4;
-            if (_Image != null)
-            {
-                g.DrawImage(_Image, x, (Height - _Image.Height) / 2, _Image.Width, _Image.Height);
-                x += _Image.Width + 4;
-            }
-            TextRenderer.DrawText(g, Text, Font, new Rectangle(x, 0, Width - x, Height), foreColor,
+            TextRenderer.DrawText(g, Text, Font, new Rectangle(4, 0, Width - 4, Height), foreColor,
                 TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
         }
 

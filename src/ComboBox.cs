@@ -2,10 +2,9 @@ namespace Basis.Windows.Forms
 {
     using System.ComponentModel;
     using System.Drawing;
-    using System.Windows.Forms;
     using Basis.Windows.Forms.Renderer;
 
-    /// <summary>Combo box drawn by the current style: window messages pass through its decorator.</summary>
+    /// <summary>Combo box decorated by the current style.</summary>
     [ToolboxItem(true), ToolboxBitmap(typeof(System.Windows.Forms.ComboBox))]
     public class ComboBox : System.Windows.Forms.ComboBox, IDecorated
     {
@@ -16,25 +15,10 @@ namespace Basis.Windows.Forms
             _Decorator = StyleManager.Decorate(this);
         }
 
-        protected override void WndProc(ref Message m)
-        {
-            if (_Decorator == null || !_Decorator.BeforeWndProc(ref m))
-            {
-                base.WndProc(ref m);
-                if (_Decorator != null)
-                    _Decorator.AfterWndProc(ref m);
-            }
-        }
-
         Decorator IDecorated.Decorator
         {
             get { return _Decorator; }
             set { _Decorator = value; }
-        }
-
-        void IDecorated.Invalidate()
-        {
-            Invalidate();
         }
     }
 }

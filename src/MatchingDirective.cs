@@ -3,12 +3,5 @@ namespace Basis.Windows.Forms
     /// <summary>Names the member of the data source that input is matched against.</summary>
     public struct MatchingDirective
     {
-        public MatchingDirective(string member)
-            : this()
-        {
-            Member = member;
-        }
-
-        public string Member { get; private set; }
     }
 }

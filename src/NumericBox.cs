@@ -5,7 +5,7 @@ namespace Basis.Windows.Forms
     using System.Drawing;
     using System.Windows.Forms;
 
-    /// <summary>Number input: accepts digits, sign and separators; Value is the number the text reads as.</summary>
+    /// <summary>Number input: Value is the number the text reads as (null when it reads as none).</summary>
     [ToolboxItem(true), ToolboxBitmap(typeof(NumericUpDown))]
     public class NumericBox : TextBox
     {
@@ -13,22 +13,11 @@ namespace Basis.Windows.Forms
 
         public event EventHandler ValueChanged;
 
-        public NumericBox()
-        {
-            TextAlign = HorizontalAlignment.Right;
-        }
-
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public decimal? Value
         {
             get { return _Value; }
             set { Text = value.HasValue ? value.Value.ToString() : ""; }
-        }
-
-        protected override void OnKeyPress(KeyPressEventArgs e)
-        {
-            e.Handled = !char.IsControl(e.KeyChar) && !char.IsDigit(e.KeyChar) && "+-.,".IndexOf(e.KeyChar) < 0;
-            base.OnKeyPress(e);
         }
 
         protected override void OnTextChanged(EventArgs e)

@@ -7,7 +7,7 @@ namespace Basis.Windows.Forms
 {
     /// <summary>
     /// Bordered tri-state tree view: hosts an <see cref="ExtendedTreeView"/> and raises its events
-    /// with this control as sender. While ReadOnly, check changes are cancelled.
+    /// with this control as sender.
     /// </summary>
     [ToolboxItem(true), ToolboxBitmap(typeof(System.Windows.Forms.TreeView))]
     public class TreeView : EmbedControlHost
@@ -16,8 +16,6 @@ namespace Basis.Windows.Forms
 
         public event TreeViewEventHandler AfterSelect;
         public event TreeNodeMouseClickEventHandler NodeMouseClick;
-        public event BeforeTriStateCheckEventHandler BeforeCheck;
-        public event AfterTriStateCheckEventHandler AfterCheck;
 
         public TreeView()
         {
@@ -25,15 +23,7 @@ namespace Basis.Windows.Forms
             EmbedContainer.Padding = new Padding(0);
             _TreeView.AfterSelect += (sender, e) => { if (AfterSelect != null) AfterSelect(this, e); };
             _TreeView.NodeMouseClick += (sender, e) => { if (NodeMouseClick != null) NodeMouseClick(this, e); };
-            _TreeView.BeforeCheck += (sender, e) =>
-            {
-                e.Cancel |= ReadOnly;
-                if (BeforeCheck != null) BeforeCheck(this, e);
-            };
-            _TreeView.AfterCheck += (sender, e) => { if (AfterCheck != null) AfterCheck(this, e); };
         }
-
-        protected override Size DefaultSize { get { return new Size(120, 100); } }
 
         public bool AutoCheckChilds { get { return _TreeView.AutoCheckChilds; } set { _TreeView.AutoCheckChilds = value; } }
         public bool AutoCheckParents { get { return _TreeView.AutoCheckParents; } set { _TreeView.AutoCheckParents = value; } }

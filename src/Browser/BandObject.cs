@@ -20,7 +20,6 @@ namespace Basis.Windows.Forms.Browser
         [XmlAttribute]
         public string Key { get; set; }
 
-        [XmlIgnore]
         public string Name => Key;
 
         /// <summary>

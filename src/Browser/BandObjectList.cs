@@ -95,7 +95,7 @@ namespace Basis.Windows.Forms.Browser
                     foreach (var field in ColumnDefinitionObject.Fields)
                     {
                         var property = typeof(ColumnDefinitionObject).GetProperty(field.Key.Trim('<').Split('>')[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                        if (property != null && property.Name != "ColumnList" && property.IsDefined(typeof(XmlIgnoreAttribute), false))
+                        if (property != null && property.IsDefined(typeof(XmlIgnoreAttribute), false))
                         {
                             field.Value.SetValue(column, field.Value.GetValue(source));
                         }

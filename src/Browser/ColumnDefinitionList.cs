@@ -10,11 +10,6 @@ namespace Basis.Windows.Forms.Browser
     {
         protected override string GetByNameKey(ColumnDefinitionObject item) => item.Key;
 
-        protected override void OnItemAdded(ColumnDefinitionObject item)
-        {
-            item.ColumnList = this;
-        }
-
         /// <summary>
         /// Sorts the list in place, ascending by the given index; equal indexes keep their order.
         /// </summary>

@@ -4,20 +4,14 @@ using System.Windows.Forms;
 namespace Basis.Windows.Forms.ChangeMonitoring
 {
   /// <summary>
-  /// The monitors of a provider, one per control. Changed passes on the list changes; a removal is
-  /// announced while the monitor is still at its index.
+  /// The monitors of a provider, one per control. Changed is the list's ListChanged.
   /// </summary>
   internal class ChangeEventMonitorCollection : BindingList<ChangeEventMonitor>
   {
-    public event ListChangedEventHandler Changed;
-
-    public ChangeEventMonitorCollection()
+    public event ListChangedEventHandler Changed
     {
-      ListChanged += (sender, e) =>
-      {
-        if (e.ListChangedType != ListChangedType.ItemDeleted && e.ListChangedType != ListChangedType.Reset)
-          OnChanged(e);
-      };
+      add { ListChanged += value; }
+      remove { ListChanged -= value; }
     }
 
     /// <summary>Gets the monitor of the control, created on first use.</summary>
@@ -35,24 +29,6 @@ namespace Basis.Windows.Forms.ChangeMonitoring
         Add(created);
         return created;
       }
-    }
-
-    protected override void RemoveItem(int index)
-    {
-      OnChanged(new ListChangedEventArgs(ListChangedType.ItemDeleted, index));
-      base.RemoveItem(index);
-    }
-
-    protected override void ClearItems()
-    {
-      while (Count > 0)
-        RemoveAt(Count - 1);
-    }
-
-    private void OnChanged(ListChangedEventArgs e)
-    {
-      if (Changed != null)
-        Changed(this, e);
     }
   }
 }

@@ -3,15 +3,9 @@ namespace Basis.Windows.Forms.DropDown
     using System;
 
     /// <summary>
-    /// Tells which kind of activation changed.
+    /// Event data of an activation change.
     /// </summary>
     internal class ActivationChangedEventArgs : EventArgs
     {
-        public ActivationChangedEventArgs(ActivationChangeType changeType)
-        {
-            ChangeType = changeType;
-        }
-
-        public ActivationChangeType ChangeType { get; private set; }
     }
 }

@@ -20,10 +20,6 @@ namespace Basis.Windows.Forms.Export
     /// </summary>
     public abstract class GridExport : IExport
     {
-        private string _DefaultPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-        private string _LastFile;
-        private string _ResultMessage;
-
         protected GridExport(UltraGrid grid)
         {
             Grid = grid;
@@ -33,11 +29,11 @@ namespace Basis.Windows.Forms.Export
 
         public abstract string FileFilter { get; }
 
-        public string DefaultPath { get { return _DefaultPath; } }
+        public string DefaultPath { get; private set; } = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
 
-        public string LastFile { get { return _LastFile; } }
+        public string LastFile { get; private set; }
 
-        public string ResultMessage { get { return _ResultMessage; } }
+        public string ResultMessage { get; private set; }
 
         /// <summary>
         /// One progress step per exported row.
@@ -58,7 +54,7 @@ namespace Basis.Windows.Forms.Export
 
         public bool Run(string fileName, bool includeGrandTotal)
         {
-            _LastFile = fileName;
+            LastFile = fileName;
             try
             {
                 if (FlatOnly && Grid.DisplayLayout.Bands.Count > 1)
@@ -94,13 +90,13 @@ namespace Basis.Windows.Forms.Export
                 }
 
                 Write(fileName, columns.Select(c => c.Header.Caption ?? c.Key).ToArray(), rows, total);
-                _ResultMessage = Strings.ExportSuccess;
-                _DefaultPath = Path.GetDirectoryName(fileName);
+                ResultMessage = Strings.ExportSuccess;
+                DefaultPath = Path.GetDirectoryName(fileName);
                 return true;
             }
             catch (Exception ex)
             {
-                _ResultMessage = ex.Message;
+                ResultMessage = ex.Message;
                 return false;
             }
         }

@@ -25,21 +25,12 @@ namespace Basis.Windows.Forms.GroupBox
     }
 
     /// <summary>
-    /// Collection editor for ExpandableGroupBox.Groups; the box lays out once after the edit.
+    /// Collection editor for ExpandableGroupBox.Groups.
     /// </summary>
     internal class GroupPanelCollectionEditor : System.ComponentModel.Design.CollectionEditor
     {
         public GroupPanelCollectionEditor() : base(typeof(GroupPanelCollection))
         {
-        }
-
-        protected override object SetItems(object editValue, object[] value)
-        {
-            var box = Context.Instance as ExpandableGroupBox;
-            if (box != null) box.SuspendLayout();
-            object o = base.SetItems(editValue, value);
-            if (box != null) box.ResumeLayout();
-            return o;
         }
     }
 }

@@ -9,8 +9,7 @@ namespace Basis.Windows.Forms.Utilities
     {
         public enum DisplayType
         {
-            Smallest,
-            Largest
+            Smallest
         }
 
         private readonly Icon _Icon;
@@ -20,7 +19,7 @@ namespace Basis.Windows.Forms.Utilities
             _Icon = icon;
         }
 
-        /// <summary>Reads the sizes from the icon's directory and returns the image of the smallest or largest.</summary>
+        /// <summary>Reads the sizes from the icon's directory and returns the image of the smallest.</summary>
         public Icon FindIcon(DisplayType type)
         {
             using (MemoryStream stream = new MemoryStream())
@@ -32,7 +31,7 @@ namespace Basis.Windows.Forms.Utilities
                 {
                     // A width byte of 0 stands for 256.
                     int width = data[6 + i * 16] == 0 ? 256 : data[6 + i * 16];
-                    if (size == 0 || (type == DisplayType.Smallest ? width < size : width > size))
+                    if (size == 0 || width < size)
                         size = width;
                 }
                 return size == 0 ? _Icon : new Icon(_Icon, size, size);

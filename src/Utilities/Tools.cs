@@ -20,7 +20,6 @@ namespace Basis.Windows.Forms.Utilities
     /// <summary>
     /// Marks a member that hides an inherited one; no behaviour.
     /// </summary>
-    [AttributeUsage(AttributeTargets.All)]
     internal sealed class NewAttribute : Attribute
     {
     }

@@ -7,8 +7,6 @@ namespace Basis.Windows.Forms.Validation
     /// </summary>
     public class ValidationRulesCollection : CollectionBase
     {
-        internal event ValidationRulesCollectionEventHandler Changed;
-
         public ValidationRuleBase this[int index]
         {
             get { return (ValidationRuleBase)List[index]; }
@@ -22,24 +20,6 @@ namespace Basis.Windows.Forms.Validation
         public void Remove(ValidationRuleBase rule)
         {
             List.Remove(rule);
-        }
-
-        protected override void OnInsertComplete(int index, object value)
-        {
-            base.OnInsertComplete(index, value);
-            OnChanged((ValidationRuleBase)value);
-        }
-
-        protected override void OnRemoveComplete(int index, object value)
-        {
-            base.OnRemoveComplete(index, value);
-            OnChanged((ValidationRuleBase)value);
-        }
-
-        private void OnChanged(ValidationRuleBase rule)
-        {
-            if (Changed != null)
-                Changed(this, new ValidationRulesCollectionEventArgs(rule));
         }
     }
 }

@@ -3,15 +3,9 @@ using System;
 namespace Basis.Windows.Forms.Validation
 {
     /// <summary>
-    /// Carries the rule that was added to or removed from a <see cref="ValidationRulesCollection"/>.
+    /// Arguments of <see cref="ValidationRulesCollectionEventHandler"/>.
     /// </summary>
     public class ValidationRulesCollectionEventArgs : EventArgs
     {
-        public ValidationRulesCollectionEventArgs(ValidationRuleBase rule)
-        {
-            Rule = rule;
-        }
-
-        public ValidationRuleBase Rule { get; private set; }
     }
 }

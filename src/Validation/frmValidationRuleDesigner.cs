@@ -32,8 +32,8 @@ namespace Basis.Windows.Forms.Validation
             FlowLayoutPanel top = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 30 };
             FlowLayoutPanel bottom = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 32, FlowDirection = FlowDirection.RightToLeft };
             top.Controls.Add(_Types);
-            top.Controls.Add(NewButton("Hinzufügen", (s, e) => { if (_Types.SelectedItem != null) _Rules.Add((ValidationRuleBase)Activator.CreateInstance((Type)_Types.SelectedItem)); }));
-            top.Controls.Add(NewButton("Entfernen", (s, e) => { if (_List.SelectedItem != null) _Rules.Remove((ValidationRuleBase)_List.SelectedItem); }));
+            top.Controls.Add(NewButton("Hinzufügen", (s, e) => { if (_Types.SelectedItem != null) _Rules.Add((ValidationRuleBase)Activator.CreateInstance((Type)_Types.SelectedItem)); RefreshList(); }));
+            top.Controls.Add(NewButton("Entfernen", (s, e) => { if (_List.SelectedItem != null) _Rules.Remove((ValidationRuleBase)_List.SelectedItem); RefreshList(); }));
             bottom.Controls.Add(NewButton("Abbrechen", (s, e) => Close()));
             bottom.Controls.Add(NewButton("OK", (s, e) => { Apply(); DialogResult = DialogResult.OK; }));
             Controls.AddRange(new Control[] { _Grid, _List, top, bottom });
@@ -51,7 +51,6 @@ namespace Basis.Windows.Forms.Validation
                 foreach (ValidationRuleBase rule in _Provider.GetValidationRules((Control)_Controls[0]))
                     _Rules.Add(rule.Copy());
             }
-            _Rules.Changed += (s, e) => RefreshList();
             _List.SelectedIndexChanged += (s, e) => _Grid.SelectedObject = _List.SelectedItem;
             RefreshList();
         }

@@ -5,7 +5,7 @@ using System.Configuration;
 namespace Basis.Tools
 {
     /// <summary>
-    /// Stand-in for the help settings of the larger program, written from this project's calls.
+    /// Where help is looked up.
     /// </summary>
     public enum HelpProviderTypes
     {
@@ -15,8 +15,7 @@ namespace Basis.Tools
     }
 
     /// <summary>
-    /// Stand-in for the program's settings, written from this project's calls: HelpProvider and
-    /// HelpPath come from the application's appSettings.
+    /// HelpProvider and HelpPath come from the application's appSettings.
     /// </summary>
     public class TampaSettings
     {

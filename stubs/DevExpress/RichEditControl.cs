@@ -69,15 +69,8 @@ namespace DevExpress.XtraRichEdit.API.Native
 {
     public class Document
     {
-        public SectionCollection Sections { get; } = new SectionCollection();
-    }
-
-    /// <summary>The document's sections; there is always one.</summary>
-    public class SectionCollection
-    {
-        private readonly Section[] _Items = { new Section() };
-
-        public Section this[int index] => _Items[index];
+        /// <summary>The document's sections; there is always one.</summary>
+        public Section[] Sections { get; } = { new Section() };
     }
 
     public class Section
@@ -88,16 +81,16 @@ namespace DevExpress.XtraRichEdit.API.Native
 
     public class SectionPage
     {
-        public PaperKind PaperKind { get; set; } = PaperKind.A4;
+        public PaperKind PaperKind { get; set; }
         public bool Landscape { get; set; }
     }
 
     /// <summary>Page margins in document units (1/300 inch).</summary>
     public class SectionMargins
     {
-        public float Left { get; set; } = 300;
-        public float Right { get; set; } = 300;
-        public float Top { get; set; } = 300;
-        public float Bottom { get; set; } = 300;
+        public float Left { get; set; }
+        public float Right { get; set; }
+        public float Top { get; set; }
+        public float Bottom { get; set; }
     }
 }

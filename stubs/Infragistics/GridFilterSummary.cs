@@ -34,12 +34,9 @@ namespace Infragistics.Win.UltraWinGrid
         /// </summary>
         public virtual bool MeetsCriteria(UltraGridRow row)
         {
-            if (Column == null)
-                return true;
-
             var cell = row.Cells[Column];
             object value = cell.Value;
-            bool empty = value == null || value is DBNull || value as string == string.Empty;
+            bool empty = Values.IsEmpty(value) || value as string == string.Empty;
             var op = ComparisionOperator;
             bool not = op == FilterComparisionOperator.NotEquals || op == FilterComparisionOperator.DoesNotStartWith
                        || op == FilterComparisionOperator.DoesNotEndWith || op == FilterComparisionOperator.DoesNotContain;
@@ -57,8 +54,8 @@ namespace Infragistics.Win.UltraWinGrid
                     return not != (cell.Text.IndexOf(text, StringComparison.CurrentCultureIgnoreCase) >= 0);
                 case FilterComparisionOperator.Equals:
                 case FilterComparisionOperator.NotEquals:
-                    if (CompareValue == null || text.Length == 0 || empty)
-                        return not != (empty && (CompareValue == null || text.Length == 0));
+                    if (text.Length == 0 || empty)
+                        return not != (empty && text.Length == 0);
                     object compare;
                     return not != (Values.TryConvert(CompareValue, Column.DataType, out compare)
                                        ? Values.Compare(value, compare) == 0
@@ -173,7 +170,7 @@ namespace Infragistics.Win.UltraWinGrid
         internal UltraGridColumn PositionColumn { get; }
 
         /// <summary>Values are computed when read, so this only repaints.</summary>
-        public void Refresh() => Band.Grid?.Invalidate();
+        public void Refresh() => Band.Grid?.Repaint();
 
         internal object Compute(RowsCollection rows)
         {
@@ -218,7 +215,7 @@ namespace Infragistics.Win.UltraWinGrid
         {
             var settings = new SummarySettings(_Band, type, calculator, sourceColumn, positionColumn);
             _Items.Add(settings);
-            _Band.Grid?.Invalidate();
+            _Band.Grid?.Repaint();
             return settings;
         }
 

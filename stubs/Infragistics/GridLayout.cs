@@ -18,12 +18,11 @@ namespace Infragistics.Win.UltraWinGrid
             Grid = grid;
             Bands = new BandsCollection();
             Bands.Items.Add(new UltraGridBand(string.Empty, 0) { Layout = this });
-            BandsSerializer = new BandsSerializer(this);
         }
 
         public UltraGrid Grid { get; }
         public BandsCollection Bands { get; }
-        public BandsSerializer BandsSerializer { get; }
+        public BandsSerializer BandsSerializer { get; } = new BandsSerializer();
         public UltraGridOverride Override { get; } = new UltraGridOverride();
         public GroupByBox GroupByBox { get; } = new GroupByBox();
         public AppearanceBase Appearance { get; } = new AppearanceBase();
@@ -129,28 +128,21 @@ namespace Infragistics.Win.UltraWinGrid
     /// <summary>Bands laid out before binding; binding takes a band of the same key over.</summary>
     public class BandsSerializer
     {
-        private readonly UltraGridLayout _Layout;
         internal List<UltraGridBand> Items = new List<UltraGridBand>();
-        internal BandsSerializer(UltraGridLayout layout) { _Layout = layout; }
 
         public UltraGridBand this[string key] => BandsCollection.Find(Items, key) ?? throw new ArgumentException("No band " + key);
         public bool Exists(string key) => BandsCollection.Find(Items, key) != null;
 
-        public void Add(UltraGridBand band)
-        {
-            band.Layout = _Layout;
-            Items.Add(band);
-        }
+        public void Add(UltraGridBand band) => Items.Add(band);
     }
 
     /// <summary>A level of the data: columns, filters, sorting and summaries.</summary>
     public class UltraGridBand
     {
-        private UltraGridFilterRow _FilterRow;
-
         public UltraGridBand(string key, int parentIndex)
         {
             Key = key;
+            FilterRow = new UltraGridFilterRow(this);
             Columns = new ColumnsCollection(this);
             ColumnFilters = new ColumnFiltersCollection(this);
             SortedColumns = new SortedColumnsCollection(this);
@@ -174,7 +166,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         /// <summary>Top-level row collections of this band (band 0: the grid's rows; else one per parent row).</summary>
         internal List<RowsCollection> Lists { get; } = new List<RowsCollection>();
-        internal UltraGridFilterRow FilterRow => _FilterRow ?? (_FilterRow = new UltraGridFilterRow(this));
+        internal UltraGridFilterRow FilterRow { get; }
 
         internal AllowAddNew AllowAddNewResolved
             => Override.AllowAddNew != AllowAddNew.Default ? Override.AllowAddNew : Layout?.Override.AllowAddNew ?? AllowAddNew.Default;
@@ -190,7 +182,7 @@ namespace Infragistics.Win.UltraWinGrid
         {
             foreach (var rows in Lists)
                 rows.Arrange();
-            Grid?.Invalidate();
+            Grid?.Repaint();
         }
 
         /// <summary>Displayed columns in display order.</summary>
@@ -218,7 +210,7 @@ namespace Infragistics.Win.UltraWinGrid
             var column = new UltraGridColumn(_Band, key, caption);
             column.Header.VisiblePosition = _Items.Count;
             _Items.Add(column);
-            _Band.Grid?.Invalidate();
+            _Band.Grid?.Repaint();
             return column;
         }
 
@@ -272,13 +264,13 @@ namespace Infragistics.Win.UltraWinGrid
         public bool Hidden
         {
             get { return _Hidden; }
-            set { _Hidden = value; Band.Grid?.Invalidate(); }
+            set { _Hidden = value; Band.Grid?.Repaint(); }
         }
 
         public int Width
         {
             get { return _Width; }
-            set { _Width = value; Band.Grid?.Invalidate(); }
+            set { _Width = value; Band.Grid?.Repaint(); }
         }
 
         /// <summary>Setting None or Disabled takes the column out of the sort.</summary>

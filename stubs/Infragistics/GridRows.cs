@@ -85,27 +85,8 @@ namespace Infragistics.Win.UltraWinGrid
             return rows.ToArray();
         }
 
-        public void ExpandAll(bool recursive)
-        {
-            foreach (var row in _Rows)
-            {
-                if (recursive)
-                    row.ExpandAll();
-                else
-                    row.Expanded = true;
-            }
-        }
-
-        public void CollapseAll(bool recursive)
-        {
-            foreach (var row in _Rows)
-            {
-                if (recursive)
-                    row.CollapseAll();
-                else
-                    row.Expanded = false;
-            }
-        }
+        public void ExpandAll(bool recursive) => SetExpanded(true, recursive);
+        public void CollapseAll(bool recursive) => SetExpanded(false, recursive);
 
         /// <summary>FireInitializeRow raises InitializeRow again for every data row; ReloadData re-reads the list.</summary>
         public void Refresh(RefreshRow action)
@@ -116,7 +97,7 @@ namespace Infragistics.Win.UltraWinGrid
                     Home.Sync();
                 return;
             }
-            foreach (var row in Data.ToList())
+            foreach (var row in Data)
                 Band.Grid?.OnInitializeRow(row, true);
             Band.Grid?.Repaint();
         }
@@ -183,11 +164,12 @@ namespace Infragistics.Win.UltraWinGrid
             var item = bindingList != null && bindingList.AllowNew ? bindingList.AddNew() : null;
             if (item == null)
                 return null;
-            var row = Home.Data.FirstOrDefault(r => SameObject.Instance.Equals(Key(r.ListObject), Key(item)));
+            Func<UltraGridRow> find = () => Home.Data.FirstOrDefault(r => ReferenceEquals(Key(r.ListObject), Key(item)));
+            var row = find();
             if (row == null)
             {
                 Home.Sync();
-                row = Home.Data.FirstOrDefault(r => SameObject.Instance.Equals(Key(r.ListObject), Key(item)));
+                row = find();
             }
             if (row != null)
             {
@@ -196,6 +178,17 @@ namespace Infragistics.Win.UltraWinGrid
                     Band.Grid.ActiveRow = row;
             }
             return row;
+        }
+
+        internal void SetExpanded(bool expanded, bool recursive)
+        {
+            foreach (var row in _Rows)
+            {
+                if (recursive)
+                    row.SetAllExpanded(expanded);
+                else
+                    row.Expanded = expanded;
+            }
         }
 
         internal void Detach()
@@ -245,7 +238,7 @@ namespace Infragistics.Win.UltraWinGrid
                 Band.Grid?.DataBind();
             }
             else if (e.ListChangedType == ListChangedType.ItemChanged && e.NewIndex >= 0 && e.NewIndex < Data.Count
-                     && SameObject.Instance.Equals(Key(List[e.NewIndex]), Key(Data[e.NewIndex].ListObject)))
+                     && ReferenceEquals(Key(List[e.NewIndex]), Key(Data[e.NewIndex].ListObject)))
             {
                 Band.Grid?.OnInitializeRow(Data[e.NewIndex], true);
                 Band.Grid?.Repaint();
@@ -348,19 +341,8 @@ namespace Infragistics.Win.UltraWinGrid
         internal bool IsTemplate { get; set; }
         internal bool IsAdding { get; set; }
 
-        public void ExpandAll()
-        {
-            Expanded = true;
-            foreach (var rows in SubRows())
-                rows.ExpandAll(true);
-        }
-
-        public void CollapseAll()
-        {
-            Expanded = false;
-            foreach (var rows in SubRows())
-                rows.CollapseAll(true);
-        }
+        public void ExpandAll() => SetAllExpanded(true);
+        public void CollapseAll() => SetAllExpanded(false);
 
         /// <summary>Filters are evaluated when read, so this only repaints.</summary>
         public void RefreshFilters() => Band.Grid?.Repaint();
@@ -395,6 +377,13 @@ namespace Infragistics.Win.UltraWinGrid
                 cancelAddNew.CancelNew(ListIndex);
             else
                 (ListObject as IEditableObject)?.CancelEdit();
+        }
+
+        internal void SetAllExpanded(bool expanded)
+        {
+            Expanded = expanded;
+            foreach (var rows in SubRows())
+                rows.SetExpanded(expanded, true);
         }
 
         internal virtual void OnExpandedChanged()
@@ -574,7 +563,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         public bool IsFilterRowCell => Row.IsFilterRow;
         public bool IsInEditMode => Grid != null && Grid.EditCell == this;
-        public EmbeddableEditorBase EditorResolved => new EmbeddableEditorBase(() => IsInEditMode, () => IsInEditMode ? Grid.EditValue : Value);
+        public EmbeddableEditorBase EditorResolved => new EmbeddableEditorBase(IsInEditMode, IsInEditMode ? Grid.EditValue : Value);
         public bool Activated => Grid != null && Grid.ActiveCell == this;
 
         public bool Selected
@@ -662,74 +651,50 @@ namespace Infragistics.Win.UltraWinGrid
         internal Selected(UltraGrid grid)
         {
             Rows = new SelectedRowsCollection(grid);
-            Cells = new SelectedCellsCollection(grid);
+            Cells = new SelectedCollection<UltraGridCell>(grid);
         }
 
         public SelectedRowsCollection Rows { get; }
-        public SelectedCellsCollection Cells { get; }
+        public SelectedCollection<UltraGridCell> Cells { get; }
     }
 
-    public class SelectedRowsCollection
+    public class SelectedRowsCollection : SelectedCollection<UltraGridRow>
+    {
+        internal SelectedRowsCollection(UltraGrid grid) : base(grid)
+        {
+        }
+    }
+
+    /// <summary>Selected rows or cells; a change raises AfterSelectChange.</summary>
+    public class SelectedCollection<T>
     {
         private readonly UltraGrid _Grid;
-        internal SelectedRowsCollection(UltraGrid grid) { _Grid = grid; }
+        internal SelectedCollection(UltraGrid grid) { _Grid = grid; }
 
         public int Count => Items.Count;
-        public UltraGridRow this[int index] => Items[index];
-        internal List<UltraGridRow> Items { get; } = new List<UltraGridRow>();
-        public bool Contains(UltraGridRow row) => Items.Contains(row);
-        public void Add(UltraGridRow row) => Set(row, true);
+        public T this[int index] => Items[index];
+        internal List<T> Items { get; } = new List<T>();
+        public bool Contains(T item) => Items.Contains(item);
+        public void Add(T item) => Set(item, true);
 
         public void Clear()
         {
             if (Items.Count > 0)
             {
                 Items.Clear();
-                _Grid.OnSelectChange(typeof(UltraGridRow));
+                _Grid.OnSelectChange(typeof(T));
             }
         }
 
-        internal void Set(UltraGridRow row, bool selected)
+        internal void Set(T item, bool selected)
         {
-            if (selected != Items.Contains(row))
+            if (selected != Items.Contains(item))
             {
                 if (selected)
-                    Items.Add(row);
+                    Items.Add(item);
                 else
-                    Items.Remove(row);
-                _Grid.OnSelectChange(typeof(UltraGridRow));
-            }
-        }
-    }
-
-    public class SelectedCellsCollection
-    {
-        private readonly UltraGrid _Grid;
-        internal SelectedCellsCollection(UltraGrid grid) { _Grid = grid; }
-
-        internal List<UltraGridCell> Items { get; } = new List<UltraGridCell>();
-        public void Add(UltraGridCell cell) => Set(cell, true);
-
-        public void Clear()
-        {
-            if (Items.Count > 0)
-            {
-                Items.Clear();
-                _Grid.OnSelectChange(typeof(UltraGridCell));
-            }
-        }
-
-        internal bool Contains(UltraGridCell cell) => Items.Contains(cell);
-
-        internal void Set(UltraGridCell cell, bool selected)
-        {
-            if (selected != Items.Contains(cell))
-            {
-                if (selected)
-                    Items.Add(cell);
-                else
-                    Items.Remove(cell);
-                _Grid.OnSelectChange(typeof(UltraGridCell));
+                    Items.Remove(item);
+                _Grid.OnSelectChange(typeof(T));
             }
         }
     }

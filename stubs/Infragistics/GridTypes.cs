@@ -10,7 +10,7 @@ namespace Infragistics.Win.UltraWinGrid
 
     public enum AllowAddNew { Default, No, FixedAddRowOnTop }
 
-    public enum AllowColSizing { Default, Free, Synchronized }
+    public enum AllowColSizing { Free, Synchronized }
 
     public enum AutoFitStyle { None, ExtendLastColumn }
 
@@ -18,11 +18,11 @@ namespace Infragistics.Win.UltraWinGrid
 
     public enum CellDisplayStyle { Default, FormattedText }
 
-    public enum ColumnAutoSizeMode { Default, AllRowsInBand }
+    public enum ColumnAutoSizeMode { AllRowsInBand }
 
-    public enum ColumnStyle { Default, Double }
+    public enum ColumnStyle { Double }
 
-    public enum FilterClearButtonLocation { Default, RowSelector }
+    public enum FilterClearButtonLocation { RowSelector }
 
     public enum FilterComparisionOperator
     {
@@ -34,19 +34,19 @@ namespace Infragistics.Win.UltraWinGrid
 
     public enum FilterLogicalOperator { And, Or }
 
-    public enum FilterOperandStyle { Default, FilterCellValue }
+    public enum FilterOperandStyle { FilterCellValue }
 
-    public enum FilterOperatorDefaultValue { Default, Contains }
+    public enum FilterOperatorDefaultValue { Contains }
 
-    public enum FilterOperatorLocation { Default, WithOperand }
+    public enum FilterOperatorLocation { WithOperand }
 
-    public enum FilterUIType { Default, FilterRow }
+    public enum FilterUIType { FilterRow }
 
-    public enum FixedHeaderIndicator { Default, Button }
+    public enum FixedHeaderIndicator { Button }
 
     public enum GroupByRowInitialExpansionState { Default, Expanded }
 
-    public enum GroupBySummaryDisplayStyle { Default, SummaryCells }
+    public enum GroupBySummaryDisplayStyle { SummaryCells }
 
     public enum HeaderClickAction { Default, SortMulti }
 
@@ -56,15 +56,15 @@ namespace Infragistics.Win.UltraWinGrid
 
     public enum RefreshRow { FireInitializeRow, ReloadData }
 
-    public enum RowSizing { Default, AutoFixed }
+    public enum RowSizing { AutoFixed }
 
-    public enum ScrollBounds { Default, ScrollToFill }
+    public enum ScrollBounds { ScrollToFill }
 
-    public enum ScrollStyle { Default, Immediate }
+    public enum ScrollStyle { Immediate }
 
     public enum SelectType { Default, None, Extended }
 
-    public enum ShowExpansionIndicator { Default, Always, CheckOnExpand }
+    public enum ShowExpansionIndicator { Always, CheckOnExpand }
 
     public enum SortIndicator { None, Ascending, Descending, Disabled }
 
@@ -78,19 +78,19 @@ namespace Infragistics.Win.UltraWinGrid
 
     public enum SummaryType { Sum, Average, Minimum, Maximum, Custom }
 
-    public enum SupportDataErrorInfo { Default, RowsAndCells }
+    public enum SupportDataErrorInfo { RowsAndCells }
 
-    public enum TabNavigation { Default, NextControlOnLastCell }
+    public enum TabNavigation { NextControlOnLastCell }
 
     public enum UltraGridAction { EnterEditMode, ExitEditMode }
 
     public enum UpdateMode { Default, OnCellChange }
 
-    public enum UseScrollWindow { Default, None }
+    public enum UseScrollWindow { None }
 
     public enum ViewStyle { MultiBand, SingleBand }
 
-    public enum ViewStyleBand { Default, OutlookGroupBy }
+    public enum ViewStyleBand { OutlookGroupBy }
 
     public class AfterColPosChangedEventArgs : EventArgs
     {

@@ -85,22 +85,19 @@ namespace Infragistics.Win
         }
     }
 
-    /// <summary>The editor of a cell.</summary>
+    /// <summary>The editor state of a cell at the time it is read.</summary>
     public class EmbeddableEditorBase
     {
-        private readonly Func<bool> _InEdit;
-        private readonly Func<object> _Value;
-
-        internal EmbeddableEditorBase(Func<bool> inEdit, Func<object> value)
+        internal EmbeddableEditorBase(bool inEdit, object value)
         {
-            _InEdit = inEdit;
-            _Value = value;
+            IsInEditMode = inEdit;
+            Value = value;
         }
 
-        public bool IsInEditMode => _InEdit();
+        public bool IsInEditMode { get; }
 
         /// <summary>The uncommitted editor value while editing, else the cell value.</summary>
-        public object Value => _Value();
+        public object Value { get; }
     }
 
     /// <summary>Filter that may change the element tree before it is painted.</summary>

@@ -16,7 +16,7 @@ namespace Basis.Windows.Forms.Tests
 {
     public class DataGridViewTests
     {
-        private static DataGridView Show(out System.Windows.Forms.Form form, Action<DataGridView> setup = null)
+        internal static DataGridView Show(out System.Windows.Forms.Form form, Action<DataGridView> setup = null)
         {
             var grid = new DataGridView { Dock = DockStyle.Fill };
             setup?.Invoke(grid);
@@ -39,7 +39,7 @@ namespace Basis.Windows.Forms.Tests
         }
 
         /// <summary>Runs action while a timer answers every modal dialog (the first with its first button, later ones with the last); returns their captions.</summary>
-        private static List<string> Answering(Action action, Action<System.Windows.Forms.Form> answer = null)
+        internal static List<string> Answering(Action action, Action<System.Windows.Forms.Form> answer = null)
         {
             var seen = new List<string>();
             using (var timer = new Timer { Interval = 50 })
@@ -121,7 +121,7 @@ namespace Basis.Windows.Forms.Tests
                 Assert.Equal("Bezeichnung", band.Columns["Name"].Header.Caption);
                 Assert.Equal(150, band.Columns["Name"].Width);
                 Assert.True(band.Columns["idOrder"].Hidden);
-                Assert.Equal(1, band.Summaries.Count());
+                Assert.Single(band.Summaries);
                 Assert.Equal("4 von 4 Datensätze(n)", grid.DataText);
                 Assert.Equal("<Aktuell>", grid.LayoutHolder.ViewHandler.Views.Current.Name);
                 Assert.Equal(new[] { false, false, true, true }, grid.Rows.Select(r => r.GridRow.Appearance.BackColor == Color.Red));

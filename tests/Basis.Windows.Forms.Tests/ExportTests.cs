@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using Basis.Windows.Forms.Browser;
 using Basis.Windows.Forms.Export;
 using Basis.Windows.Forms.Resources;
 using Basis.Windows.Forms.XmlBrowser;
@@ -197,9 +198,7 @@ namespace Basis.Windows.Forms.Tests
             }
 
             public T Get<T>(string field)
-            {
-                return (T)typeof(ExportDialog).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
-            }
+                => (T)typeof(ExportDialog).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
         }
 
         [Fact]
@@ -228,12 +227,20 @@ namespace Basis.Windows.Forms.Tests
         [Fact]
         public void GridAndViewerPrint()
         {
-            UltraGrid grid = Grid(200);
-            var document = (PrintDocument)typeof(UltraGrid).GetMethod("CreatePrintDocument", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, null);
-            var preview = new PreviewPrintController();
-            document.PrintController = preview;
-            document.Print();
-            Assert.True(preview.GetPreviewPageInfo().Length > 3);
+            var grid = DataGridViewTests.Show(out var form);
+            using (form)
+            {
+                grid.DataSource = Grid(200).DataSource;
+                var preview = new PreviewPrintController();
+                DataGridViewTests.Answering(() => grid.DefaultCommands.Find(DataGridCommandKeys.CMD_EXPORTPRINTPREVIEW).Execute(), dialog =>
+                {
+                    PrintDocument document = ((PrintPreviewDialog)dialog).Document;
+                    document.PrintController = preview;
+                    document.Print();
+                    dialog.Close();
+                });
+                Assert.True(preview.GetPreviewPageInfo().Length > 3);
+            }
 
             var viewer = new XmlViewer();
             using (XmlXamlTests.Show(viewer))

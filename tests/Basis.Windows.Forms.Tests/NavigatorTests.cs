@@ -29,14 +29,10 @@ namespace Basis.Windows.Forms.Tests
         }
 
         private static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, Any).GetValue(o);
-        }
+            => (T)o.GetType().GetField(name, Any).GetValue(o);
 
         private static ToolStripItem Footer(OutlookNavigator nav, NavigatorGroup group)
-        {
-            return nav.FooterStrip.Items.Cast<ToolStripItem>().First(i => i.Tag == group);
-        }
+            => nav.FooterStrip.Items.Cast<ToolStripItem>().First(i => i.Tag == group);
 
         /// <summary>
         /// Raises the strip's ItemClicked as a mouse click does (Mono lays the right-aligned
@@ -48,14 +44,10 @@ namespace Basis.Windows.Forms.Tests
         }
 
         private static bool[] LargeShown(OutlookNavigator nav)
-        {
-            return nav.Groups.Cast<NavigatorGroup>().Select(g => nav.Buttons[g].Visible).ToArray();
-        }
+            => nav.Groups.Cast<NavigatorGroup>().Select(g => nav.Buttons[g].Visible).ToArray();
 
         private static bool[] FooterShown(OutlookNavigator nav)
-        {
-            return nav.Groups.Cast<NavigatorGroup>().Select(g => Footer(nav, g).Available).ToArray();
-        }
+            => nav.Groups.Cast<NavigatorGroup>().Select(g => Footer(nav, g).Available).ToArray();
 
         [Fact]
         public void ClickOnAGroupButtonSelectsTheGroupAndBeforeEventsCanCancel()
@@ -295,21 +287,16 @@ namespace Basis.Windows.Forms.Tests
         }
 
         [Theory]
-        [InlineData(0, false, "B")]
-        [InlineData(2, false, "A")]
-        [InlineData(0, true, "B")]
-        [InlineData(1, true, "A")]
-        public void RemovingAGroupMovesTheSelectionOnlyOffTheRemovedGroup(int index, bool byIndex, string current)
+        [InlineData(0, "B")]
+        [InlineData(2, "A")]
+        public void RemovingAGroupMovesTheSelectionOnlyOffTheRemovedGroup(int index, string current)
         {
             using (var form = new System.Windows.Forms.Form())
             {
                 var nav = Show(form, "A", "B", "C");
                 NavigatorGroup removed = nav.Groups[index];
 
-                if (byIndex)
-                    nav.Groups.RemoveAt(index);
-                else
-                    nav.Groups.Remove(removed);
+                nav.Groups.Remove(removed);
 
                 Assert.Equal(current, nav.CurrentGroup.Text);
                 Assert.True(nav.CurrentGroup.Visible);

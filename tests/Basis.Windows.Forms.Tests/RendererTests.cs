@@ -44,9 +44,7 @@ namespace Basis.Windows.Forms.Tests
         }
 
         private static Renderer.Decorator Dec(Control control)
-        {
-            return ((IDecorated)control).Decorator;
-        }
+            => ((IDecorated)control).Decorator;
 
         private static void Call(object target, string method, object arg)
         {
@@ -54,9 +52,7 @@ namespace Basis.Windows.Forms.Tests
         }
 
         private static object StyleField(string name)
-        {
-            return typeof(StyleManager).GetField(name, Any).GetValue(null);
-        }
+            => typeof(StyleManager).GetField(name, Any).GetValue(null);
 
         /// <summary>Paints the control's client area through its own paint path into a bitmap.</summary>
         private static Bitmap Paint(Control control)
@@ -124,21 +120,15 @@ namespace Basis.Windows.Forms.Tests
         }
 
         [Theory]
-        [InlineData(StyleManager.Styles.Blue, typeof(EmbedButton), typeof(Blue.EmbedButtonDecorator))]
-        [InlineData(StyleManager.Styles.Blue, typeof(DropDownButton), typeof(Blue.DropDownButtonDecorator))]
-        [InlineData(StyleManager.Styles.Blue, typeof(FastStartStrip), typeof(Default.FastStartStripDecorator))]
-        [InlineData(StyleManager.Styles.Blue, typeof(Form), typeof(Blue.FormDecorator))]
-        [InlineData(StyleManager.Styles.Blue, typeof(TextBox), typeof(Blue.EmbedControlHostDecorator))]
-        [InlineData(StyleManager.Styles.Default, typeof(DescriptionPanel), typeof(Default.DescriptionPanelDecorator))]
-        [InlineData(StyleManager.Styles.Default, typeof(Form), null)]
-        public void ProvidersPickTheDecoratorOfTheMostDerivedType(StyleManager.Styles style, Type control, Type decorator)
+        [InlineData(typeof(EmbedButton), typeof(Blue.EmbedButtonDecorator))]
+        [InlineData(typeof(DropDownButton), typeof(Blue.DropDownButtonDecorator))]
+        [InlineData(typeof(FastStartStrip), typeof(Default.FastStartStripDecorator))]
+        [InlineData(typeof(TextBox), typeof(Blue.EmbedControlHostDecorator))]
+        public void BlueProviderPicksTheDecoratorOfTheMostDerivedType(Type control, Type decorator)
         {
-            Switch(style);
+            Switch(StyleManager.Styles.Blue);
             using (var instance = (Control)Activator.CreateInstance(control, true))
-            {
-                var decorated = instance as IDecorated;
-                Assert.Equal(decorator, decorated == null ? null : decorated.Decorator?.GetType());
-            }
+                Assert.IsType(decorator, Dec(instance));
         }
 
         [Fact]

@@ -1,13 +1,11 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Basis.Windows.Forms.Browser;
 using SqlServerStandIn;
 using Xunit;
-using DataGridView = Basis.Windows.Forms.Browser.DataGridView;
 using SWF = System.Windows.Forms;
 
 namespace Basis.Windows.Forms.Tests
@@ -37,16 +35,6 @@ namespace Basis.Windows.Forms.Tests
             Execute("INSERT INTO Orders (Id, Name, Amount, Due) VALUES (1, 'Apfel', 2.50, '2024-01-02'), (2, 'Birne', 3.75, '2024-02-03')");
         }
 
-        private static DataGridView Show(out SWF.Form form, Action<DataGridView> setup = null)
-        {
-            var grid = new DataGridView { Dock = DockStyle.Fill };
-            setup?.Invoke(grid);
-            form = new SWF.Form { Size = new Size(700, 400) };
-            form.Controls.Add(grid);
-            form.Show();
-            return grid;
-        }
-
         private ViewObject[] Stored(int employeeId)
         {
             var handler = new ViewHandlerSql(employeeId, "Orders", ConnectionString);
@@ -68,7 +56,7 @@ namespace Basis.Windows.Forms.Tests
             Assert.Equal("Orders", table.TableName);
             Assert.Equal(new object[] { 2, "Birne", 3.75m, new DateTime(2024, 2, 3) }, table.Rows[1].ItemArray);
 
-            var grid = Show(out var form);
+            var grid = DataGridViewTests.Show(out var form);
             using (form)
             {
                 grid.DataSource = new DataGridSourceSql(ConnectionString, Query, "Orders");
@@ -119,22 +107,16 @@ namespace Basis.Windows.Forms.Tests
         public void SaveView_FromTheGridStoresTheEmployeesView()
         {
             CreateOrders();
-            var grid = Show(out var form, g => g.InitializeLayout += (s, e) => e.ViewHandler = new ViewHandlerSql(5, "Orders", ConnectionString));
+            var grid = DataGridViewTests.Show(out var form, g => g.InitializeLayout += (s, e) => e.ViewHandler = new ViewHandlerSql(5, "Orders", ConnectionString));
             using (form)
-            using (var timer = new Timer { Interval = 50 })
             {
                 grid.DataSource = new DataGridSourceSql(ConnectionString, Query, "Orders");
                 grid.UltraGrid.DisplayLayout.Bands[0].Columns["Name"].Width = 222;
-                timer.Tick += (s, e) =>
+                DataGridViewTests.Answering(() => grid.DefaultCommands.Find(DataGridCommandKeys.CMD_SAVECONFIG).Execute(), dialog =>
                 {
-                    var dialog = Application.OpenForms.Cast<SWF.Form>().FirstOrDefault(f => f.Modal);
-                    if (dialog == null) return;
-                    timer.Stop();
                     dialog.Controls.OfType<SWF.TextBox>().Single().Text = "Meine";
                     dialog.Controls.OfType<ToolStrip>().Single().Items[0].PerformClick();
-                };
-                timer.Start();
-                grid.DefaultCommands.Find(DataGridCommandKeys.CMD_SAVECONFIG).Execute();
+                });
             }
 
             var read = Stored(5).Single();

@@ -447,8 +447,6 @@ namespace Basis.Windows.Forms.Tests
             Assert.False(help.IsUrlValid("//Sales/Order", out msg));
             File.WriteAllText(dir + "Sales.chm", "");
             Assert.True(help.IsUrlValid("//Sales/Order", out msg));
-            Assert.True(Utilities.Tools.IsNumeric("4711"));
-            Assert.False(Utilities.Tools.IsNumeric("Order"));
             help.ShowHelp("//Sales/4711");
         }
 

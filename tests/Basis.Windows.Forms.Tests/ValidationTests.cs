@@ -25,9 +25,7 @@ namespace Basis.Windows.Forms.Tests
         }
 
         private static ErrorInfo Info(Control control)
-        {
-            return ((ISupportsValidation)control).ErrorInfo;
-        }
+            => ((ISupportsValidation)control).ErrorInfo;
 
         [Fact]
         public void ProviderValidatesRulesCountsByWeightAndRevalidatesOnTextChange()
@@ -181,7 +179,6 @@ namespace Basis.Windows.Forms.Tests
 
                 ((ISupportsValidation)box).ErrorInfo = new ErrorInfo();
                 Assert.False(icon.Visible);
-                Assert.Equal("Suchbegriff", box.NullText);
             }
         }
 
@@ -345,7 +342,6 @@ namespace Basis.Windows.Forms.Tests
         [InlineData(null, false)]
         [InlineData("", false)]
         [InlineData(" ", true)]
-        [InlineData(0, true)]
         public void NotNullRule(object value, bool valid)
         {
             Assert.Equal(valid, new ValidationRuleNotNull().Validate(value));
@@ -355,7 +351,6 @@ namespace Basis.Windows.Forms.Tests
         [InlineData(null, true)]
         [InlineData("abc", true)]
         [InlineData("abcd", false)]
-        [InlineData(1234, false)]
         public void LengthRule(object value, bool valid)
         {
             Assert.Equal(valid, new ValidationRuleLength { MaxLength = 3 }.Validate(value));

@@ -152,9 +152,7 @@ namespace Basis.Windows.Forms.Tests
         }
 
         private static IEnumerable<UIElement> Elements(UIElement element)
-        {
-            return new[] { element }.Concat(element.ChildElements.SelectMany(Elements));
-        }
+            => new[] { element }.Concat(element.ChildElements.SelectMany(Elements));
 
         [Fact]
         public void XamlGridLaysOutCellsAndReportsEdits()

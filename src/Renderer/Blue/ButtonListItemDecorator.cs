@@ -3,8 +3,7 @@ using System.Windows.Forms;
 namespace Basis.Windows.Forms.Renderer.Blue
 {
 	/// <summary>
-	/// Paints a ButtonListItem with the palette's button gradient for its state, then its image
-	/// and text.
+	/// Paints a ButtonListItem with the palette's button gradient for its state, then its text.
 	/// </summary>
 	internal class ButtonListItemDecorator : Decorator
 	{
