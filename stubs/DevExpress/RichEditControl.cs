@@ -22,7 +22,7 @@ namespace DevExpress.XtraRichEdit
             int next = 0;
             using (var document = new PrintDocument())
             using (var font = new Font(FontFamily.GenericSansSerif, 9f))
-            using (var format = new StringFormat())
+            using (var format = new StringFormat(StringFormatFlags.NoClip))
             {
                 foreach (PaperSize size in document.PrinterSettings.PaperSizes)
                 {

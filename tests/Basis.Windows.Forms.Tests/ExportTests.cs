@@ -224,6 +224,17 @@ namespace Basis.Windows.Forms.Tests
             }
         }
 
+        /// <summary>
+        /// The PostScript that reached the CUPS queue while print ran (CUPS keeps the jobs' files in its spool);
+        /// a page's text is in it only where a font was embedded.
+        /// </summary>
+        private static string Spooled(Action print)
+        {
+            string[] before = Directory.GetFiles("/var/spool/cups", "d*");
+            print();
+            return string.Concat(Directory.GetFiles("/var/spool/cups", "d*").Except(before).Select(System.IO.File.ReadAllText));
+        }
+
         [Fact]
         public void GridAndViewerPrint()
         {
@@ -240,6 +251,9 @@ namespace Basis.Windows.Forms.Tests
                     dialog.Close();
                 });
                 Assert.True(preview.GetPreviewPageInfo().Length > 3);
+
+                string printed = Spooled(() => DataGridViewTests.Answering(() => grid.DefaultCommands.Find(DataGridCommandKeys.CMD_EXPORTPRINTER).Execute()));
+                Assert.Contains("%%BeginResource: font", printed);
             }
 
             var viewer = new XmlViewer();
@@ -249,7 +263,7 @@ namespace Basis.Windows.Forms.Tests
                 XmlXamlTests.Wait(() => viewer.DocumentText.Contains("Zwei"));
                 string path = viewer.DefaultPath, file = string.Empty;
 
-                viewer.Export(XmlViewer.ExportTypes.Print, ref file);
+                Assert.Contains("%%BeginResource: font", Spooled(() => viewer.Export(XmlViewer.ExportTypes.Print, ref file)));
 
                 Assert.Equal(Strings.ExportSuccess, ((IExport)viewer).ResultMessage);
                 Assert.Equal(path, viewer.DefaultPath);
