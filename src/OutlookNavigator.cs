@@ -841,6 +841,7 @@ namespace Basis.Windows.Forms {
                                 _ButtonContainer.Controls.Add(_Buttons[item]);
                             }
                             _Groups.EndUpdate();
+                            ReOrganizeLayout(_DisplayedButtons);
                         }
                         break;
                 }

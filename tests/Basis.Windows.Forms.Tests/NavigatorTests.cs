@@ -197,8 +197,9 @@ namespace Basis.Windows.Forms.Tests
         {
             using (var form = new System.Windows.Forms.Form())
             {
-                var nav = Show(form, "A", "B", "C");
-                NavigatorGroup a = nav.Groups[0], b = nav.Groups[1], c = nav.Groups[2];
+                var nav = Show(form, "A", "B", "C", "D");
+                nav.DisplayedButtons = 3;
+                NavigatorGroup a = nav.Groups[0], b = nav.Groups[1], c = nav.Groups[2], d = nav.Groups[3];
                 var timer = new Timer { Interval = 50 };
                 timer.Tick += delegate
                 {
@@ -208,7 +209,8 @@ namespace Basis.Windows.Forms.Tests
                     timer.Stop();
                     var list = dialog.Controls.OfType<CheckedListBox>().Single();
                     list.SetItemChecked(0, false);
-                    list.SelectedIndex = 2;
+                    list.SelectedIndex = 3;
+                    dialog.Controls.OfType<Button>().First().PerformClick();
                     dialog.Controls.OfType<Button>().First().PerformClick();
                     ((Button)dialog.AcceptButton).PerformClick();
                 };
@@ -219,7 +221,9 @@ namespace Basis.Windows.Forms.Tests
                 timer.Dispose();
 
                 Assert.True(a.Hidden);
-                Assert.Equal(new[] { a, c, b }, nav.Groups.Cast<NavigatorGroup>());
+                Assert.Equal(new[] { a, d, b, c }, nav.Groups.Cast<NavigatorGroup>());
+                // Hiding A leaves two large buttons, at once in the new order.
+                Assert.Equal(new[] { false, true, true, false }, LargeShown(nav));
                 Assert.NotSame(a, nav.CurrentGroup);
                 Assert.False(a.Visible);
             }
