@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using Basis.Windows.Forms.Renderer;
+using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 
 namespace Basis.Windows.Forms.XamlBrowser
@@ -74,6 +75,11 @@ namespace Basis.Windows.Forms.XamlBrowser
 
             foreach (UltraGridRow row in Rows)
             {
+                // A row with a pixel height gets it; an Auto row keeps the grid's default.
+                if (!_Layout.Rows[row.Index].Height.Auto)
+                {
+                    row.Height = _Layout.Rows[row.Index].Height.Value;
+                }
                 foreach (UltraGridCell cell in row.Cells)
                 {
                     XamlUIElement element = _Layout.Rows[row.Index].Cells[cell.Column.Index];
@@ -107,7 +113,8 @@ namespace Basis.Windows.Forms.XamlBrowser
         }
 
         /// <summary>
-        /// Pixel columns keep their width; star columns share the rest of the client width by weight.
+        /// Pixel columns keep their width; star columns share the rest of the visible width by weight,
+        /// so that the columns end at the edge of the rows' area.
         /// </summary>
         private void SetColumnWidths()
         {
@@ -115,12 +122,24 @@ namespace Basis.Windows.Forms.XamlBrowser
             {
                 return;
             }
-            int pixels = _Layout.Columns.Where(c => c.UnitType == GridUnitType.Pixel).Sum(c => c.Width);
+            // The cells start after the row selectors: the first row's first cell tells by how much.
+            UIElement area = DisplayLayout.UIElement.ChildElements.OfType<RowColRegionIntersectionUIElement>().First();
+            UIElement row = area.ChildElements.FirstOrDefault(e => e.GetContext() is UltraGridRow && e.ChildElements.Count > 0);
+            int width = area.Rect.Width - (row == null ? 0 : row.ChildElements[0].Rect.X - row.Rect.X);
+            int rest = Math.Max(0, width - _Layout.Columns.Where(c => c.UnitType == GridUnitType.Pixel).Sum(c => c.Width));
             int stars = _Layout.Columns.Where(c => c.UnitType == GridUnitType.Star).Sum(c => c.Width);
+            int weight = 0, shared = 0;
             foreach (XamlLayoutColumn column in _Layout.Columns)
             {
-                DisplayLayout.Bands[0].Columns[column.Index].Width = column.UnitType == GridUnitType.Pixel
-                    ? column.Width : Math.Max(0, ClientSize.Width - pixels) * column.Width / Math.Max(1, stars);
+                if (column.UnitType == GridUnitType.Pixel)
+                {
+                    DisplayLayout.Bands[0].Columns[column.Index].Width = column.Width;
+                    continue;
+                }
+                // Each star column ends where its share of the weights ends, so the rounding leaves no gap.
+                weight += column.Width;
+                DisplayLayout.Bands[0].Columns[column.Index].Width = rest * weight / stars - shared;
+                shared = rest * weight / stars;
             }
         }
 

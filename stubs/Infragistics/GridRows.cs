@@ -264,6 +264,7 @@ namespace Infragistics.Win.UltraWinGrid
         private AppearanceBase _Appearance;
         private ChildBandsCollection _ChildBands;
         private bool _Hidden;
+        private int _Height;
         private protected bool _Expanded;
 
         internal UltraGridRow(RowsCollection owner, object item)
@@ -312,6 +313,13 @@ namespace Infragistics.Win.UltraWinGrid
         {
             get { return _Hidden; }
             set { _Hidden = value; Band.Grid?.Repaint(); }
+        }
+
+        /// <summary>Height in pixels; until one is set, the grid's row height.</summary>
+        public int Height
+        {
+            get { return _Height > 0 ? _Height : Band.Grid?.RowHeight ?? 0; }
+            set { _Height = value; Band.Grid?.Repaint(); }
         }
 
         public bool Selected

@@ -116,7 +116,7 @@ namespace Basis.Windows.Forms.Tests
             "<Window xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml'><Window.Resources><ResourceDictionary><ResourceDictionary.MergedDictionaries>" +
             "<ResourceDictionary Source='styles.xaml'/></ResourceDictionary.MergedDictionaries></ResourceDictionary></Window.Resources><Grid>" +
             "<Grid.ColumnDefinitions><ColumnDefinition Width='100'/><ColumnDefinition Width='2*'/><ColumnDefinition Width='*'/></Grid.ColumnDefinitions>" +
-            "<Grid.RowDefinitions><RowDefinition Height='Auto'/><RowDefinition Height='20'/></Grid.RowDefinitions>{0}</Grid></Window>";
+            "<Grid.RowDefinitions><RowDefinition Height='Auto'/><RowDefinition Height='40'/></Grid.RowDefinitions>{0}</Grid></Window>";
 
         private const string Cells =
             "<TextBlock Grid.ColumnSpan='2' Style='{StaticResource Header}'>Kopf</TextBlock><TextBlock Grid.Column='2' Name='Total' Tag='sum'/>" +
@@ -169,8 +169,11 @@ namespace Basis.Windows.Forms.Tests
                 Assert.Equal(new[] { "Kopf", "", "12,50", "Betrag", "3", "vorgabe" }, grid.Rows.SelectMany(r => r.Cells.Select(c => c.Text)).ToArray());
                 var columns = grid.DisplayLayout.Bands[0].Columns;
                 Assert.Equal(100, columns[0].Width);
-                Assert.Equal(2 * columns[2].Width, columns[1].Width);
-                Assert.InRange(columns[1].Width + columns[2].Width, grid.ClientSize.Width - 102, grid.ClientSize.Width - 100);
+                Assert.InRange(columns[1].Width - 2 * columns[2].Width, -2, 2);
+                // The columns end at the visible edge; the row with a pixel height has it.
+                UIElement note = Elements(grid.DisplayLayout.UIElement).First(e => e is CellUIElement && e.GetContext(typeof(UltraGridCell)) == grid.Rows[1].Cells[2]);
+                Assert.Equal(grid.ClientSize.Width, note.Rect.Right);
+                Assert.Equal(40, note.Rect.Height);
                 Assert.Equal(DefaultableBoolean.True, grid.Rows[0].Cells[0].Appearance.FontData.Bold);
                 Assert.Equal(HAlign.Right, grid.Rows[0].Cells[0].Appearance.TextHAlign);
                 Assert.Equal(Infragistics.Win.UltraWinGrid.ColumnStyle.Double, grid.Rows[1].Cells[1].Style);
