@@ -232,6 +232,9 @@ namespace Basis.Windows.Forms.Tests
         {
             string[] before = Directory.GetFiles("/var/spool/cups", "d*");
             print();
+            // After a print dialog, Mono keeps its print status dialog, hidden, among the open forms.
+            foreach (var left in Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => !f.Visible).ToList())
+                left.Dispose();
             return string.Concat(Directory.GetFiles("/var/spool/cups", "d*").Except(before).Select(System.IO.File.ReadAllText));
         }
 
