@@ -135,7 +135,8 @@ namespace Basis.Windows.Forms.Browser {
 
     private void ShowConfiguration() {
       using (var dialog = new ConfigurationDialog()) {
-        // Works on a copy so cancelling the dialog leaves the current view untouched.
+        // Works on a copy so cancelling the dialog leaves the current view, and the stored one,
+        // untouched.
         var view = _Grid.LayoutHolder.ViewHandler.Views.Current.Copy();
         _Grid.UpdateView(view);
 
@@ -169,21 +170,19 @@ namespace Basis.Windows.Forms.Browser {
 
         if (dialog.ShowDialog(_Grid.FindForm()) != DialogResult.OK) return;
 
-        var view = dialog.View;
-        // Compute isNew before the name is assigned, while the collection still reflects the old
-        // set.
-        var isNew = !dialog.ViewHandler.Views.Contains(dialog.ViewName);
+        // Saving under the name of an existing view updates that view in place, under its Identity.
+        var existing = dialog.ViewHandler.Views.Find(dialog.ViewName);
+        var view = existing ?? dialog.View;
         view.Name = dialog.ViewName;
         view.PersistFilters = dialog.PersistViewFilters;
 
         view.EmployeeId = dialog.ViewType == ViewTypes.Employee ? dialog.ViewHandler.EmployeeId : new int?();
         _Grid.UpdateView(view);
 
-        // An existing view is only updated in place; only a new view that persists successfully is
-        // added and gets a menu entry.
-        if (!isNew || !dialog.ViewHandler.Persist(dialog.View)) return;
+        // Only a new view that persists successfully is added and gets a menu entry.
+        if (!dialog.ViewHandler.Persist(view) || existing != null) return;
 
-        dialog.ViewHandler.Views.Add(dialog.View);
+        dialog.ViewHandler.Views.Add(view);
         RefreshViewCommands(dialog.ViewHandler.Views);
       }
     }

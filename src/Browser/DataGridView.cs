@@ -1326,8 +1326,8 @@ namespace Basis.Windows.Forms.Browser
 
         /// <summary>
         /// Copies the grid's current column styles, sort order and filters back into the view.
-        /// Columns that the view does not know yet are added. Only views other than
-        /// "&lt;Aktuell&gt;" are persisted through the view handler.
+        /// Columns that the view does not know yet are added. Nothing is persisted here: saving a
+        /// view persists it.
         /// </summary>
         internal void UpdateView(ViewObject view)
         {
@@ -1419,11 +1419,6 @@ namespace Basis.Windows.Forms.Browser
                         band.Columns[column.Key].SortOrder = System.Windows.Forms.SortOrder.None;
                     }
                 }
-            }
-
-            if (view.Name != "<Aktuell>")
-            {
-                LayoutHolder.ViewHandler.Persist(view);
             }
         }
 

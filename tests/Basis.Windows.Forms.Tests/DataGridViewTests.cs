@@ -234,13 +234,16 @@ namespace Basis.Windows.Forms.Tests
             using (form)
             {
                 grid.DataSource = GridModelTests.Table();
-                grid.UltraGrid.DisplayLayout.Bands[0].Columns["Name"].Width = 222;
-
-                var dialogs = Answering(() => grid.DefaultCommands.Find(DataGridCommandKeys.CMD_SAVECONFIG).Execute(), dialog =>
+                Func<List<string>> save = () => Answering(() => grid.DefaultCommands.Find(DataGridCommandKeys.CMD_SAVECONFIG).Execute(), dialog =>
                 {
                     dialog.Controls.OfType<System.Windows.Forms.TextBox>().Single().Text = "Meine";
                     dialog.Controls.OfType<ToolStrip>().Single().Items[0].PerformClick();
                 });
+                grid.UltraGrid.DisplayLayout.Bands[0].Columns["Name"].Width = 111;
+                var dialogs = save();
+                // Saving again under the same name overwrites the view.
+                grid.UltraGrid.DisplayLayout.Bands[0].Columns["Name"].Width = 222;
+                save();
                 grid.UltraGrid.DisplayLayout.Bands[0].Columns["Name"].Width = 50;
                 var entry = ((CommandButton)grid.DefaultCommands.Find("View")).Commands.OfType<CommandButton>().Single(c => c.Text == "Meine");
                 entry.Execute();

@@ -4,8 +4,10 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
 using Basis.Windows.Forms.Browser;
+using Basis.Windows.Forms.Commands;
 using SqlServerStandIn;
 using Xunit;
+using DataGridView = Basis.Windows.Forms.Browser.DataGridView;
 using SWF = System.Windows.Forms;
 
 namespace Basis.Windows.Forms.Tests
@@ -103,25 +105,56 @@ namespace Basis.Windows.Forms.Tests
             Assert.Equal("Alle", Stored(5).Single().Name);
         }
 
-        [Fact]
-        public void SaveView_FromTheGridStoresTheEmployeesView()
+        private DataGridView ShowOrders(out SWF.Form form)
         {
             CreateOrders();
-            var grid = DataGridViewTests.Show(out var form, g => g.InitializeLayout += (s, e) => e.ViewHandler = new ViewHandlerSql(5, "Orders", ConnectionString));
+            var grid = DataGridViewTests.Show(out form, g => g.InitializeLayout += (s, e) => e.ViewHandler = new ViewHandlerSql(5, "Orders", ConnectionString));
+            grid.DataSource = new DataGridSourceSql(ConnectionString, Query, "Orders");
+            return grid;
+        }
+
+        private static void SaveView(DataGridView grid, string name)
+        {
+            DataGridViewTests.Answering(() => grid.DefaultCommands.Find(DataGridCommandKeys.CMD_SAVECONFIG).Execute(), dialog =>
+            {
+                dialog.Controls.OfType<SWF.TextBox>().Single().Text = name;
+                dialog.Controls.OfType<ToolStrip>().Single().Items[0].PerformClick();
+            });
+        }
+
+        [Fact]
+        public void SaveView_FromTheGridStoresTheEmployeesViewAndOverwritesItInPlace()
+        {
+            var grid = ShowOrders(out var form);
             using (form)
             {
-                grid.DataSource = new DataGridSourceSql(ConnectionString, Query, "Orders");
                 grid.UltraGrid.DisplayLayout.Bands[0].Columns["Name"].Width = 222;
-                DataGridViewTests.Answering(() => grid.DefaultCommands.Find(DataGridCommandKeys.CMD_SAVECONFIG).Execute(), dialog =>
-                {
-                    dialog.Controls.OfType<SWF.TextBox>().Single().Text = "Meine";
-                    dialog.Controls.OfType<ToolStrip>().Single().Items[0].PerformClick();
-                });
+                SaveView(grid, "Meine");
+                grid.UltraGrid.DisplayLayout.Bands[0].Columns["Name"].Width = 300;
+                SaveView(grid, "Meine");
             }
 
             var read = Stored(5).Single();
             Assert.Equal(new object[] { "Meine", 5 }, new object[] { read.Name, read.EmployeeId });
-            Assert.Equal(222, read.Bands[0].Columns["Name"].Width);
+            Assert.Equal(300, read.Bands[0].Columns["Name"].Width);
+        }
+
+        [Fact]
+        public void ConfigurationDialog_CancelLeavesTheStoredViewAsItWas()
+        {
+            var grid = ShowOrders(out var form);
+            using (form)
+            {
+                grid.UltraGrid.DisplayLayout.Bands[0].Columns["Amount"].Hidden = true;
+                SaveView(grid, "Alle Artikel");
+                ((CommandButton)grid.DefaultCommands.Find("View")).Commands.OfType<CommandButton>().Single(c => c.Text == "Alle Artikel").Execute();
+                grid.DefaultCommands.Find(DataGridCommandKeys.CMD_RESETCONFIG).Execute();
+
+                DataGridViewTests.Answering(() => grid.DefaultCommands.Find(DataGridCommandKeys.CMD_CONFIG).Execute(),
+                    dialog => ((ToolStrip)dialog.Controls.Find("toolStrip", true).Single()).Items["btnCancel"].PerformClick());
+            }
+
+            Assert.False(Stored(5).Single().Bands[0].Columns["Amount"].Visible);
         }
     }
 }
