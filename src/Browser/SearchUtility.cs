@@ -326,6 +326,11 @@ namespace Basis.Windows.Forms.Browser
 					_DataGrid.ActiveCell != null && 
 					_DataGrid.ActiveCell.Column.GridColumn.IsReadOnly)
 				{
+					// Once the search box has been cleared, typing starts a new needle.
+					if (string.IsNullOrEmpty(_DataGrid.SearchBox.Text))
+					{
+						Needle = null;
+					}
 					// Keys A-Z and D0-D9 share their codes with uppercase letters and digits, so
 					// the key code converts straight to the character.
 					Needle += char.ConvertFromUtf32((int) e.KeyCode);

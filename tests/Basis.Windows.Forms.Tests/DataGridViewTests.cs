@@ -330,6 +330,30 @@ namespace Basis.Windows.Forms.Tests
         }
 
         [Fact]
+        public void TypeAhead_AfterAClearedSearchStartsANewNeedle()
+        {
+            var grid = Show(out var form);
+            using (form)
+            {
+                var table = GridModelTests.Table();
+                table.Columns["Name"].ReadOnly = true;
+                grid.DataSource = table;
+                grid.SearchBox.Text = "Birne";
+                var dialogs = Answering(() => Raise(grid.SearchBox, "OnKeyDown", new KeyEventArgs(Keys.Return)));
+                grid.SearchBox.Text = string.Empty;
+
+                grid.UltraGrid.ActiveCell = grid.UltraGrid.Rows[0].Cells["Name"];
+                Raise(grid, "OnKeyDown", new KeyEventArgs(Keys.B));
+                Raise(grid, "OnKeyDown", new KeyEventArgs(Keys.A));
+                Assert.Equal("Name:BA", grid.SearchBox.Text);
+
+                dialogs.AddRange(Answering(() => Raise(grid, "OnKeyDown", new KeyEventArgs(Keys.Down))));
+                Assert.Empty(dialogs);
+                Assert.Equal(2, grid.ActiveRow.Index);
+            }
+        }
+
+        [Fact]
         public void Search_AsksOnceToWrapAroundThenReportsNotFound()
         {
             var grid = Show(out var form);
