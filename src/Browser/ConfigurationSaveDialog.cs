@@ -14,12 +14,12 @@ namespace Basis.Windows.Forms.Browser
         private readonly ViewNameValidationRule _Rule = new ViewNameValidationRule();
         private readonly SWF.ListBox lstViews = new SWF.ListBox { Dock = SWF.DockStyle.Fill, DisplayMember = "Name" };
         private readonly SWF.TextBox txtName = new SWF.TextBox { Dock = SWF.DockStyle.Top };
-        private readonly SWF.Label lblMessage = new SWF.Label { Dock = SWF.DockStyle.Top, AutoSize = true };
-        private readonly SWF.CheckBox chkPublic = new SWF.CheckBox { Dock = SWF.DockStyle.Top, Text = "Öffentliche Ansicht" };
-        private readonly SWF.CheckBox chkFilters = new SWF.CheckBox { Dock = SWF.DockStyle.Top, Text = "Filter speichern" };
+        private readonly SWF.Label lblMessage = new SWF.Label { Dock = SWF.DockStyle.Top };
+        private readonly SWF.CheckBox chkPublic = new SWF.CheckBox { Dock = SWF.DockStyle.Top, Text = Resources.Strings.DGV_PublicView };
+        private readonly SWF.CheckBox chkFilters = new SWF.CheckBox { Dock = SWF.DockStyle.Top, Text = Resources.Strings.DGV_SaveFilters };
         private readonly SWF.ToolStripButton btnSave = new SWF.ToolStripButton(Resources.Strings.SaveAndClose);
-        private readonly SWF.ToolStripButton btnLoad = new SWF.ToolStripButton("Laden");
-        private readonly SWF.ToolStripButton btnDelete = new SWF.ToolStripButton("Löschen");
+        private readonly SWF.ToolStripButton btnLoad = new SWF.ToolStripButton(Resources.Strings.DGV_LoadView);
+        private readonly SWF.ToolStripButton btnDelete = new SWF.ToolStripButton(Resources.Strings.DGV_DeleteView);
         private readonly SWF.ToolStripButton btnCancel = new SWF.ToolStripButton(Resources.Strings.Cancel);
         private ViewHandlerBase _ViewHandler;
         private ViewObject _View;
@@ -30,10 +30,11 @@ namespace Basis.Windows.Forms.Browser
             FormBorderStyle = SWF.FormBorderStyle.FixedDialog;
             MaximizeBox = MinimizeBox = ShowInTaskbar = false;
             StartPosition = SWF.FormStartPosition.CenterParent;
-            ClientSize = new System.Drawing.Size(320, 300);
             var tools = new ToolStrip();
             tools.Items.AddRange(new SWF.ToolStripItem[] { btnSave, btnLoad, btnDelete, btnCancel });
-            Controls.AddRange(new SWF.Control[] { lstViews, chkFilters, chkPublic, lblMessage, txtName, new SWF.Label { Dock = SWF.DockStyle.Top, Text = "Name der Ansicht" }, tools });
+            // Wide enough for every button; the message wraps within that width (see ValidateName).
+            ClientSize = new System.Drawing.Size(Math.Max(320, tools.PreferredSize.Width), 300);
+            Controls.AddRange(new SWF.Control[] { lstViews, chkFilters, chkPublic, lblMessage, txtName, new SWF.Label { Dock = SWF.DockStyle.Top, Text = Resources.Strings.DGV_ViewName }, tools });
             txtName.TextChanged += (s, e) => ValidateName();
             lstViews.SelectedIndexChanged += OnViewSelected;
             btnSave.Click += (s, e) => { DialogResult = SWF.DialogResult.OK; Close(); };
@@ -96,6 +97,7 @@ namespace Basis.Windows.Forms.Browser
         {
             bool valid = _Rule.Validate(ViewName);
             lblMessage.Text = _Rule.Description;
+            lblMessage.Height = lblMessage.GetPreferredSize(new System.Drawing.Size(ClientSize.Width, 0)).Height;
             btnSave.Enabled = ViewName.Length > 0 && (valid || _Rule.Weight == ErrorWeightTypes.Warning);
         }
 

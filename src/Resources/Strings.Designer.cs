@@ -111,6 +111,10 @@ namespace Basis.Windows.Forms.Resources {
             get { return ResourceManager.GetString("DGV_Config", resourceCulture); }
         }
 
+        internal static string DGV_DeleteView {
+            get { return ResourceManager.GetString("DGV_DeleteView", resourceCulture); }
+        }
+
         internal static string DGV_Export {
             get { return ResourceManager.GetString("DGV_Export", resourceCulture); }
         }
@@ -199,12 +203,24 @@ namespace Basis.Windows.Forms.Resources {
             get { return ResourceManager.GetString("DGV_GroupBy_Prompt", resourceCulture); }
         }
 
+        internal static string DGV_LoadView {
+            get { return ResourceManager.GetString("DGV_LoadView", resourceCulture); }
+        }
+
+        internal static string DGV_PublicView {
+            get { return ResourceManager.GetString("DGV_PublicView", resourceCulture); }
+        }
+
         internal static string DGV_ResetConfig {
             get { return ResourceManager.GetString("DGV_ResetConfig", resourceCulture); }
         }
 
         internal static string DGV_SaveConfig {
             get { return ResourceManager.GetString("DGV_SaveConfig", resourceCulture); }
+        }
+
+        internal static string DGV_SaveFilters {
+            get { return ResourceManager.GetString("DGV_SaveFilters", resourceCulture); }
         }
 
         internal static string DGV_Search {
@@ -221,6 +237,10 @@ namespace Basis.Windows.Forms.Resources {
 
         internal static string DGV_ViewConfiguration {
             get { return ResourceManager.GetString("DGV_ViewConfiguration", resourceCulture); }
+        }
+
+        internal static string DGV_ViewName {
+            get { return ResourceManager.GetString("DGV_ViewName", resourceCulture); }
         }
 
         internal static string ExportSuccess {
