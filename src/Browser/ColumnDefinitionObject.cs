@@ -156,15 +156,21 @@ namespace Basis.Windows.Forms.Browser
                 if (_Fields == null)
                 {
                     // Collects every non-public instance field, not only the underscored ones. The
-                    // hidden backing fields of the auto-properties (Extension, ColumnTypeDealer,
-                    // ColumnList) and of the field-like event PropertyChanged are included under
-                    // their generated names, and Copy and Merge iterate this whole set.
+                    // hidden backing fields of the auto-properties Extension and ColumnTypeDealer
+                    // are included under their generated names, and Copy and Merge iterate this
+                    // whole set. The PropertyChanged subscribers and the owning ColumnList belong
+                    // to the instance and are left out.
                     FieldInfo[] fields = typeof(ColumnDefinitionObject).GetFields(BindingFlags.NonPublic | BindingFlags.Instance);
                     if (fields != null)
                     {
                         _Fields = new Dictionary<string, FieldInfo>(fields.Length);
                         foreach (FieldInfo fieldInfo in fields)
                         {
+                            if (fieldInfo.FieldType == typeof(PropertyChangedEventHandler) || fieldInfo.FieldType == typeof(ColumnDefinitionList))
+                            {
+                                continue;
+                            }
+
                             string name = fieldInfo.Name;
                             if (name.StartsWith("_"))
                             {
@@ -493,9 +499,8 @@ namespace Basis.Windows.Forms.Browser
             ColumnDefinitionObject result = new ColumnDefinitionObject();
             // Fields are assigned directly, so the copy raises no PropertyChanged and skips the
             // Key rule that hides id columns. Reference values (the Summaries list, HeaderImage,
-            // Extension) are shared with this instance, not cloned. Because the event's backing
-            // field is in Fields, the copy also receives this instance's PropertyChanged
-            // subscribers and its ColumnList.
+            // Extension) are shared with this instance, not cloned. The copy starts without
+            // PropertyChanged subscribers and without a ColumnList.
             foreach (KeyValuePair<string, FieldInfo> fieldInfo in Fields)
             {
                 fieldInfo.Value.SetValue(result, fieldInfo.Value.GetValue(this));
@@ -511,8 +516,8 @@ namespace Basis.Windows.Forms.Browser
         public void Merge(ColumnDefinitionObject source)
         {
             // Every field of source overwrites this one, nulls and defaults included, so unset
-            // values in source are not skipped. No PropertyChanged is raised, and the subscribers
-            // of source replace those of this instance.
+            // values in source are not skipped. No PropertyChanged is raised, and this instance
+            // keeps its own subscribers and ColumnList.
             foreach (KeyValuePair<string, FieldInfo> fieldInfo in Fields)
             {
                 fieldInfo.Value.SetValue(this, fieldInfo.Value.GetValue(source));
@@ -653,8 +658,7 @@ namespace Basis.Windows.Forms.Browser
             if(HeaderImage != null)
             {
                 gridColumn.Header.Appearance.Image = HeaderImage;
-                // With an image the caption is cleared, so GetStyle afterwards reads back an empty
-                // Text.
+                // With an image the caption is cleared; GetStyle then keeps Text as it is.
                 gridColumn.Header.Caption = "";
             }
 
@@ -778,14 +782,19 @@ namespace Basis.Windows.Forms.Browser
         internal void GetStyle(UltraGridColumn gridColumn)
         {
             // Only the layout is read back; Hidden, Editable, Mask, Filter, FilterLock and
-            // Summaries keep their values. Visible takes the grid's hidden state, which may stem
-            // from Hidden. Each changed value raises PropertyChanged.
+            // Summaries keep their values, and so does Text while the header shows an image.
+            // Visible takes the grid's hidden state, which may stem from Hidden. Each changed
+            // value raises PropertyChanged.
             this.Visible = !gridColumn.Hidden;
             this.Width = gridColumn.Width;
             this.Format = gridColumn.Format;
             this.DisplayIndex = gridColumn.Header.VisiblePosition;
             this.Fix = gridColumn.Header.Fixed;
-            this.Text = gridColumn.Header.Caption;
+            if (gridColumn.Header.Appearance.Image == null)
+            {
+                this.Text = gridColumn.Header.Caption;
+            }
+
             this.Multiline = gridColumn.CellMultiLine == DefaultableBoolean.True;
             this.Grouping = gridColumn.IsGroupByColumn;
             this.ToolTipText = gridColumn.Header.ToolTipText;

@@ -232,6 +232,34 @@ namespace Basis.Windows.Forms.Tests
         }
 
         [Fact]
+        public void ColumnCopyAndMerge_KeepTheirOwnListeners()
+        {
+            var original = new ColumnDefinitionObject("Name");
+            var target = new ColumnDefinitionObject("Name");
+            var heard = new List<string>();
+            original.PropertyChanged += (s, e) => heard.Add("original");
+            target.PropertyChanged += (s, e) => heard.Add("target");
+
+            original.Copy().Width = 1;
+            target.Merge(original);
+            target.Width = 2;
+
+            Assert.Equal(new[] { "target" }, heard);
+        }
+
+        [Fact]
+        public void GetStyle_KeepsTheTextOfAColumnWithAHeaderImage()
+        {
+            var (grid, band) = Bind(Table(), columns => columns["Name"].HeaderImage = new System.Drawing.Bitmap(1, 1));
+            var column = band.Columns["Name"];
+
+            column.GetStyle(grid.DisplayLayout.Bands[0].Columns["Name"]);
+
+            Assert.Equal("", grid.DisplayLayout.Bands[0].Columns["Name"].Header.Caption);
+            Assert.Equal("Name", column.Text);
+        }
+
+        [Fact]
         public void RowList_CopyToFillsFromTheGivenIndex()
         {
             var (grid, _) = Bind(Table());
