@@ -120,12 +120,12 @@ namespace Basis.Windows.Forms.Browser
                     case FilterComparisionOperator.Contains: return FilterComparisionOperator.DoesNotContain;
                     case FilterComparisionOperator.EndsWith: return FilterComparisionOperator.DoesNotEndWith;
                     case FilterComparisionOperator.Equals: return FilterComparisionOperator.NotEquals;
-                    // Greater and less operators swap direction rather than being logically
-                    // negated, so a negated "> x" becomes "< x" and excludes values equal to x.
-                    case FilterComparisionOperator.GreaterThan: return FilterComparisionOperator.LessThan;
-                    case FilterComparisionOperator.GreaterThanOrEqualTo: return FilterComparisionOperator.LessThanOrEqualTo;
-                    case FilterComparisionOperator.LessThan: return FilterComparisionOperator.GreaterThan;
-                    case FilterComparisionOperator.LessThanOrEqualTo: return FilterComparisionOperator.GreaterThanOrEqualTo;
+                    // Greater and less operators are negated, so a negated "> x" becomes "<= x"
+                    // and keeps values equal to x.
+                    case FilterComparisionOperator.GreaterThan: return FilterComparisionOperator.LessThanOrEqualTo;
+                    case FilterComparisionOperator.GreaterThanOrEqualTo: return FilterComparisionOperator.LessThan;
+                    case FilterComparisionOperator.LessThan: return FilterComparisionOperator.GreaterThanOrEqualTo;
+                    case FilterComparisionOperator.LessThanOrEqualTo: return FilterComparisionOperator.GreaterThan;
                     case FilterComparisionOperator.Like: return FilterComparisionOperator.NotLike;
                     case FilterComparisionOperator.Match: return FilterComparisionOperator.DoesNotMatch;
                     case FilterComparisionOperator.StartsWith: return FilterComparisionOperator.DoesNotStartWith;

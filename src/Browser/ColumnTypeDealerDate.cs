@@ -76,9 +76,8 @@ namespace Basis.Windows.Forms.Browser
             // Negation is stripped before any other prefix, so "<>>=x" is read as a negated ">=x"
             // and the operator is turned into "<".
             bool negate = needle.StartsWith(("<>"));
-            // TrimStart with a character set removes every leading '<' and '>', not just one "<>"
-            // pair. "<>>=x" becomes "=x" here, so the >= prefix is lost.
-            if (negate) needle = needle.TrimStart("<>".ToCharArray());
+            // Only the one "<>" pair is removed, so "<>>=x" keeps its ">=" prefix.
+            if (negate) needle = needle.Substring(("<>").Length);
             // Leading '=' signs are dropped, so "=x" is treated as a plain equality.
             needle = needle.TrimStart(("=").ToCharArray());
             // A negated "-" becomes NotEquals empty, but a negated "+" keeps NotEquals, because

@@ -20,7 +20,7 @@ namespace Basis.Windows.Forms.Browser
          var includeNulls =
             needle.StartsWith("<>");
          if (includeNulls)
-            needle = needle.TrimStart("<>".ToCharArray());
+            needle = needle.Substring("<>".Length);
          if (needle.StartsWith("*") && needle.EndsWith("*"))
             return new FilterCondition(column, ValidateOperator(includeNulls, FilterComparisionOperator.Contains), needle.Trim("*".ToCharArray()));
          if (needle.StartsWith("*"))

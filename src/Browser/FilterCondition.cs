@@ -161,12 +161,12 @@ namespace Basis.Windows.Forms.Browser
                 if (int.TryParse(value, out month))
                     return true;
             }
-            else if (value.Length == 4) // immer year
+            else if ((value.Length == 4) && !value.Contains(".")) // immer year
             {
                 if (int.TryParse(value, out year))
                     return true;
             }
-            else if ((value.Length == 3) || (value.Length == 5))
+            else if ((value.Length == 3) || (value.Length == 4) || (value.Length == 5))
             {
                 elements = value.Split(new string[] { "." }, StringSplitOptions.RemoveEmptyEntries);
                 if ((elements.Length == 2) && int.TryParse(elements[0], out day) && int.TryParse(elements[1], out month))
@@ -178,7 +178,7 @@ namespace Basis.Windows.Forms.Browser
                 if ((elements.Length == 2) && int.TryParse(elements[0], out month) && int.TryParse(elements[1], out year))
                     return true;
             }
-            else if ((value.Length == 8) || (value.Length == 10))
+            else if ((value.Length == 8) || (value.Length == 9) || (value.Length == 10))
             {
                 elements = value.Split(new string[] { "." }, StringSplitOptions.RemoveEmptyEntries);
                 if ((elements.Length == 3) && int.TryParse(elements[0], out day) && int.TryParse(elements[1], out month) && int.TryParse(elements[2], out year))
