@@ -214,7 +214,6 @@ namespace Basis.Windows.Forms.Browser
 						// change notifications.
 						_DataTable.RowChanged += OnRowChanged;
 						_DataTable.RowDeleted += OnRowDeleted;
-						_DataTable.TableNewRow += OnTableNewRow;
 					}
 					finally
 					{
@@ -228,8 +227,9 @@ namespace Basis.Windows.Forms.Browser
 
 		private void OnRowChanged(object sender, DataRowChangeEventArgs e)
 		{
+			// A row added to Rows is reported as added, once it has its position there.
 			OnListChanged(new ListChangedEventArgs(
-								ListChangedType.ItemChanged, _DataTable.Rows.IndexOf(e.Row)));
+								e.Action == DataRowAction.Add ? ListChangedType.ItemAdded : ListChangedType.ItemChanged, _DataTable.Rows.IndexOf(e.Row)));
 		}
 
 		private void OnRowDeleted(object sender, DataRowChangeEventArgs e)
@@ -238,13 +238,6 @@ namespace Basis.Windows.Forms.Browser
 			// still finds it.
 			OnListChanged(new ListChangedEventArgs(
 							  ListChangedType.ItemDeleted, _DataTable.Rows.IndexOf(e.Row)));
-		}
-
-		private void OnTableNewRow(object sender, DataTableNewRowEventArgs e)
-		{
-			// TableNewRow fires before the row is added, so IndexOf returns -1 here.
-			OnListChanged(new ListChangedEventArgs(
-							  ListChangedType.ItemAdded, _DataTable.Rows.IndexOf(e.Row)));
 		}
 	}
 }

@@ -123,7 +123,6 @@ namespace Basis.Windows.Forms.Browser
 			// row's position in Rows.
 			_DataTable.RowChanged += OnRowChanged;
 			_DataTable.RowDeleted += OnRowDeleted;
-			_DataTable.TableNewRow += OnTableNewRow;
 		}
 		public override string ListName => _Listname;
 		public override ColumnDefinitionList GetColumns()
@@ -147,15 +146,12 @@ namespace Basis.Windows.Forms.Browser
 		}
 		private void OnRowChanged(object sender, DataRowChangeEventArgs e)
 		{
-			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, _DataTable.Rows.IndexOf(e.Row)));
+			// A row added to Rows is reported as added, once it has its position there.
+			OnListChanged(new ListChangedEventArgs(e.Action == DataRowAction.Add ? ListChangedType.ItemAdded : ListChangedType.ItemChanged, _DataTable.Rows.IndexOf(e.Row)));
 		}
 		private void OnRowDeleted(object sender, DataRowChangeEventArgs e)
 		{
 			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemDeleted, _DataTable.Rows.IndexOf(e.Row)));
-		}
-		private void OnTableNewRow(object sender, DataTableNewRowEventArgs e)
-		{
-			OnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, _DataTable.Rows.IndexOf(e.Row)));
 		}
 	}
 }

@@ -108,6 +108,20 @@ namespace Basis.Windows.Forms.Tests
             Assert.Equal(2, changes[0].NewIndex);
         }
 
+        [Fact]
+        public void SourceTable_ReportsAnAddedRowOnceWithItsIndex()
+        {
+            var table = Table();
+            var source = new DataGridSourceTable(table);
+            var changes = new List<string>();
+            source.ListChanged += (s, e) => changes.Add(e.ListChangedType + " " + e.NewIndex);
+
+            table.NewRow();
+            table.Rows.Add(table.NewRow());
+
+            Assert.Equal(new[] { "ItemAdded 4" }, changes);
+        }
+
         [Theory]
         [InlineData("Name", "*an*", "3")]
         [InlineData("Name", "B*", "2,3")]

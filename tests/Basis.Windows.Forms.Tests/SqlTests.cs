@@ -67,6 +67,21 @@ namespace Basis.Windows.Forms.Tests
             }
         }
 
+        [Fact]
+        public void Query_ReportsAnAddedRowOnceWithItsIndex()
+        {
+            CreateOrders();
+            var source = new DataGridSourceSql(ConnectionString, Query, "Orders");
+            var table = (DataTable)source.GetData();
+            var changes = new System.Collections.Generic.List<string>();
+            source.ListChanged += (s, e) => changes.Add(e.ListChangedType + " " + e.NewIndex);
+
+            table.NewRow();
+            table.Rows.Add(3, "Kiwi", 1m, DateTime.Today);
+
+            Assert.Equal(new[] { "ItemAdded 2" }, changes);
+        }
+
         [Theory]
         [InlineData(true, "")]
         [InlineData(false, Query)]
