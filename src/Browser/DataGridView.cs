@@ -538,7 +538,7 @@ namespace Basis.Windows.Forms.Browser
         /// <summary>
         /// Setting the same non-null source again does nothing. Before the new source replaces the
         /// old one, the old grid state is saved into "&lt;Aktuell&gt;" through UpdateViews.
-        /// Handlers on the previous source are not removed here; only Reset removes them.
+        /// The handlers on the previous source are removed first, as Reset does.
         /// </summary>
         private void SetDataSource(object value)
         {
@@ -548,6 +548,16 @@ namespace Basis.Windows.Forms.Browser
             }
 
             this.ValidateGridControl();
+            GridControl.InitializeLayout -= this.OnGridInitializeLayout;
+            if (_DataSource is DataSet)
+            {
+                (_DataSource as DataSet).Tables[0].DefaultView.ListChanged -= this.OnListChanged;
+            }
+            else if (_DataSource is DataGridSourceBase)
+            {
+                (_DataSource as DataGridSourceBase).ListChanged -= this.OnListChanged;
+            }
+
             _DataSource = value;
             UpdateViews();
 
@@ -771,6 +781,12 @@ namespace Basis.Windows.Forms.Browser
                 {
                     foreach (var band in GridControl.DisplayLayout.Bands)
                     {
+                        // Only bands that have a column with this key follow the move.
+                        if (!band.Columns.Exists(ch.Column.Key))
+                        {
+                            continue;
+                        }
+
                         var columnHeader = band.Columns[ch.Column.Key].Header;
                         columnHeader.VisiblePosition = ch.VisiblePosition;
                     }
@@ -1975,8 +1991,8 @@ namespace Basis.Windows.Forms.Browser
             }
 
             // Shift plus Right or Left expands or collapses the active row, or else its parent.
-            // This assumes an active row exists.
-            if (e.KeyCode == Keys.Right && e.Shift)
+            // Without an active row they do nothing.
+            if (e.KeyCode == Keys.Right && e.Shift && GridControl.ActiveRow != null)
             {
                 if (GridControl.ActiveRow.IsExpandable && !GridControl.ActiveRow.IsExpanded)
                 {
@@ -1988,7 +2004,7 @@ namespace Basis.Windows.Forms.Browser
                 }
             }
 
-            if (e.KeyCode == Keys.Left && e.Shift)
+            if (e.KeyCode == Keys.Left && e.Shift && GridControl.ActiveRow != null)
             {
                 if (GridControl.ActiveRow.IsExpandable && GridControl.ActiveRow.IsExpanded)
                 {
@@ -2293,14 +2309,17 @@ namespace Basis.Windows.Forms.Browser
         }
 
         /// <summary>
-        /// The handlers are removed through GridControl, which may create a grid if none exists
-        /// yet.
+        /// The handlers are removed from the inner grid only if one was created; in design mode
+        /// there is none.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            UnWireEvents();
+            if (_UltraGrid != null)
+            {
+                UnWireEvents();
+                _UltraGrid.DataSource = null;
+            }
 
-            _UltraGrid.DataSource = null;
             _LayoutContainer = null;
             _HeaderMenu = null;
             _CommandController = null;

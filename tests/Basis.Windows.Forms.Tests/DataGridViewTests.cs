@@ -128,8 +128,7 @@ namespace Basis.Windows.Forms.Tests
             }
         }
 
-        [Fact]
-        public void DataSet_GivesOneBandPerRelation()
+        private static DataSet OrderSet()
         {
             var set = new DataSet();
             set.Tables.Add(GridModelTests.Table());
@@ -138,16 +137,91 @@ namespace Basis.Windows.Forms.Tests
             lines.Columns.Add("Text", typeof(string));
             lines.Rows.Add(2, "Kiste");
             set.Relations.Add("OrderLines", set.Tables[0].Columns["idOrder"], lines.Columns["idOrder"]);
+            return set;
+        }
+
+        [Fact]
+        public void DataSet_GivesOneBandPerRelation()
+        {
             var grid = Show(out var form);
             using (form)
             {
-                grid.DataSource = set;
+                grid.DataSource = OrderSet();
                 var export = (CommandButton)grid.DefaultCommands.Find("Export");
 
                 Assert.Equal(2, grid.LayoutHolder.Bands.Count);
                 Assert.Equal("Kiste", grid.Rows[1].ChildBands["OrderLines"].Rows[0].Cells["Text"].Value);
                 Assert.False(export.Commands[DataGridCommandKeys.CMD_EXPORTCSV].Enabled);
             }
+        }
+
+        [Fact]
+        public void DataSet_ReplacedByAnotherIsLaidOutOnce()
+        {
+            int laidOut = 0;
+            var grid = Show(out var form, g => g.InitializeLayout += (s, e) => laidOut++);
+            using (form)
+            {
+                grid.DataSource = OrderSet();
+                grid.DataSource = OrderSet();
+
+                Assert.Equal(2, laidOut);
+            }
+        }
+
+        [Fact]
+        public void ColumnMove_InAMultiBandGridSkipsBandsWithoutTheColumn()
+        {
+            var grid = Show(out var form);
+            using (form)
+            {
+                grid.DataSource = OrderSet();
+                var header = grid.UltraGrid.DisplayLayout.Bands[0].Columns["Name"].Header;
+                header.VisiblePosition = 4;
+                var moved = Activator.CreateInstance(typeof(AfterColPosChangedEventArgs), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { PosChanged.Moved, new[] { header } }, null);
+
+                ((Delegate)typeof(UltraGrid).GetField("AfterColPosChanged", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(grid.UltraGrid)).DynamicInvoke(grid.UltraGrid, moved);
+
+                Assert.Equal(4, header.VisiblePosition);
+            }
+        }
+
+        [Fact]
+        public void ShiftArrows_WithoutAnActiveRowDoNothing()
+        {
+            var grid = Show(out var form);
+            using (form)
+            {
+                grid.DataSource = OrderSet();
+                grid.ActiveRow = null;
+
+                Raise(grid.UltraGrid, "OnKeyDown", new KeyEventArgs(Keys.Right | Keys.Shift));
+                Raise(grid.UltraGrid, "OnKeyDown", new KeyEventArgs(Keys.Left | Keys.Shift));
+
+                Assert.Null(grid.ActiveRow);
+            }
+        }
+
+        private class DesignSite : System.ComponentModel.ISite
+        {
+            public System.ComponentModel.IComponent Component { get; set; }
+            public System.ComponentModel.IContainer Container => null;
+            public bool DesignMode => true;
+            public string Name { get; set; }
+            public object GetService(Type serviceType) => null;
+        }
+
+        [Fact]
+        public void DesignMode_StylesAndDisposeNeedNoInnerGrid()
+        {
+            var grid = new DataGridView();
+            grid.Site = new DesignSite { Component = grid };
+
+            grid.DataGridStyle = DataGridViewStyles.Plain;
+            grid.ShowBorder = false;
+            grid.Dispose();
+
+            Assert.True(grid.IsDisposed);
         }
 
         [Fact]
