@@ -236,8 +236,8 @@ namespace Basis.Windows.Forms.Browser
 					if (result == DialogResult.Yes)
 					{
 						// Wrapping restarts from the first row going forward, or from the last row
-						// going backward.
-						return Find((Direction == SearchDirectionTypes.Forward ? 0 : _DataGrid.Rows.Count - 1), startIndex, true);
+						// going backward, and stops just before the original start.
+						return Find((Direction == SearchDirectionTypes.Forward ? 0 : _DataGrid.Rows.Count - 1), (Direction == SearchDirectionTypes.Forward ? startIndex : startIndex + 1), true);
 					}
 				}
 			}

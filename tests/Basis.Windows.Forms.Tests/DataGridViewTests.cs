@@ -427,20 +427,22 @@ namespace Basis.Windows.Forms.Tests
             }
         }
 
-        [Fact]
-        public void Search_AsksOnceToWrapAroundThenReportsNotFound()
+        [Theory]
+        [InlineData(3, Keys.Down)]
+        [InlineData(0, Keys.Up)]
+        public void Search_AsksOnceToWrapAroundThenReportsNotFound(int active, Keys key)
         {
             var grid = Show(out var form);
             using (form)
             {
                 grid.DataSource = GridModelTests.Table();
-                grid.ActiveRow = grid.Rows[3];
+                grid.ActiveRow = grid.Rows[active];
                 grid.SearchBox.Text = "Kiwi";
 
-                var dialogs = Answering(() => Raise(grid, "OnKeyDown", new KeyEventArgs(Keys.Down)));
+                var dialogs = Answering(() => Raise(grid, "OnKeyDown", new KeyEventArgs(key)));
 
                 Assert.Equal(2, dialogs.Count);
-                Assert.Equal(3, grid.ActiveRow.Index);
+                Assert.Equal(active, grid.ActiveRow.Index);
             }
         }
 
