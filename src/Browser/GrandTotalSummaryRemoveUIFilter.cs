@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 
@@ -17,7 +18,8 @@ namespace Basis.Windows.Forms.Browser
 			// separator is found by position.
 			if (parent is RowColRegionIntersectionUIElement)
 			{
-				foreach (UIElement element in parent.ChildElements)
+				// The loop walks a copy, since elements are removed from the collection itself.
+				foreach (UIElement element in new List<UIElement>(parent.ChildElements))
 				{
 					SummaryFooterUIElement summaryFooterUIElement = element as SummaryFooterUIElement;
 
