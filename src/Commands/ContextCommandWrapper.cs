@@ -82,8 +82,12 @@ namespace Basis.Windows.Forms.Commands
 
                 if (item != null)
                 {
-                    _ContextMenu.Items.Add(item);
+                    _ContextMenu.Items.Insert(e.NewIndex, item);
                 }
+            }
+            else if (e.ListChangedType == ListChangedType.ItemDeleted)
+            {
+                _ContextMenu.Items.RemoveAt(e.NewIndex);
             }
         }
 

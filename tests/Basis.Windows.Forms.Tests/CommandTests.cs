@@ -51,6 +51,21 @@ namespace Basis.Windows.Forms.Tests
         }
 
         [Fact]
+        public void ContextMenuFollowsInsertAndRemove()
+        {
+            var wrapper = new ContextCommandWrapper();
+            var first = wrapper.Commands.Add(new CommandButton("First", "First"));
+            wrapper.Commands.Add(new CommandButton("Second", "Second"));
+            wrapper.Commands.Insert(0, new CommandSeparator("Zero"));
+
+            wrapper.Commands.Remove(first);
+
+            var items = wrapper.ContextMenu.Items;
+            Assert.Equal(new[] { "Zero", "Second" }, new[] { items[0].Name, items[1].Name });
+            Assert.Equal(2, items.Count);
+        }
+
+        [Fact]
         public void HiddenSubCommandStaysHiddenWhenItsMenuIsClosed()
         {
             var menu = new CommandButton("Menu", "Menu");
