@@ -178,20 +178,21 @@ namespace Basis.Windows.Forms
         }
 
         /// <summary>
-        /// The unlocked fast path reads shared static fields, so it depends on the last caller's
-        /// thread and form being written together under the lock.
+        /// The last caller's thread and form are shared static fields, so they are read and written
+        /// together under the lock.
         /// </summary>
         private static Form ReferenceForm
         {
             get
             {
                 Thread t = Thread.CurrentThread;
-                if (ReferenceEquals(t, _LastReferenceFormThread))
-                    return _LastReferenceForm;
 
                 System.Threading.Monitor.Enter(typeof(DrawUtility));
                 try
                 {
+                    if (ReferenceEquals(t, _LastReferenceFormThread))
+                        return _LastReferenceForm;
+
                     _LastReferenceFormThread = t;
                     if (_ThreadReferenceForms.Contains(t))
                     {
