@@ -128,7 +128,7 @@ namespace Basis.Windows.Forms.ExtendedControls
 
 		public static IntPtr ComboEdithWnd(IntPtr handle)
 		{
-			handle = FindWindowEx(handle, IntPtr.Zero, "EDIT", "\0");
+			handle = FindWindowEx(handle, IntPtr.Zero, "EDIT", null);
 			return handle;
 		}
 
