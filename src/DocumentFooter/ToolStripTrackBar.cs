@@ -27,7 +27,7 @@ namespace Basis.Windows.Forms.DocumentFooter
 
         private TrackBar TrackBar => Control as TrackBar;
 
-        [System.ComponentModel.DefaultValue(0)]
+        [System.ComponentModel.DefaultValue(50)]
         public int Value
         {
             get { return TrackBar.Value; }

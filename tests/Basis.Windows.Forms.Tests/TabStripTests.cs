@@ -372,6 +372,16 @@ namespace Basis.Windows.Forms.Tests
             }
         }
 
+        [Fact]
+        public void TrackBarItemSavesAZeroValueAndResetsToItsStart()
+        {
+            var item = new ToolStripTrackBar { Value = 0 };
+            var value = System.ComponentModel.TypeDescriptor.GetProperties(item)["Value"];
+            Assert.True(value.ShouldSerializeValue(item));
+            value.ResetValue(item);
+            Assert.Equal(50, item.Value);
+        }
+
         private class Host : EmbedControlHost
         {
             public readonly System.Windows.Forms.TextBox Inner = new System.Windows.Forms.TextBox();
