@@ -10,8 +10,8 @@ namespace Basis.Windows.Forms
     {
         Ok = 1,
         Cancel = 2,
-        Apply = 3,
-        Forward = 4,
-        Backward = 5
+        Apply = 4,
+        Forward = 8,
+        Backward = 16
     }
 }

@@ -382,6 +382,12 @@ namespace Basis.Windows.Forms.Tests
             Assert.Equal(50, item.Value);
         }
 
+        [Fact]
+        public void DialogButtonFlagsCombineWithoutNamingAnotherButton()
+        {
+            Assert.False((DialogButtonNames.Ok | DialogButtonNames.Cancel).HasFlag(DialogButtonNames.Apply));
+        }
+
         private class Host : EmbedControlHost
         {
             public readonly System.Windows.Forms.TextBox Inner = new System.Windows.Forms.TextBox();
