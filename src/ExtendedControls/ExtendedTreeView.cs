@@ -40,7 +40,7 @@ namespace Basis.Windows.Forms.ExtendedControls
 			{
 				// Read-modify-write keeps the existing extended styles while adding the fade flag.
 				int s = Basis.Windows.Forms.NativeMethods.SendMessage(this.Handle, Basis.Windows.Forms.NativeMethods.TVM_GETEXTENDEDSTYLE, 0, 0);
-				s |= 0x20; // TVS_EX_FADEINOUTEXPANDOS
+				s |= 0x40; // TVS_EX_FADEINOUTEXPANDOS
 				Basis.Windows.Forms.NativeMethods.SendMessage(this.Handle, Basis.Windows.Forms.NativeMethods.TVM_SETEXTENDEDSTYLE, 0, s);
 			}
 		}

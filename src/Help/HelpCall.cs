@@ -196,8 +196,8 @@ namespace Basis.Windows.Forms.Help
         {
             // The url is started as a file, so it opens in the shell's default handler for that
             // address.
-            var process = new Process {StartInfo = {FileName = strippedUrl}};
-            process.Start();
+            using (var process = new Process {StartInfo = {FileName = strippedUrl}})
+                process.Start();
         }
     } 
 }
