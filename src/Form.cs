@@ -95,11 +95,11 @@ namespace Basis.Windows.Forms {
 			// Centring over the owner is done here because the base centring only applies to modal
 			// display.
 			if (this.StartPosition == FormStartPosition.CenterParent && owner != null) {
-				// An owner that is not a form falls back to the form that contains this one.
+				// An owner that is not a form falls back to the form that contains the owner.
 				System.Windows.Forms.Form f = owner as System.Windows.Forms.Form;
 
-				if (f == null) {
-					f = FindForm();
+				if (f == null && owner is Control) {
+					f = ((Control)owner).FindForm();
 				}
 				if (f != null) {
 					// Example: owner at left 100 width 800, this form width 400, gives left 100 +

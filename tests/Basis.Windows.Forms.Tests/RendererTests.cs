@@ -192,6 +192,20 @@ namespace Basis.Windows.Forms.Tests
         }
 
         [Fact]
+        public void FormShowCentresOnTheFormOfAControlOwner()
+        {
+            using (var owner = new System.Windows.Forms.Form { StartPosition = FormStartPosition.Manual, Bounds = new Rectangle(100, 100, 800, 600) })
+            using (var child = new Form { StartPosition = FormStartPosition.CenterParent, Size = new Size(400, 300) })
+            {
+                var panel = new Panel();
+                owner.Controls.Add(panel);
+                owner.Show();
+                child.Show(panel);
+                Assert.Equal(new Point(300, 250), child.Location);
+            }
+        }
+
+        [Fact]
         public void BlueFormPaintsTheClientGradientAndLeavesTheFrameToTheSystemOffWindows()
         {
             Switch(StyleManager.Styles.Blue);
