@@ -124,9 +124,9 @@ namespace Basis.Windows.Forms
         }
         private void EmbedControl(Control control)
         {
-            // Each call to WireEvents adds another set of handlers and nothing here removes the
-            // old ones, so embedding a second control leaves the first one still forwarding events
-            // to this host.
+            // Each call to WireEvents adds another set of handlers; a control embedded before is
+            // taken out of the container, so it no longer gets input to forward to this host.
+            if (_Control != null) _Container.Controls.Remove(_Control);
             _Control = control;
             _Control.Dock = DockStyle.Fill;
             // The color is copied once here and then again by ValidateBackColor, so the control
