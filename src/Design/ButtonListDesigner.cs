@@ -86,7 +86,7 @@ namespace Basis.Windows.Forms.Design
 		private void OnComponentRemoving(object sender, ComponentEventArgs e)
 		{
 			IDesignerHost host = GetService(typeof(IDesignerHost)) as IDesignerHost;
-			if (e.Component is ButtonList)
+			if (e.Component == _control)
 			{
 				// Removing the list also destroys every item, front to back, each removal
 				// bracketed by change notifications.

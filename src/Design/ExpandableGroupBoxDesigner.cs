@@ -159,7 +159,7 @@ namespace Basis.Windows.Forms.Design
         {
             IDesignerHost host = GetService(typeof(IDesignerHost)) as IDesignerHost;
 
-            if (e.Component is ExpandableGroupBox)
+            if (e.Component == _Control)
             {
                 // Each group is taken out of Groups before DestroyComponent, so the removal event
                 // raised for it fails the Contains check below. An empty collection skips the

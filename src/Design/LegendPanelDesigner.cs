@@ -131,7 +131,7 @@ namespace Basis.Windows.Forms.Design
         {
             IDesignerHost host = GetService(typeof(IDesignerHost)) as IDesignerHost;
 
-            if (e.Component is LegendPanel)
+            if (e.Component == _Control)
             {
                 // Each item is taken out of Items before DestroyComponent. When the removal event
                 // is raised again for that item, it is no longer contained and is skipped. An

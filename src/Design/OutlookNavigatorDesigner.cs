@@ -141,7 +141,7 @@ namespace Basis.Windows.Forms.Design
 		private void OnComponentRemoving(object sender, ComponentEventArgs e)
 		{
 			IDesignerHost host = GetService(typeof(IDesignerHost)) as IDesignerHost;
-			if (e.Component is OutlookNavigator)
+			if (e.Component == _Control)
 			{
 				// Deleting the navigator destroys every group, front to back, with each removal
 				// bracketed by change notifications.

@@ -156,7 +156,7 @@ namespace Basis.Windows.Forms.Design
         {
             IDesignerHost host = GetService(typeof(IDesignerHost)) as IDesignerHost;
 
-            if (e.Component is TabControl)
+            if (e.Component == _Control)
             {
                 // Each page is taken out of TabPages before DestroyComponent, so a later removal
                 // event for it fails the Contains check. An empty collection skips the loop.
@@ -173,7 +173,7 @@ namespace Basis.Windows.Forms.Design
                     _ChangeService.OnComponentChanged(_Control, null, null, null);
                 }
             }
-            else if (e.Component is TabPage)
+            else if (e.Component is Basis.Windows.Forms.TabStrip.TabStripPage)
             {
                 Basis.Windows.Forms.TabStrip.TabStripPage tp = e.Component as Basis.Windows.Forms.TabStrip.TabStripPage;
 

@@ -275,6 +275,31 @@ namespace Basis.Windows.Forms.Tests
             }
         }
 
+        [Theory]
+        [InlineData(typeof(OutlookNavigator))]
+        [InlineData(typeof(ExpandableGroupBox))]
+        [InlineData(typeof(ButtonList))]
+        [InlineData(typeof(LegendPanel))]
+        public void DeletingAnotherControlInTheDesignerKeepsTheItems(Type type)
+        {
+            using (var surface = new DesignSurface(typeof(UserControl)))
+            {
+                var host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                var kept = (Control)host.CreateComponent(type);
+                var deleted = (Control)host.CreateComponent(type);
+                ((Control)host.RootComponent).Controls.AddRange(new[] { kept, deleted });
+                var designer = (ComponentDesigner)host.GetDesigner(kept);
+                if (kept is LegendPanel)
+                    ((LegendPanel)kept).Items.Add(new Legend.LegendItem("A", Color.Red));
+                else
+                    designer.Verbs[0].Invoke();
+
+                host.DestroyComponent(deleted);
+
+                Assert.Single(designer.AssociatedComponents.Cast<object>());
+            }
+        }
+
         [Fact]
         public void NoLimitForMaxDisplayedButtonsKeepsTheButtons()
         {

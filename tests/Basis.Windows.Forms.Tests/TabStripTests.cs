@@ -221,6 +221,27 @@ namespace Basis.Windows.Forms.Tests
             }
         }
 
+        [Fact]
+        public void DesignerDropsADeletedPageAndDeletesThePagesWithTheStrip()
+        {
+            using (var surface = new System.ComponentModel.Design.DesignSurface(typeof(UserControl)))
+            {
+                var host = (System.ComponentModel.Design.IDesignerHost)surface.GetService(typeof(System.ComponentModel.Design.IDesignerHost));
+                var ts = (TabStrip.TabStrip)host.CreateComponent(typeof(TabStrip.TabStrip));
+                ((Control)host.RootComponent).Controls.Add(ts);
+                host.GetDesigner(ts).Verbs[0].Invoke();
+                host.GetDesigner(ts).Verbs[0].Invoke();
+                TabStripPage kept = ts.TabPages[1];
+
+                host.DestroyComponent(ts.TabPages[0]);
+                Assert.Equal(new[] { kept }, ts.TabPages.Cast<TabStripPage>());
+
+                host.DestroyComponent(ts);
+                Assert.Null(kept.Site);
+                Assert.Empty(ts.TabPages);
+            }
+        }
+
         private static ExpandableGroupBox NewBox(List<string> log, params string[] keys)
         {
             var box = new ExpandableGroupBox { Dock = DockStyle.Top, ShowCloseButton = true };
