@@ -683,12 +683,14 @@ namespace Basis.Windows.Forms {
             // The maps are removed from while _Groups is enumerated, not while the maps themselves
             // are.
             foreach(NavigatorGroup item in _Groups) {
+                item.PropertyChanged -= Group_PropertyChanged;
                 this.Controls.Remove(item);
                 _ToolStrip.Items.Remove(_OverflowButtons[item]);
                 _ButtonContainer.Controls.Remove(_Buttons[item]);
                 _OverflowButtons.Remove(item);
                 _Buttons.Remove(item);
             }
+            _CurrentGroup = null;
         }
         /// <summary>
         /// Handles the AfterGroupRemoved event of the Groups control.
@@ -810,7 +812,7 @@ namespace Basis.Windows.Forms {
                                     _CollapsedGroupButton.Text = null;
                                 }
                             }
-                            else if((!group.Hidden && _CurrentGroup.Hidden) || (group == _CurrentGroup && !group.Visible)) {
+                            else if((!group.Hidden && (_CurrentGroup == null || _CurrentGroup.Hidden)) || (group == _CurrentGroup && !group.Visible)) {
                                 _CurrentGroup = null;
                                 CurrentGroup = group;
                             }

@@ -301,6 +301,43 @@ namespace Basis.Windows.Forms.Tests
         }
 
         [Fact]
+        public void ClearTakesTheGroupsOffTheNavigator()
+        {
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var nav = Show(form, "A", "B");
+                NavigatorGroup a = nav.Groups[0];
+
+                nav.Groups.Clear();
+
+                Assert.Null(nav.CurrentGroup);
+                Assert.Null(a.Parent);
+                Assert.Empty(nav.ButtonContainer.Controls);
+                a.Text = "Mail";
+            }
+        }
+
+        [Fact]
+        public void ShowingAGroupWhileNoneIsSelectedSelectsIt()
+        {
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var nav = Show(form);
+                bool cancel = true;
+                nav.BeforeGroupSelecting += (s, e) => e.Cancel = cancel;
+                nav.Groups.Add(new NavigatorGroup { Key = "A", Text = "A" });
+                NavigatorGroup a = nav.Groups[0];
+                Assert.Null(nav.CurrentGroup);
+                cancel = false;
+                a.Hidden = true;
+
+                a.Hidden = false;
+
+                Assert.Same(a, nav.CurrentGroup);
+            }
+        }
+
+        [Fact]
         public void NoLimitForMaxDisplayedButtonsKeepsTheButtons()
         {
             using (var form = new System.Windows.Forms.Form())
