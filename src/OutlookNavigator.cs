@@ -946,7 +946,7 @@ namespace Basis.Windows.Forms {
                 // instead.
                 if(_Caption.Alignment == HorizontalAlignment.Right) {
                     leftAligned = true;
-                    pos.X = this.Left;
+                    pos.X = PointToScreen(Point.Empty).X;
                 }
                 // The window borrows the current group itself and gives it the width the pane had
                 // before it collapsed.
