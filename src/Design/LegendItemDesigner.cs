@@ -68,12 +68,8 @@ namespace Basis.Windows.Forms.Design
             get
             {
                 ArrayList list = base.SnapLines as ArrayList;
-                LegendItem host = Control as LegendItem;
+                // Snap line offsets are relative to the item, like the baseline itself.
                 int textBaseline = DesignerUtils.GetTextBaseline(Control, ContentAlignment.TopLeft);
-                
-                // The baseline is offset by the item's Top. For example, a baseline of 13 with Top
-                // 40 gives 53.
-                textBaseline += host.Top;
                 
                 // If the base list is not an ArrayList, the cast gives null and null is returned
                 // with no baseline line.
