@@ -53,7 +53,9 @@ namespace Basis.Windows.Forms.Legend
         /// </summary>
         private void CalculateSize()
         {
-            SizeF size = this.CreateGraphics().MeasureString(this.Text, this.Font);
+            SizeF size;
+            using (Graphics g = this.CreateGraphics())
+                size = g.MeasureString(this.Text, this.Font);
             this.Size = new Size((int)size.Width + this.Height + 4, this.Height);
         }
 

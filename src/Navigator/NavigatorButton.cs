@@ -16,6 +16,7 @@ namespace Basis.Windows.Forms.Navigator
 
 		Renderer.Decorator _Decorator = null;
 		bool _Hovered, _Pressed, _Selected, _Checked;
+		Image _DefaultImage;
 
 		#endregion 
 
@@ -83,8 +84,18 @@ namespace Basis.Windows.Forms.Navigator
 			ImageAlign = ContentAlignment.MiddleLeft;
 			// Every new button starts with a default icon; the bitmap is a copy made from the
 			// system icon.
-			this.Image = SystemIcons.Information.ToBitmap();
+			this.Image = _DefaultImage = SystemIcons.Information.ToBitmap();
 			Height = 26;
+		}
+
+		/// <summary>
+		/// Frees the default icon made in Initialize; an image set from outside stays its owner's.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			base.Dispose(disposing);
+			if (disposing && _DefaultImage != null)
+				_DefaultImage.Dispose();
 		}
 
 		#endregion 
