@@ -275,6 +275,68 @@ namespace Basis.Windows.Forms.Tests
             }
         }
 
+        [Theory]
+        [InlineData(typeof(OutlookNavigator))]
+        [InlineData(typeof(ExpandableGroupBox))]
+        [InlineData(typeof(ButtonList))]
+        [InlineData(typeof(LegendPanel))]
+        public void DeletingAnotherControlInTheDesignerKeepsTheItems(Type type)
+        {
+            using (var surface = new DesignSurface(typeof(UserControl)))
+            {
+                var host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                var kept = (Control)host.CreateComponent(type);
+                var deleted = (Control)host.CreateComponent(type);
+                ((Control)host.RootComponent).Controls.AddRange(new[] { kept, deleted });
+                var designer = (ComponentDesigner)host.GetDesigner(kept);
+                if (kept is LegendPanel)
+                    ((LegendPanel)kept).Items.Add(new Legend.LegendItem("A", Color.Red));
+                else
+                    designer.Verbs[0].Invoke();
+
+                host.DestroyComponent(deleted);
+
+                Assert.Single(designer.AssociatedComponents.Cast<object>());
+            }
+        }
+
+        [Fact]
+        public void ClearTakesTheGroupsOffTheNavigator()
+        {
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var nav = Show(form, "A", "B");
+                NavigatorGroup a = nav.Groups[0];
+
+                nav.Groups.Clear();
+
+                Assert.Null(nav.CurrentGroup);
+                Assert.Null(a.Parent);
+                Assert.Empty(nav.ButtonContainer.Controls);
+                a.Text = "Mail";
+            }
+        }
+
+        [Fact]
+        public void ShowingAGroupWhileNoneIsSelectedSelectsIt()
+        {
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var nav = Show(form);
+                bool cancel = true;
+                nav.BeforeGroupSelecting += (s, e) => e.Cancel = cancel;
+                nav.Groups.Add(new NavigatorGroup { Key = "A", Text = "A" });
+                NavigatorGroup a = nav.Groups[0];
+                Assert.Null(nav.CurrentGroup);
+                cancel = false;
+                a.Hidden = true;
+
+                a.Hidden = false;
+
+                Assert.Same(a, nav.CurrentGroup);
+            }
+        }
+
         [Fact]
         public void NoLimitForMaxDisplayedButtonsKeepsTheButtons()
         {
