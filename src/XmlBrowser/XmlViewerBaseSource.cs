@@ -9,6 +9,7 @@ namespace Basis.Windows.Forms.XmlBrowser
 	{
 		private String	_Output;
 		private bool	_RunAsync;	
+		private readonly object	_GenerateLock = new object();
 
 		#region Properties
 		virtual public bool RunGenerationAsync
@@ -43,12 +44,16 @@ namespace Basis.Windows.Forms.XmlBrowser
 		protected void OnPropertyChanged( string propertyName )
 		{
 			// In async mode Generate runs on a thread-pool thread, so Output and ContentChanged
-			// are raised off the UI thread and subscribers must marshal back themselves.
+			// are raised off the UI thread and subscribers must marshal back themselves. One runs
+			// at a time; each reads the current fields, so the last to run shows the last change.
 			if (this.RunGenerationAsync)
 			{
 				ThreadPool.QueueUserWorkItem ( delegate
 				                       {
-				                       		this.Generate();
+				                       		lock (_GenerateLock)
+				                       		{
+				                       			this.Generate();
+				                       		}
 				                       });				
 			}
 			else

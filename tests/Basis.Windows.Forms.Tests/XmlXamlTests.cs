@@ -99,6 +99,28 @@ namespace Basis.Windows.Forms.Tests
         }
 
         [Fact]
+        public void AsyncFileSourceEndsWithTheLastDataFile()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "xml viewer " + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "gross.xml"), "<list>" + string.Concat(Enumerable.Repeat("<item id='1'>Alt</item>", 50000)) + "</list>");
+            File.WriteAllText(Path.Combine(dir, "klein.xml"), "<list><item id='2'>Neu</item></list>");
+            File.WriteAllText(Path.Combine(dir, "layout.xslt"), Xslt);
+            var source = new XmlViewerFileSource(new Uri(Path.Combine(dir, "klein.xml")), new Uri(Path.Combine(dir, "layout.xslt")), false) { RunGenerationAsync = true };
+            int changes = 0;
+            source.ContentChanged += delegate { Interlocked.Increment(ref changes); };
+
+            // The long transformation of the first file must not end after, and over, the second.
+            source.DataFile = new Uri(Path.Combine(dir, "gross.xml"));
+            Thread.Sleep(100);
+            source.DataFile = new Uri(Path.Combine(dir, "klein.xml"));
+            Wait(() => changes == 2);
+
+            Assert.Contains("Neu", source.Output);
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
         public void ViewerBorderComesBack()
         {
             var viewer = new XmlViewer { BorderWidth = 2 };
