@@ -23,6 +23,14 @@ namespace Basis.Windows.Forms.XamlBrowser
             break;
         }
       }
+      // A child element named Text gives the text as well.
+      foreach (XmlNode childNode in node.ChildNodes)
+      {
+        if (childNode.Name == XML_TEXT)
+        {
+          _Text = childNode.InnerText;
+        }
+      }
     }
 
     public string Text

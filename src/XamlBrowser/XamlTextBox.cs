@@ -22,10 +22,15 @@ namespace Basis.Windows.Forms.XamlBrowser {
 
 		public XamlTextBox(XmlNode node)
 			: base(node) {
-			// The Text attribute gives the text. Without it, Text stays null.
+			// The Text attribute or a child element named Text gives the text. Without either, Text
+			// stays null.
 			foreach (XmlNode childNode in node.Attributes) {
 				if (childNode.Name == XML_TEXT)
 					_Text = childNode.Value;
+			}
+			foreach (XmlNode childNode in node.ChildNodes) {
+				if (childNode.Name == XML_TEXT)
+					_Text = childNode.InnerText;
 			}
 		}
 

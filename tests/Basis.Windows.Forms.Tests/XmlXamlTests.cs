@@ -221,6 +221,21 @@ namespace Basis.Windows.Forms.Tests
         }
 
         [Theory]
+        [InlineData("TextBox")]
+        [InlineData("NumericBox")]
+        public void XamlInputCellsTakeTheirTextFromATextElement(string box)
+        {
+            var agent = new Agent { StyleDefinition = string.Format(Layout, "<" + box + " Grid.Column='1'><Text>4,5</Text></" + box + ">") };
+            var grid = new XamlDataGridView { Width = 400, Height = 200 };
+            using (Show(grid))
+            {
+                grid.DataAgent = agent;
+
+                Assert.Equal("4,5", grid.Rows[0].Cells[1].Text);
+            }
+        }
+
+        [Theory]
         [InlineData("<TextBlock Grid.Row='2'>x</TextBlock>", "Rowindex invalid!")]
         [InlineData("<TextBlock Grid.Column='2' Grid.ColumnSpan='2'>x</TextBlock>", "Columnindex invalid!")]
         public void XamlCellsOutsideTheGridAreRefused(string cell, string message)
