@@ -72,8 +72,9 @@ namespace Basis.Windows.Forms.XamlBrowser
                     // give 138.
                     element.Rect = new Rectangle(element.Rect.X, element.Rect.Y, width - 2, element.Rect.Height);
 
-                    // Returning true skips the default child elements of the resized cell.
-                    return true;
+                    // Returning false lets the cell create its child elements (text, editor) in the
+                    // widened rectangle.
+                    return false;
                 }
 
                 if (c.ColumnSpan == 0)
