@@ -38,6 +38,7 @@ namespace Basis.Windows.Forms
 
         public enum HitTest
         {
+            HTCLIENT = 1,
             HTCAPTION = 2,
             HTLEFT = 10,
             HTRIGHT = 11,

@@ -360,6 +360,21 @@ namespace Basis.Windows.Forms.Tests
             }
         }
 
+        [Fact]
+        public void BlueDecoratorsOfOtherControlsDisposeAndLeaveTheirCursors()
+        {
+            using (var control = new Control())
+                new Blue.DataGridViewDecorator(control, new Blue.ColorTable()).Dispose();
+
+            Switch(StyleManager.Styles.Blue);
+            using (var form = new Form())
+            {
+                // WM_SETCURSOR over the client area (HTCLIENT) is left to the control under the mouse.
+                var m = Message.Create(form.Handle, 0x0020, form.Handle, (IntPtr)1);
+                Assert.False((bool)typeof(Blue.FormDecorator).GetMethod("OnSetCursor", Any).Invoke(Dec(form), new object[] { m }));
+            }
+        }
+
         [Theory]
         [InlineData(false)]
         [InlineData(true)]

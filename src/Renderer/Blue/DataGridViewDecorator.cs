@@ -84,9 +84,9 @@ namespace Basis.Windows.Forms.Renderer.Blue
 		public override void Dispose()
 		{
 			base.Dispose();
-			// _Control is null when the control was not a DataGridView, so this line would throw
-			// for such a decorator.
-			this._Control.AfterFilterChanged -= this.OnControl_AfterFilterChanged;
+			// _Control is null when the control was not a DataGridView; no handler was attached then.
+			if (this._Control != null)
+				this._Control.AfterFilterChanged -= this.OnControl_AfterFilterChanged;
 		}
 
 		/// <summary>

@@ -64,11 +64,11 @@ namespace Basis.Windows.Forms.Renderer.Blue
 
             switch (msg)
             {
-                case NativeMethods.Msg.WM_ERASEBKGND:
-                // Repainting on WM_WINDOWPOSCHANGING and returning true also swallows the message,
-                // so the default procedure never sees the proposed position during a move or
-                // resize.
                 case NativeMethods.Msg.WM_WINDOWPOSCHANGING:
+                    // The default procedure applies the size limits to a move or resize; the frame
+                    // is repainted by the WM_NCPAINT that follows the change.
+                    return false;
+                case NativeMethods.Msg.WM_ERASEBKGND:
                 case NativeMethods.Msg.WM_NCPAINT:
                     // A minimized window has no visible frame to paint; painting would draw a
                     // title bar over the minimized caption.
@@ -779,7 +779,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
         /// <summary>
         /// Limits the maximized size to the working area of the monitor under the window, so a
         /// maximized form does not cover the taskbar. The maximized position is left unchanged.
-        /// Returns true even when GetWindowRect fails, which skips default handling.
+        /// Returns false, so the form still adds its minimum and maximum size.
         /// </summary>
         private static Boolean OnGetMinMaxInfo(ref Message m)
         {
@@ -796,7 +796,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
                 }
             }
 
-            return true;
+            return false;
         }
         private Boolean OnSetCursor(ref Message m)
         {
@@ -828,13 +828,15 @@ namespace Basis.Windows.Forms.Renderer.Blue
                 case NativeMethods.HitTest.HTCAPTION:
                     NativeMethods.SetCursor(Cursors.Default.Handle);
                     break;
+                case NativeMethods.HitTest.HTCLIENT:
+                    // The client area and the controls on it keep their own cursors.
+                    return handled;
                 default:
                     NativeMethods.SetCursor(Cursors.Default.Handle);
                     break;
             }
 
-            // Always handled, so the client area also gets the default arrow unless a control sets
-            // its own cursor later in processing.
+            // The frame's cursor is set here, so the default procedure need not set it again.
             return true;
         }
         void FullInvalidate(bool includeClientArea)
