@@ -360,6 +360,34 @@ namespace Basis.Windows.Forms.Tests
             }
         }
 
+        [Theory]
+        [InlineData(StyleManager.Styles.Default)]
+        [InlineData(StyleManager.Styles.Blue)]
+        public void NavigatorButtonBelowTheFirstDrawsItsBottomRightIconOnItself(StyleManager.Styles style)
+        {
+            Switch(style);
+            var icon = new Bitmap(24, 24);
+            using (Graphics g = Graphics.FromImage(icon))
+                g.Clear(Color.Red);
+            var button = new Navigator.NavigatorButton { Image = icon, ImageAlign = ContentAlignment.BottomRight, Text = "", Bounds = new Rectangle(0, 60, 200, 32) };
+            using (Host(new Panel { Size = new Size(200, 100), Controls = { button } }))
+            using (Bitmap bitmap = Paint(button))
+                Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(button.Width - 12, button.Height - 12).ToArgb());
+        }
+
+        [Fact]
+        public void BlueHorizontalSplitContainerCentresItsGrip()
+        {
+            Switch(StyleManager.Styles.Blue);
+            var split = new SplitContainer { Orientation = Orientation.Horizontal, Dock = DockStyle.Fill };
+            using (Host(split))
+            using (Bitmap bitmap = Paint(split))
+            {
+                int y = split.SplitterRectangle.Top + split.SplitterRectangle.Height / 2;
+                Assert.NotEqual(split.BackColor.ToArgb(), bitmap.GetPixel(split.Width / 2 - 9, y).ToArgb());
+            }
+        }
+
         [Fact]
         public void BlueDecoratorsOfOtherControlsDisposeAndLeaveTheirCursors()
         {

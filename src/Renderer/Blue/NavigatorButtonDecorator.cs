@@ -104,15 +104,13 @@ namespace Basis.Windows.Forms.Renderer.Blue
             switch (this._Control.ImageAlign)
             {
                 case ContentAlignment.BottomCenter:
-                    // Bottom and Right are in the parent's coordinates, so these placements line
-                    // up with the edge only when the control sits at the parent's origin.
-                    imageRect = new Rectangle(this._Control.Width / 2 - buttonOffset, this._Control.Bottom - buttonSize, buttonSize, buttonSize);
+                    imageRect = new Rectangle(this._Control.Width / 2 - buttonOffset, this._Control.Height - buttonSize, buttonSize, buttonSize);
                     break;
                 case ContentAlignment.BottomLeft:
-                    imageRect = new Rectangle(sideOffset, this._Control.Bottom - buttonSize, buttonSize, buttonSize);
+                    imageRect = new Rectangle(sideOffset, this._Control.Height - buttonSize, buttonSize, buttonSize);
                     break;
                 case ContentAlignment.BottomRight:
-                    imageRect = new Rectangle(this._Control.Right - buttonSize, this._Control.Bottom - buttonSize, buttonSize, buttonSize);
+                    imageRect = new Rectangle(this._Control.Width - buttonSize, this._Control.Height - buttonSize, buttonSize, buttonSize);
                     break;
                 case ContentAlignment.MiddleCenter:
                     imageRect = new Rectangle(this._Control.Width / 2 - buttonOffset, this._Control.Height / 2 - buttonOffset, buttonSize, buttonSize);
@@ -121,7 +119,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
                     imageRect = new Rectangle(sideOffset, this._Control.Height / 2 - buttonOffset, buttonSize, buttonSize);
                     break;
                 case ContentAlignment.MiddleRight:
-                    imageRect = new Rectangle(this._Control.Right - buttonSize, this._Control.Height / 2 - buttonOffset, buttonSize, buttonSize);
+                    imageRect = new Rectangle(this._Control.Width - buttonSize, this._Control.Height / 2 - buttonOffset, buttonSize, buttonSize);
                     break;
                 case ContentAlignment.TopCenter:
                     imageRect = new Rectangle(this._Control.Width / 2 - buttonOffset, 0, buttonSize, buttonSize);
@@ -130,7 +128,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
                     imageRect = new Rectangle(sideOffset, 0, buttonSize, buttonSize);
                     break;
                 case ContentAlignment.TopRight:
-                    imageRect = new Rectangle(this._Control.Right - buttonSize, 0, buttonSize, buttonSize);
+                    imageRect = new Rectangle(this._Control.Width - buttonSize, 0, buttonSize, buttonSize);
                     break;
             }
 

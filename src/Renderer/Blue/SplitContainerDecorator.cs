@@ -52,9 +52,9 @@ namespace Basis.Windows.Forms.Renderer.Blue
 		{
 			if (_Control.Orientation == Orientation.Horizontal)
 			{
-				// Horizontal grip: starts half the splitter width minus 10 pixels in, and sits on
-				// the vertical middle of the splitter rectangle.
-				int pos = _Control.SplitterWidth/2 - (_BumpCount * 2);
+				// Horizontal grip: centred on the control's width, starting 10 pixels left of the
+				// middle, and sits on the vertical middle of the splitter rectangle.
+				int pos = _Control.Width/2 - (_BumpCount * 2);
 				int y = _Control.SplitterRectangle.Top + (_Control.SplitterRectangle.Height / 2);
 				for (int i=0; i<_BumpCount; i++)
 				{

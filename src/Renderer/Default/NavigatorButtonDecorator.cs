@@ -121,16 +121,13 @@ namespace Basis.Windows.Forms.Renderer.Default
             switch (this._Control.ImageAlign)
             {
                 case System.Drawing.ContentAlignment.BottomCenter:
-                    rect = new System.Drawing.Rectangle((this._Control.Width / 2) - offset, this._Control.Bottom - size, size, size);
+                    rect = new System.Drawing.Rectangle((this._Control.Width / 2) - offset, this._Control.Height - size, size, size);
                     break;
                 case System.Drawing.ContentAlignment.BottomLeft:
-                    rect = new System.Drawing.Rectangle(padding, this._Control.Bottom - size, size, size);
+                    rect = new System.Drawing.Rectangle(padding, this._Control.Height - size, size, size);
                     break;
                 case System.Drawing.ContentAlignment.BottomRight:
-                    // Right and Bottom are in the parent's coordinates while painting uses client
-                    // coordinates. Icons aligned right or bottom are therefore placed by where the
-                    // control sits in its parent.
-                    rect = new System.Drawing.Rectangle(this._Control.Right - size, this._Control.Bottom - size, size, size);
+                    rect = new System.Drawing.Rectangle(this._Control.Width - size, this._Control.Height - size, size, size);
                     break;
                 case System.Drawing.ContentAlignment.MiddleCenter:
                     rect = new System.Drawing.Rectangle((this._Control.Width / 2) - offset, (this._Control.Height / 2) - offset, size, size);
@@ -139,7 +136,7 @@ namespace Basis.Windows.Forms.Renderer.Default
                     rect = new System.Drawing.Rectangle(padding, (this._Control.Height / 2) - offset, size, size);
                     break;
                 case System.Drawing.ContentAlignment.MiddleRight:
-                    rect = new System.Drawing.Rectangle(this._Control.Right - size, (this._Control.Height / 2) - offset, size, size);
+                    rect = new System.Drawing.Rectangle(this._Control.Width - size, (this._Control.Height / 2) - offset, size, size);
                     break;
                 case System.Drawing.ContentAlignment.TopCenter:
                     rect = new System.Drawing.Rectangle((this._Control.Width / 2) - offset, 0, size, size);
@@ -148,7 +145,7 @@ namespace Basis.Windows.Forms.Renderer.Default
                     rect = new System.Drawing.Rectangle(padding, 0, size, size);
                     break;
                 case System.Drawing.ContentAlignment.TopRight:
-                    rect = new System.Drawing.Rectangle(this._Control.Right - size, 0, size, size);
+                    rect = new System.Drawing.Rectangle(this._Control.Width - size, 0, size, size);
                     break;
             }
             e.Graphics.DrawImage(this._Control.Image, rect);
