@@ -60,6 +60,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
             // bitmap that becomes 30x120.
             bitmap.RotateFlip(RotateFlipType.Rotate270FlipNone);
             e.Graphics.DrawImageUnscaled(bitmap, new Point(0, 0));
+            bitmap.Dispose();
 
 
             return true;

@@ -64,6 +64,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
                 e.Graphics.DrawImage(img, new Point(this._Control.Width - img.Width - 2, 2));
                 if(this._Control.IsCollapsable)
                     r.Width -= img.Width;
+                img.Dispose();
             }
 
             DrawText(e.Graphics, r, System.Drawing.ContentAlignment.MiddleLeft, this.ColorTable.ButtonPressedForeColor);

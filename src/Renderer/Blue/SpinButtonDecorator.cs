@@ -21,13 +21,15 @@ namespace Basis.Windows.Forms.Renderer.Blue
             }
             // The arrow is drawn on every paint, while the shaded background appears only when the
             // half is hot or pressed.
-            e.Graphics.DrawImageUnscaled(DrawGlyph(new PaintEventArgs(e.Graphics, _Control.UpRect), true, true), _Control.UpRect);
+            using (Image glyph = DrawGlyph(new PaintEventArgs(e.Graphics, _Control.UpRect), true, true))
+                e.Graphics.DrawImageUnscaled(glyph, _Control.UpRect);
             args = new PaintEventArgs(e.Graphics, _Control.DownRect);
             if (_Control.IsPressedDown || _Control.IsHotDown)
             {
                 PaintBackground(args, true, _Control.IsPressedDown, _Control.IsHotDown);
             }
-            e.Graphics.DrawImageUnscaled(this.DrawGlyph(new PaintEventArgs(e.Graphics, _Control.DownRect), true, false), _Control.DownRect);
+            using (Image glyph = this.DrawGlyph(new PaintEventArgs(e.Graphics, _Control.DownRect), true, false))
+                e.Graphics.DrawImageUnscaled(glyph, _Control.DownRect);
         }
         private void PaintBackground(PaintEventArgs e, bool enabled, bool pressed, bool hovered)
         {
@@ -55,7 +57,8 @@ namespace Basis.Windows.Forms.Renderer.Blue
             // own alpha.
             using (borderPen = new Pen(Color.FromArgb(knownColor.A, GetAlphaBlendedColor(knownColor, Color.FromArgb(0xff, 0x80, 0x80, 0x80), 100))))
             {
-                e.Graphics.FillRectangle(new SolidBrush(borderPen.Color), p);
+                using (SolidBrush borderBrush = new SolidBrush(borderPen.Color))
+                    e.Graphics.FillRectangle(borderBrush, p);
             }
 
             // The inset keeps the 1-pixel border left by the solid fill above.

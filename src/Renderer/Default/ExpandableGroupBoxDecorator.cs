@@ -101,6 +101,7 @@ namespace Basis.Windows.Forms.Renderer.Default
                 
 
                 e.Graphics.DrawImageUnscaled(bmp, _Control.DisplayRectangle.Location);
+                bmp.Dispose();
             }
             
 

@@ -32,7 +32,7 @@ namespace Basis.Windows.Forms.Renderer.Default
             // so a 30x120 tab is drawn as 120x30.
             System.Drawing.Rectangle invalidated = new System.Drawing.Rectangle(0, 0, this._Control.Height, this._Control.Width);
 
-            // This bitmap is never disposed, so a new GDI+ image is created on every paint.
+            // A new bitmap on every paint, disposed once it is drawn.
             System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(invalidated.Width, invalidated.Height);
             // Checked or hovered tabs get a light grey fill. Otherwise the fill is white.
             System.Drawing.Color colorStart = this._Control.Checked || this._Control.Hovered ? System.Drawing.SystemColors.ControlLight : System.Drawing.Color.FromArgb(255, 255, 255);
@@ -54,6 +54,7 @@ namespace Basis.Windows.Forms.Renderer.Default
             bmp.RotateFlip(System.Drawing.RotateFlipType.Rotate270FlipNone);
             // Drawn unscaled at the origin, so the bitmap's pixels match the control one to one.
             e.Graphics.DrawImageUnscaled(bmp, new System.Drawing.Point(0, 0));
+            bmp.Dispose();
             return true;
         }
 

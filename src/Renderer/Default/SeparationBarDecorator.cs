@@ -53,6 +53,7 @@ namespace Basis.Windows.Forms.Renderer.Default
 				e.Graphics.DrawImage(glyph, new Point(_Control.Width - glyph.Width - 2, 2));
 				if (_Control.IsCollapsable)
 					textBounds.Width -= glyph.Width;
+				glyph.Dispose();
 			}
 			DrawText(e.Graphics, textBounds, ContentAlignment.MiddleLeft, SystemColors.InfoText);
 			return true;
