@@ -113,7 +113,7 @@ namespace Basis.Windows.Forms.Renderer
 			// to 13. Each chevron narrows from two 3-pixel strokes at x 5-7 and 10-12 to a 2-pixel
 			// tip at x 8-9.
 			Bitmap glyph = new Bitmap(16, 17);
-			Pen pen = new Pen(Color.FromArgb(255, 0, 0, 0));
+			using (Pen pen = new Pen(Color.FromArgb(255, 0, 0, 0)))
 			using (Graphics g = Graphics.FromImage(glyph))
 			{
 				g.DrawLine(pen, 5, 5, 7, 5);

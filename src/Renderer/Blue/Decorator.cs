@@ -51,7 +51,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
 		public override Image GetExpandGlyph(ExpandButtonGlyphTypes type)
 		{
 			Bitmap bitmap = new Bitmap(16, 16);
-			Pen pen = new Pen(_ColorTable.ActiveWindowFrameBorder, 0.1f);
+			using (Pen pen = new Pen(_ColorTable.ActiveWindowFrameBorder, 0.1f))
 			using (Graphics g = Graphics.FromImage(bitmap))
 			{
 				// Each chevron is two parallel strokes per side, forming a V two pixels thick; the

@@ -68,6 +68,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
 
             // Paint a border at the bottom            
             e.Graphics.DrawLine(borderPen, 0, _Control.Height - 1, _Control.Width - 1, _Control.Height - 1);
+            borderPen.Dispose();
 
         }
 

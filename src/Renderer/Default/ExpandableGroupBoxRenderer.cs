@@ -114,10 +114,10 @@ namespace Basis.Windows.Forms.Renderer.Default
                 using (Pen LinePen = new Pen(Color.FromArgb(255, 255, 0, 0), 3.0f))
                 {
                     // The marker goes on the left edge of the group at the drop position; a
-                    // DragIndex equal to the item count means dropping after the last group, so
-                    // the marker goes on that group's right edge.
+                    // DragIndex just past the last shown group means dropping after it, so the
+                    // marker goes on that group's right edge.
                     if (ItemIndex == this._Strip.DragIndex) e.Graphics.DrawLine(LinePen, 0, 0, 0, e.Item.Height - 5);
-                    else if (this._Strip.DragIndex == this._Strip.DisplayedItemList.Count && e.Item == this._Strip.DisplayedItemList[this._Strip.DisplayedItemList.Count - 1]) e.Graphics.DrawLine(LinePen, e.Item.Width - 1, 0, e.Item.Width - 1, e.Item.Height - 5);
+                    else if (this._Strip.DragIndex == ItemIndex + 1 && e.Item == this._Strip.DisplayedItemList[this._Strip.DisplayedItemList.Count - 1]) e.Graphics.DrawLine(LinePen, e.Item.Width - 1, 0, e.Item.Width - 1, e.Item.Height - 5);
                 }
                 // Restores the caller's smoothing mode, which was changed only for the markers.
                 e.Graphics.SmoothingMode = SmoothingMode;

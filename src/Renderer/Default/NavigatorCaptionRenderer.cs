@@ -70,6 +70,7 @@ namespace Basis.Windows.Forms.Renderer.Default
 
             // The bottom line is drawn at Height - 1 so that it stays inside the client area.
             e.Graphics.DrawLine(borderPen, 0, _Control.Height - 1, _Control.Width - 1, _Control.Height - 1);
+            borderPen.Dispose();
         }
 
         protected override void OnRenderButtonBackground(ToolStripItemRenderEventArgs e)
