@@ -375,6 +375,49 @@ namespace Basis.Windows.Forms.Tests
         }
 
         [Theory]
+        [InlineData(StyleManager.Styles.Default)]
+        [InlineData(StyleManager.Styles.Blue)]
+        public void NavigatorButtonBelowTheFirstDrawsItsBottomRightIconOnItself(StyleManager.Styles style)
+        {
+            Switch(style);
+            var icon = new Bitmap(24, 24);
+            using (Graphics g = Graphics.FromImage(icon))
+                g.Clear(Color.Red);
+            var button = new Navigator.NavigatorButton { Image = icon, ImageAlign = ContentAlignment.BottomRight, Text = "", Bounds = new Rectangle(0, 60, 200, 32) };
+            using (Host(new Panel { Size = new Size(200, 100), Controls = { button } }))
+            using (Bitmap bitmap = Paint(button))
+                Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(button.Width - 12, button.Height - 12).ToArgb());
+        }
+
+        [Fact]
+        public void BlueHorizontalSplitContainerCentresItsGrip()
+        {
+            Switch(StyleManager.Styles.Blue);
+            var split = new SplitContainer { Orientation = Orientation.Horizontal, Dock = DockStyle.Fill };
+            using (Host(split))
+            using (Bitmap bitmap = Paint(split))
+            {
+                int y = split.SplitterRectangle.Top + split.SplitterRectangle.Height / 2;
+                Assert.NotEqual(split.BackColor.ToArgb(), bitmap.GetPixel(split.Width / 2 - 9, y).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void BlueDecoratorsOfOtherControlsDisposeAndLeaveTheirCursors()
+        {
+            using (var control = new Control())
+                new Blue.DataGridViewDecorator(control, new Blue.ColorTable()).Dispose();
+
+            Switch(StyleManager.Styles.Blue);
+            using (var form = new Form())
+            {
+                // WM_SETCURSOR over the client area (HTCLIENT) is left to the control under the mouse.
+                var m = Message.Create(form.Handle, 0x0020, form.Handle, (IntPtr)1);
+                Assert.False((bool)typeof(Blue.FormDecorator).GetMethod("OnSetCursor", Any).Invoke(Dec(form), new object[] { m }));
+            }
+        }
+
+        [Theory]
         [InlineData(false)]
         [InlineData(true)]
         public void DropDownGlyphForHiddenTabsAddsTheBar(bool blue)
