@@ -1059,7 +1059,7 @@ namespace Basis.Windows.Forms.Renderer
         {
             get
             {
-                return _ButtonBorderEnd;
+                return _ButtonSelectedBorderEnd;
             }
         }
 
