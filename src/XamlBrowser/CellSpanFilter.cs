@@ -50,18 +50,18 @@ namespace Basis.Windows.Forms.XamlBrowser
 
                 // Layout rows and cells are looked up by the grid's row and column index, so both
                 // must match position for position; a missing entry leaves the default drawing.
-                XamlUIElement c = _LayoutHolder.Rows[cell.Row.Index].Cells[cell.Column.Index];
+                XamlUIElement xamlElement = _LayoutHolder.Rows[cell.Row.Index].Cells[cell.Column.Index];
 
-                if(c == null)
+                if(xamlElement == null)
                 {
                     return false;
                 }
 
-                if(c.ColumnSpan > 1)
+                if(xamlElement.ColumnSpan > 1)
                 {
                     int width = cell.Width;
 
-                    for (int i = 1; i < c.ColumnSpan; i++)
+                    for (int i = 1; i < xamlElement.ColumnSpan; i++)
                     {
                         // Assumes the following span - 1 columns exist in the row; a span past the
                         // last column throws.
@@ -77,7 +77,7 @@ namespace Basis.Windows.Forms.XamlBrowser
                     return false;
                 }
 
-                if (c.ColumnSpan == 0)
+                if (xamlElement.ColumnSpan == 0)
                 {
                     element.Rect = new Rectangle(element.Rect.X, element.Rect.Y, 0, 0);
                     return true;

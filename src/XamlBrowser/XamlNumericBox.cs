@@ -14,12 +14,12 @@ namespace Basis.Windows.Forms.XamlBrowser
 
     public XamlNumericBox(XmlNode node) : base(node)
     {
-      foreach (XmlNode childNode in node.Attributes)
+      foreach (XmlNode attribute in node.Attributes)
       {
-        switch (childNode.Name)
+        switch (attribute.Name)
         {
           case XML_TEXT:
-            _Text = childNode.Value;
+            _Text = attribute.Value;
             break;
         }
       }

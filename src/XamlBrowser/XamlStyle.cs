@@ -87,10 +87,10 @@ namespace Basis.Windows.Forms.XamlBrowser {
 				if (childNode.Name != "Setter")
 					continue;
 
-				string key = childNode.Attributes["Property"].Value;
+				string propertyName = childNode.Attributes["Property"].Value;
 				string value = childNode.Attributes["Value"].Value;
 
-				switch (key) {
+				switch (propertyName) {
 					case "Background":
 						Background = ConvertColor(value);
 						break;

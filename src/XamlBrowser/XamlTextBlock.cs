@@ -30,9 +30,9 @@ namespace Basis.Windows.Forms.XamlBrowser {
 				if (subNode.Name == XML_TEXT)
 					_DisplayText = subNode.Value;
 			}
-			foreach (XmlNode subNode in node.Attributes) {
-				if (subNode.Name == XML_WRAPMODE)
-					_WordBrake = subNode.Value == "Wrap";
+			foreach (XmlNode attribute in node.Attributes) {
+				if (attribute.Name == XML_WRAPMODE)
+					_WordBrake = attribute.Value == "Wrap";
 			}
 		}
 

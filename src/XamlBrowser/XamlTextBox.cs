@@ -24,9 +24,9 @@ namespace Basis.Windows.Forms.XamlBrowser {
 			: base(node) {
 			// The Text attribute or a child element named Text gives the text. Without either, Text
 			// stays null.
-			foreach (XmlNode childNode in node.Attributes) {
-				if (childNode.Name == XML_TEXT)
-					_Text = childNode.Value;
+			foreach (XmlNode attribute in node.Attributes) {
+				if (attribute.Name == XML_TEXT)
+					_Text = attribute.Value;
 			}
 			foreach (XmlNode childNode in node.ChildNodes) {
 				if (childNode.Name == XML_TEXT)

@@ -27,35 +27,35 @@ namespace Basis.Windows.Forms.XamlBrowser {
 			// The span defaults to 1 when the attribute is absent. Row and column default to 0.
 			ColumnSpan = 1;
 
-			foreach (XmlNode subNode in node.Attributes) {
+			foreach (XmlNode attribute in node.Attributes) {
 
-				switch (subNode.Name) {
+				switch (attribute.Name) {
 
 					case XML_GRIDROW:
-						RowIndex = ParseInt(subNode.Value);
+						RowIndex = ParseInt(attribute.Value);
 						break;
 
 					case XML_GRIDCOLUMN:
-						ColumnIndex = ParseInt(subNode.Value);
+						ColumnIndex = ParseInt(attribute.Value);
 						break;
 
 					case XML_GRIDCOLUMNSPAN:
-						ColumnSpan = ParseInt(subNode.Value);
+						ColumnSpan = ParseInt(attribute.Value);
 						break;
 
 					case XML_NAME:
-						Name = subNode.Value;
+						Name = attribute.Value;
 						break;
 
 					case XML_TAG:
-						Tag = subNode.Value;
+						Tag = attribute.Value;
 						break;
 
 					case XML_STYLE:
 						// "{StaticResource Header}" is trimmed to "StaticResource Header" and
 						// split into two words, giving the key "Header". A value with no second
 						// word leaves StyleKey null.
-						var styleData = subNode.Value.Trim(new char[] { '{', '}' }).Split(' ');
+						var styleData = attribute.Value.Trim(new char[] { '{', '}' }).Split(' ');
 						if (styleData.Length > 1)
 							StyleKey = styleData[1];
 						break;
