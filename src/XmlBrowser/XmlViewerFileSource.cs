@@ -133,9 +133,9 @@ namespace Basis.Windows.Forms.XmlBrowser
 			// gives null, which makes Generate skip quietly; a null Uri throws here.
 			if (System.IO.File.Exists(uri.LocalPath))
 			{
-				XmlDocument d = new XmlDocument();
-				d.Load(uri.LocalPath);
-				return d;
+				XmlDocument document = new XmlDocument();
+				document.Load(uri.LocalPath);
+				return document;
 			}
 			else
 			{
@@ -147,9 +147,9 @@ namespace Basis.Windows.Forms.XmlBrowser
 		{
 			if (System.IO.File.Exists(uri.LocalPath))
 			{
-				XslCompiledTransform xt = new XslCompiledTransform();
-				xt.Load( uri.LocalPath );
-				return xt;
+				XslCompiledTransform layout = new XslCompiledTransform();
+				layout.Load( uri.LocalPath );
+				return layout;
 			}
 			else
 			{

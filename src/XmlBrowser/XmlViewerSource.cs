@@ -82,7 +82,7 @@ namespace Basis.Windows.Forms.XmlBrowser
             }
 
             var writer = new StringWriter();
-            XslLayout.Transform((IXPathNavigable) XmlDocument, (XsltArgumentList)null, writer);
+            XslLayout.Transform(XmlDocument, null, writer);
             Output = writer.ToString();
             writer.Dispose();
         }
@@ -171,7 +171,7 @@ namespace Basis.Windows.Forms.XmlBrowser
             }
 
             var writer = new StringWriter();
-            XslLayout.Transform((IXPathNavigable) XmlDocument, (XsltArgumentList)null, writer);
+            XslLayout.Transform(XmlDocument, null, writer);
             Output = writer.ToString();
             writer.Dispose();
         }
