@@ -368,13 +368,13 @@ namespace Basis.Windows.Forms.XmlBrowser
         /// holding that file's text, so printing keeps the styling. The scan stops at the first
         /// link tag with no closing angle bracket, no href or no double-quoted value.
         /// </summary>
-        private string _IntegrateExternalStyleSheet(string htmlCode)
+        private string IntegrateExternalStyleSheet(string htmlCode)
         {
             String integratedHtml = htmlCode;
             const string START_STRING = "<link ";
-            const string REGEX_END_STRING = @">";
+            const string END_STRING = @">";
             const string SEARCH_HREF = "href";
-            const string REGEX_INDICATE_FILE = "file://";
+            const string FILE_PREFIX = "file://";
 
             
 
@@ -384,7 +384,7 @@ namespace Basis.Windows.Forms.XmlBrowser
             {
                 
                 
-                int inClipStop = integratedHtml.IndexOf(REGEX_END_STRING, inClipStart, StringComparison.CurrentCultureIgnoreCase);
+                int inClipStop = integratedHtml.IndexOf(END_STRING, inClipStart, StringComparison.CurrentCultureIgnoreCase);
 
                 if (inClipStop <= inClipStart)
                 {
@@ -392,28 +392,28 @@ namespace Basis.Windows.Forms.XmlBrowser
                 }
 
                 // Holds the whole tag including the closing bracket, hence the plus one.
-                String linkLapsula = integratedHtml.Substring(inClipStart, (inClipStop - inClipStart + 1));
+                String linkTag = integratedHtml.Substring(inClipStart, (inClipStop - inClipStart + 1));
 
-                int inLinkStart = linkLapsula.IndexOf(SEARCH_HREF, StringComparison.CurrentCultureIgnoreCase);
+                int inLinkStart = linkTag.IndexOf(SEARCH_HREF, StringComparison.CurrentCultureIgnoreCase);
 
                 if (inLinkStart < 0)
                 {
                     break;
                 }
 
-                int inTrimmFrom = linkLapsula.IndexOf("\"", inLinkStart, StringComparison.CurrentCultureIgnoreCase );
+                int inTrimmFrom = linkTag.IndexOf("\"", inLinkStart, StringComparison.CurrentCultureIgnoreCase );
                 if (inTrimmFrom < 0)
                 {
                     break;
                 }
 
-                int inTrimmTo = linkLapsula.IndexOf("\"", inTrimmFrom + 1, StringComparison.CurrentCultureIgnoreCase);
+                int inTrimmTo = linkTag.IndexOf("\"", inTrimmFrom + 1, StringComparison.CurrentCultureIgnoreCase);
                 if (inTrimmTo < 0)
                 {
                     break;
                 }
 
-                String link = linkLapsula.Substring(inTrimmFrom + 1, inTrimmTo - inTrimmFrom - 1);
+                String link = linkTag.Substring(inTrimmFrom + 1, inTrimmTo - inTrimmFrom - 1);
                 // If the file is missing, the search carries on after this tag.
                 int inLastIndex = inClipStop;
 
@@ -422,9 +422,9 @@ namespace Basis.Windows.Forms.XmlBrowser
                 link = link.Trim().ToLower();
 
 
-                if (link.StartsWith(REGEX_INDICATE_FILE))
+                if (link.StartsWith(FILE_PREFIX))
                 {
-                    link = link.Replace(REGEX_INDICATE_FILE, "");
+                    link = link.Replace(FILE_PREFIX, "");
                 }
 
 
@@ -455,7 +455,7 @@ namespace Basis.Windows.Forms.XmlBrowser
             RichEditControl rtf = new RichEditControl();
             // An empty HR pair is swapped for a one-cell table with a top border so the rule
             // survives the HTML import into RichEdit.
-            rtf.HtmlText = _IntegrateExternalStyleSheet(DocumentText.Replace("<HR>\r\n    </HR>", 
+            rtf.HtmlText = IntegrateExternalStyleSheet(DocumentText.Replace("<HR>\r\n    </HR>", 
                                        "<TABLE WIDTH=\"100%\"><tr><td style=\"height:1px;border-top:1px solid #000000;\"></td></tr></TABLE>"));
 
             rtf.Document.Sections[0].Page.PaperKind = System.Drawing.Printing.PaperKind.A4;
