@@ -55,25 +55,25 @@ namespace Basis.Windows.Forms
 		/// <returns></returns>
 		private Image GetImage(int weight, bool smallImage)
 		{
-			Icon retValue;
+			Icon icon;
 			// Weights 4, 1 and 2 map to error, information and warning. Any other value, including
 			// 0, falls to the OK image.
 			switch (weight)
 			{
 				case 4:
-					retValue = Resources.Images.ScrollError;
+					icon = Resources.Images.ScrollError;
 					break;
 
 				case 1:
-					retValue = Resources.Images.ScrollInformation;
+					icon = Resources.Images.ScrollInformation;
 					break;
 
 				case 2:
-					retValue = Resources.Images.ScrollWarning;
+					icon = Resources.Images.ScrollWarning;
 					break;
 
 				default:
-					retValue = Resources.Images.ScrollOk;
+					icon = Resources.Images.ScrollOk;
 					break;
 
 			}
@@ -82,11 +82,11 @@ namespace Basis.Windows.Forms
 			{
 				// Menu items use the smallest image taken out of the icon, while the panel
 				// background uses the full icon.
-				IconStriper will = new IconStriper(retValue);
-				return will.FindIcon(IconStriper.DisplayType.Smallest).ToBitmap();
+				IconStriper striper = new IconStriper(icon);
+				return striper.FindIcon(IconStriper.DisplayType.Smallest).ToBitmap();
 			}
 
-			return retValue.ToBitmap();
+			return icon.ToBitmap();
 		}
 
 		/// <summary>

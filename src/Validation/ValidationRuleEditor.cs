@@ -14,14 +14,14 @@ namespace Basis.Windows.Forms.Validation {
 
 				// Takes the third space-separated word of the display name as the provider's site
 				// name. Fewer than three words throws.
-				string sPropertyDisplayName = context.PropertyDescriptor.DisplayName.Split(' ')[2];
+				string providerSiteName = context.PropertyDescriptor.DisplayName.Split(' ')[2];
 
-				ValidationProvider val = null;
-				// If no site name matches, val keeps whatever the last component cast gave, which
-				// may be null.
+				ValidationProvider validationProvider = null;
+				// If no site name matches, validationProvider keeps whatever the last component cast
+				// gave, which may be null.
 				foreach (object o in context.Container.Components) {
-					val = o as ValidationProvider;
-					if (val != null && val.Site.Name == sPropertyDisplayName)
+					validationProvider = o as ValidationProvider;
+					if (validationProvider != null && validationProvider.Site.Name == providerSiteName)
 						break;
 				}
 
@@ -32,7 +32,7 @@ namespace Basis.Windows.Forms.Validation {
 					controls = new object[] { context.Instance };
 
 
-				frmValidationRuleDesigner editor = new frmValidationRuleDesigner((IDesignerHost)provider.GetService(typeof(IDesignerHost)), val, controls);
+				frmValidationRuleDesigner editor = new frmValidationRuleDesigner((IDesignerHost)provider.GetService(typeof(IDesignerHost)), validationProvider, controls);
 
 				// Reselecting the controls after the dialog closes makes the property grid show
 				// the changed values.
