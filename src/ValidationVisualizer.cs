@@ -60,15 +60,15 @@ namespace Basis.Windows.Forms
 			// 0, falls to the OK image.
 			switch (weight)
 			{
-				case 4:
+				case (int)ErrorWeightTypes.Error:
 					icon = Resources.Images.ScrollError;
 					break;
 
-				case 1:
+				case (int)ErrorWeightTypes.Information:
 					icon = Resources.Images.ScrollInformation;
 					break;
 
-				case 2:
+				case (int)ErrorWeightTypes.Warning:
 					icon = Resources.Images.ScrollWarning;
 					break;
 

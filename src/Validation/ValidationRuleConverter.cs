@@ -33,7 +33,7 @@ namespace Basis.Windows.Forms.Validation {
 				// marked incomplete, so the serializer also writes property values.
 				ConstructorInfo ctor = value.GetType().GetConstructor(types);
 				//Erzeugen des InstanceDescribters
-				return new InstanceDescriptor(ctor, (ICollection)types, false);
+				return new InstanceDescriptor(ctor, types, false);
 			}
 
 			return base.ConvertTo(context, culture, value, destinationType);
