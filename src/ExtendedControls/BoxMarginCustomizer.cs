@@ -80,7 +80,7 @@ namespace Basis.Windows.Forms.ExtendedControls
 		private static extern IntPtr FindWindowEx(IntPtr hwndParent, IntPtr hwndChildAfter, [MarshalAs(UnmanagedType.LPTStr)] string lpszClass, [MarshalAs(UnmanagedType.LPTStr)] string lpszWindow);
 
 		[DllImport("user32", CharSet = CharSet.Auto)]
-		private static extern int GetWindowLong(IntPtr hWnd, int dwStyle);
+		private static extern int GetWindowLong(IntPtr hWnd, int nIndex);
 
 		[DllImport("user32")]
 		private static extern IntPtr GetDC(IntPtr hwnd);
@@ -128,8 +128,7 @@ namespace Basis.Windows.Forms.ExtendedControls
 
 		public static IntPtr ComboEdithWnd(IntPtr handle)
 		{
-			handle = FindWindowEx(handle, IntPtr.Zero, "EDIT", null);
-			return handle;
+			return FindWindowEx(handle, IntPtr.Zero, "EDIT", null);
 		}
 
 		public void Attach(ComboBox comboBox)
@@ -276,61 +275,61 @@ namespace Basis.Windows.Forms.ExtendedControls
 		{
 			// EM_GETMARGINS packs the left margin in the low word and the right in the high word.
 			// For example, 0x00140004 gives left 4 and right 20.
-			int marign = SendMessage(handle, EM_GETMARGINS, 0, 0);
+			int margin = SendMessage(handle, EM_GETMARGINS, 0, 0);
 
 			if (IsRightToLeft(handle))
-				marign /= 65536;
+				margin /= 65536;
 			else
-				marign &= 65535;
+				margin &= 65535;
 
-			return marign;
+			return margin;
 		}
 
 		private static void NearMargin(IntPtr handle, int margin)
 		{
-			int t = IsRightToLeft(handle) ? EC_RIGHTMARGIN : EC_LEFTMARGIN;
+			int side = IsRightToLeft(handle) ? EC_RIGHTMARGIN : EC_LEFTMARGIN;
 
 			// EM_SETMARGINS takes the left margin in the low word and the right in the high word.
 			// For example, a right margin of 20 becomes 20 * 65536 = 0x140000.
-			if (t == EC_LEFTMARGIN)
+			if (side == EC_LEFTMARGIN)
 				margin &= 65535;
 			else
 				margin *= 65536;
 
-			int retval = SendMessage(handle, EM_SETMARGINS, t, margin);
+			SendMessage(handle, EM_SETMARGINS, side, margin);
 		}
 
 
 		private static int FarMargin(IntPtr handle)
 		{
-			int marign = SendMessage(handle, EM_GETMARGINS, 0, 0);
+			int margin = SendMessage(handle, EM_GETMARGINS, 0, 0);
 
 			if (IsRightToLeft(handle))
-				marign &= 65535;
+				margin &= 65535;
 			else
-				marign /= 65536;
+				margin /= 65536;
 
-			return marign;
+			return margin;
 		}
 
 		private static void FarMargin(IntPtr handle, int margin)
 		{
-			int t = IsRightToLeft(handle) ? EC_LEFTMARGIN : EC_RIGHTMARGIN;
+			int side = IsRightToLeft(handle) ? EC_LEFTMARGIN : EC_RIGHTMARGIN;
 
-			if (t == EC_LEFTMARGIN)
+			if (side == EC_LEFTMARGIN)
 				margin &= 65535;
 			else
 				margin *= 65536;
 
-			int retval = SendMessage(handle, EM_SETMARGINS, t, margin);
+			SendMessage(handle, EM_SETMARGINS, side, margin);
 		}
 
 		private static bool IsRightToLeft(IntPtr handle)
 		{
-			int dwStyle = GetWindowLong(handle, GWL_EXSTYLE);
+			int exStyle = GetWindowLong(handle, GWL_EXSTYLE);
 
 			// Any one of these three extended styles counts as right-to-left.
-			return ((dwStyle & WS_EX_RIGHT) == WS_EX_RIGHT) || ((dwStyle & WS_EX_RTLREADING) == WS_EX_RTLREADING) || ((dwStyle & WS_EX_LEFTSCROLLBAR) == WS_EX_LEFTSCROLLBAR);
+			return ((exStyle & WS_EX_RIGHT) == WS_EX_RIGHT) || ((exStyle & WS_EX_RTLREADING) == WS_EX_RTLREADING) || ((exStyle & WS_EX_LEFTSCROLLBAR) == WS_EX_LEFTSCROLLBAR);
 		}
 
 

@@ -39,9 +39,9 @@ namespace Basis.Windows.Forms.ExtendedControls
 			if (Basis.Windows.Forms.NativeMethods.IsVistaOrLater) //sets the windows vista treeview style
 			{
 				// Read-modify-write keeps the existing extended styles while adding the fade flag.
-				int s = Basis.Windows.Forms.NativeMethods.SendMessage(this.Handle, Basis.Windows.Forms.NativeMethods.TVM_GETEXTENDEDSTYLE, 0, 0);
-				s |= 0x40; // TVS_EX_FADEINOUTEXPANDOS
-				Basis.Windows.Forms.NativeMethods.SendMessage(this.Handle, Basis.Windows.Forms.NativeMethods.TVM_SETEXTENDEDSTYLE, 0, s);
+				int exStyle = Basis.Windows.Forms.NativeMethods.SendMessage(this.Handle, Basis.Windows.Forms.NativeMethods.TVM_GETEXTENDEDSTYLE, 0, 0);
+				exStyle |= 0x40; // TVS_EX_FADEINOUTEXPANDOS
+				Basis.Windows.Forms.NativeMethods.SendMessage(this.Handle, Basis.Windows.Forms.NativeMethods.TVM_SETEXTENDEDSTYLE, 0, exStyle);
 			}
 		}
 
