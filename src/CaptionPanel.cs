@@ -15,8 +15,8 @@ namespace Basis.Windows.Forms
     {        
         private Decorator _Decorator;
         private Border3DSide _BorderSide;
-        private Color? _Color1;
-        private Color? _Color2;
+        private Color? _GradientStartColor;
+        private Color? _GradientEndColor;
 
         #region 构造函数
         /// <summary>Initializes a new instance of the <see cref="CaptionPanel"/> class.</summary>
@@ -99,8 +99,8 @@ namespace Basis.Windows.Forms
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         internal Color? GradientStartColor
         {
-            get { return this._Color1; }
-            set { this._Color1 = value; }
+            get { return this._GradientStartColor; }
+            set { this._GradientStartColor = value; }
         }
 
         [Browsable(false)]
@@ -108,8 +108,8 @@ namespace Basis.Windows.Forms
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         internal Color? GradientEndColor
         {
-            get { return this._Color2; }
-            set { this._Color2 = value; }
+            get { return this._GradientEndColor; }
+            set { this._GradientEndColor = value; }
         }
 
         /// <summary>Gets or sets the text to be shown on the title.</summary>      
