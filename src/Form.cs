@@ -96,15 +96,15 @@ namespace Basis.Windows.Forms {
 			// display.
 			if (this.StartPosition == FormStartPosition.CenterParent && owner != null) {
 				// An owner that is not a form falls back to the form that contains the owner.
-				System.Windows.Forms.Form f = owner as System.Windows.Forms.Form;
+				System.Windows.Forms.Form ownerForm = owner as System.Windows.Forms.Form;
 
-				if (f == null && owner is Control) {
-					f = ((Control)owner).FindForm();
+				if (ownerForm == null && owner is Control) {
+					ownerForm = ((Control)owner).FindForm();
 				}
-				if (f != null) {
+				if (ownerForm != null) {
 					// Example: owner at left 100 width 800, this form width 400, gives left 100 +
 					// (800 - 400) / 2 = 300.
-					this.Location = new Point(f.Left + (f.Width - Width) / 2, f.Top + (f.Height - Height) / 2);
+					this.Location = new Point(ownerForm.Left + (ownerForm.Width - Width) / 2, ownerForm.Top + (ownerForm.Height - Height) / 2);
 				}
 
 				// Switching to Manual keeps the base Show from moving the form away from the
@@ -123,9 +123,7 @@ namespace Basis.Windows.Forms {
 		/// </summary>
 		protected override CreateParams CreateParams {
 			get {
-				CreateParams cp = base.CreateParams;
-
-				return cp;
+				return base.CreateParams;
 			}
 		}
 		/// <summary>
