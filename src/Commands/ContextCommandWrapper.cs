@@ -66,9 +66,9 @@ namespace Basis.Windows.Forms.Commands
                     item = new ToolStripMenuItem();
                     CommandButton button = command as CommandButton;
 
-                    ((ToolStripMenuItem)item).Text = button.Text;
-                    ((ToolStripMenuItem)item).Name = button.Key;
-                    ((ToolStripMenuItem)item).Enabled = button.Enabled;
+                    item.Text = button.Text;
+                    item.Name = button.Key;
+                    item.Enabled = button.Enabled;
                     ((ToolStripMenuItem)item).ShortcutKeys = button.ShortcutKeys;
                 }
                 else if (command is CommandSeparator)
