@@ -589,8 +589,8 @@ namespace Basis.Windows.Forms.Renderer.Blue
         }
         private Boolean OnNonClientCalculateSize(ref Message m)
         {
-            IntPtr trueValue = new IntPtr(0x01);
-            IntPtr falseValue = new IntPtr(0x00);
+            IntPtr trueValue = new IntPtr(1);
+            IntPtr falseValue = new IntPtr(0);
 
             // With wParam FALSE the rectangle is written back unchanged, so the client area
             // matches the whole window. The method still returns true, and the caller then reports

@@ -29,8 +29,8 @@ namespace Basis.Windows.Forms.Renderer.Blue
 			using (Pen p = new Pen(this.ColorTable.InformationText))
 			{
 				e.Graphics.DrawLine(p,
-					new Point(System.Convert.ToInt32(textSize.Width + 2), System.Convert.ToInt32(this._Control.Height / 2)),
-					new Point(this._Control.Width, System.Convert.ToInt32(this._Control.Height / 2)));
+					new Point(System.Convert.ToInt32(textSize.Width + 2), this._Control.Height / 2),
+					new Point(this._Control.Width, this._Control.Height / 2));
 			}
 			// Returning true appears to report that this decorator handled the paint.
 			return true;

@@ -57,7 +57,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
                 Rectangle textRectangle = this._Control.ClientRectangle;
 
                 TextFormatFlags flags = TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
-                using (Font textFont = new Font(_Control.Font.Name, (float)10, System.Drawing.FontStyle.Bold))
+                using (Font textFont = new Font(_Control.Font.Name, 10, System.Drawing.FontStyle.Bold))
                 {
                     // Reads Items[0], so an expanded caption must hold at least one item; the
                     // title width shrinks by the item count plus that first item's width.

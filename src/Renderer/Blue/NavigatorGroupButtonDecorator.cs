@@ -173,7 +173,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
 				formatFlags = TextFormatFlags.Bottom | TextFormatFlags.Right | TextFormatFlags.WordEllipsis;
 			}
 
-            using (Font textFont = new Font(_Control.Font.Name, (float)10, System.Drawing.FontStyle.Bold))
+            using (Font textFont = new Font(_Control.Font.Name, 10, System.Drawing.FontStyle.Bold))
             {                
                 TextRenderer.DrawText(e.Graphics, _Control.Text, textFont, rect, _Control.ForeColor, formatFlags);
             }

@@ -118,15 +118,15 @@ namespace Basis.Windows.Forms.Renderer.Blue
         }
         private Image DrawGlyph(PaintEventArgs e, bool enabled, bool rotate)
         {
-            Rectangle bounds = new Rectangle(0x00, 0x00, e.ClipRectangle.Width, e.ClipRectangle.Height);
-            if ((bounds.Height > 0x00) && (bounds.Width > 0x00))
+            Rectangle bounds = new Rectangle(0, 0, e.ClipRectangle.Width, e.ClipRectangle.Height);
+            if ((bounds.Height > 0) && (bounds.Width > 0))
             {
                 Bitmap bitmap = new Bitmap(bounds.Width, bounds.Height);
                 Graphics graphics = Graphics.FromImage(bitmap);
-                Point center = new Point(bounds.Width / 0x02, bounds.Height / 0x02);
+                Point center = new Point(bounds.Width / 2, bounds.Height / 2);
                 // This builds a downward triangle around the centre. For a 20x10 half the centre
                 // is (10,5), giving the points (8,4), (13,4) and (10,7).
-                Point[] points = new Point[] { new Point(center.X - 0x02, center.Y - (int)1), new Point(center.X + 0x03, center.Y - (int)1), new Point(center.X, center.Y + 0x02) };
+                Point[] points = new Point[] { new Point(center.X - 2, center.Y - 1), new Point(center.X + 3, center.Y - 1), new Point(center.X, center.Y + 2) };
                 using (SolidBrush glyphBrush = new SolidBrush(enabled ? ColorTable.ActiveWindowFrameBorder : ColorTable.EditorForeColorDisabled))
                 {
                     graphics.FillPolygon(glyphBrush, points);
@@ -142,7 +142,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
                 return bitmap;
             }
             // An empty half still returns a 1x1 image, so the caller always gets a bitmap to draw.
-            return new Bitmap(0x01, 0x01);
+            return new Bitmap(1, 1);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Basis.Windows.Forms.Renderer.Default
 			using (SolidBrush brush = new SolidBrush(SystemColors.InfoText))
 				e.Graphics.DrawString(_Control.Text, _Control.Font, brush, new PointF(0, (_Control.Height - size.Height) / 2));
 			using (Pen pen = new Pen(SystemColors.InfoText))
-				e.Graphics.DrawLine(pen, new Point(Convert.ToInt32(size.Width + 2), Convert.ToInt32(_Control.Height / 2)), new Point(_Control.Width, Convert.ToInt32(_Control.Height / 2)));
+				e.Graphics.DrawLine(pen, new Point(Convert.ToInt32(size.Width + 2), _Control.Height / 2), new Point(_Control.Width, _Control.Height / 2));
 			// Returning true suppresses the control's own painting.
 			return true;
 		}

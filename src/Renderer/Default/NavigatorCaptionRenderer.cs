@@ -127,15 +127,15 @@ namespace Basis.Windows.Forms.Renderer.Default
                 }
             }
             Rectangle fillrect = e.ClipRectangle;
-            Color c1 = Color.FromArgb((int)gradient1.A, gradient1);
-            Color c2 = Color.FromArgb((int)gradient2.A, gradient2);
+            Color c1 = Color.FromArgb(gradient1.A, gradient1);
+            Color c2 = Color.FromArgb(gradient2.A, gradient2);
             using (Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(fillrect, c1, c2,
                    System.Drawing.Drawing2D.LinearGradientMode.Vertical))
             {
                 e.Graphics.FillRectangle(brush, fillrect);
             }
             // clip plays funny, so I'm just using the rect.
-            using (Pen p = new Pen(Color.FromArgb((int)((double)gradient2.A * 0.35),
+            using (Pen p = new Pen(Color.FromArgb((int)(gradient2.A * 0.35),
                    gradient2)))
             {
                 e.Graphics.DrawPolygon(p, GetPointsFromRectangle(fillrect));
