@@ -22,17 +22,17 @@ namespace Basis.Windows.Forms.Renderer.Default
 
         public override bool BeforePaintBackground(PaintEventArgs e)
         {
-            Color clr1, clr2;
+            Color startColor, endColor;
 
             // A null start or end colour falls back to light grey at the top and mid grey at the
             // bottom.
-            clr1 = _Control.GradientStartColor ?? Color.FromArgb(211, 211, 211);
-            clr2 = _Control.GradientEndColor ?? Color.FromArgb(128, 128, 128);
+            startColor = _Control.GradientStartColor ?? Color.FromArgb(211, 211, 211);
+            endColor = _Control.GradientEndColor ?? Color.FromArgb(128, 128, 128);
 
             using (Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(
                                     _Control.ClientRectangle,
-                                    clr1,
-                                    clr2,
+                                    startColor,
+                                    endColor,
                                     90)) // vertical
             {
                 e.Graphics.FillRectangle(brush, _Control.ClientRectangle);
@@ -57,9 +57,9 @@ namespace Basis.Windows.Forms.Renderer.Default
 
             // The text stays on one line, centred vertically, and is cut with an ellipsis when it
             // is too wide.
-            TextFormatFlags flag = TextFormatFlags.SingleLine | TextFormatFlags.VerticalCenter
+            TextFormatFlags flags = TextFormatFlags.SingleLine | TextFormatFlags.VerticalCenter
                 | TextFormatFlags.WordEllipsis;
-            TextRenderer.DrawText(e.Graphics, _Control.Text, _Control.Font, _Control.ClientRectangle, _Control.ForeColor, flag);
+            TextRenderer.DrawText(e.Graphics, _Control.Text, _Control.Font, _Control.ClientRectangle, _Control.ForeColor, flags);
             return true;
         }
     }

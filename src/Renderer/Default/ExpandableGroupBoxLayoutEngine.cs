@@ -30,7 +30,7 @@ namespace Basis.Windows.Forms.Renderer.Default
             Point rightCurrent = new Point(bounds.Width, 0);
             int overJumped = 0;
             int count = 0;
-            bool overlayer = false;
+            bool overflowed = false;
 
             for (int i = 0; i < _Strip.Items.Count; i++)
             {
@@ -51,16 +51,16 @@ namespace Basis.Windows.Forms.Renderer.Default
 
                     if (item.AutoSize)
                     {
-                        Size gps = item.GetPreferredSize(bounds.Size);
+                        Size preferredSize = item.GetPreferredSize(bounds.Size);
                         // Auto-sized items take their preferred width but always the full strip
                         // height.
-                        gps.Height = bounds.Height;
-                        item.Size = gps;
+                        preferredSize.Height = bounds.Height;
+                        item.Size = preferredSize;
                     }
 
                     // Once one left item does not fit, every later left item stays hidden even if
                     // it is narrower, so the visible entries stay contiguous.
-                    if (overlayer)
+                    if (overflowed)
                     {
                         item.Available = false;
                     }
@@ -68,7 +68,7 @@ namespace Basis.Windows.Forms.Renderer.Default
                         (_Control.CloseButton.Width + _Control.ExpandButton.Width + count))
                     {
                         item.Available = false;
-                        overlayer = true;
+                        overflowed = true;
                     }
                         
                         
@@ -82,9 +82,9 @@ namespace Basis.Windows.Forms.Renderer.Default
                 {
                     if (item.AutoSize)
                     {
-                        Size gps = item.GetPreferredSize(bounds.Size);
-                        gps.Height = bounds.Height;
-                        item.Size = gps;
+                        Size preferredSize = item.GetPreferredSize(bounds.Size);
+                        preferredSize.Height = bounds.Height;
+                        item.Size = preferredSize;
                     }
                     _Strip.SetItemPosition(item, new Point(rightCurrent.X - item.Width, rightCurrent.Y));
                     rightCurrent.X -= item.Width;

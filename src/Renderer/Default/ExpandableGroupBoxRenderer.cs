@@ -72,8 +72,8 @@ namespace Basis.Windows.Forms.Renderer.Default
         {
             // Centres a 16x16 icon. Left-aligned items use the height for both axes, so the icon
             // sits in a square at the left edge; e.g. a 24-pixel-high item puts it at 4,4.
-            Rectangle ImageSize = new Rectangle(e.Item.Alignment == ToolStripItemAlignment.Left ? (e.Item.Height - 16) / 2 : (e.Item.Width - 16) / 2, (e.Item.Height - 16) / 2, 16, 16);
-            base.OnRenderItemImage(new ToolStripItemImageRenderEventArgs(e.Graphics, e.Item, e.Image, ImageSize));
+            Rectangle ImageBounds = new Rectangle(e.Item.Alignment == ToolStripItemAlignment.Left ? (e.Item.Height - 16) / 2 : (e.Item.Width - 16) / 2, (e.Item.Height - 16) / 2, 16, 16);
+            base.OnRenderItemImage(new ToolStripItemImageRenderEventArgs(e.Graphics, e.Item, e.Image, ImageBounds));
         }
 
         #endregion
@@ -109,7 +109,7 @@ namespace Basis.Windows.Forms.Renderer.Default
                 // Item positions are looked up in the group list, so DragIndex is compared against
                 // group order, not strip order.
                 int ItemIndex = this._Strip.Box.Groups.IndexOf(e.Item.Tag as GroupPanel);
-                SmoothingMode SmoothingMode = e.Graphics.SmoothingMode;
+                SmoothingMode PreviousSmoothingMode = e.Graphics.SmoothingMode;
                 e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
                 using (Pen LinePen = new Pen(Color.FromArgb(255, 255, 0, 0), 3.0f))
                 {
@@ -120,7 +120,7 @@ namespace Basis.Windows.Forms.Renderer.Default
                     else if (this._Strip.DragIndex == ItemIndex + 1 && e.Item == this._Strip.DisplayedItemList[this._Strip.DisplayedItemList.Count - 1]) e.Graphics.DrawLine(LinePen, e.Item.Width - 1, 0, e.Item.Width - 1, e.Item.Height - 5);
                 }
                 // Restores the caller's smoothing mode, which was changed only for the markers.
-                e.Graphics.SmoothingMode = SmoothingMode;
+                e.Graphics.SmoothingMode = PreviousSmoothingMode;
             }
         }
 

@@ -90,11 +90,11 @@ namespace Basis.Windows.Forms.Renderer.Default
             {
                 e.Graphics.DrawPolygon(pen, this.GetPointsFromRectangle(border));
             }
-            using (System.Drawing.Pen pen1 = new System.Drawing.Pen(System.Drawing.SystemColors.ControlDark))
+            using (System.Drawing.Pen borderPen = new System.Drawing.Pen(System.Drawing.SystemColors.ControlDark))
             {
                 // A dark line along the top edge separates stacked buttons. It runs from x=0 to
                 // the control width, whatever the clip rectangle is.
-                e.Graphics.DrawLine(pen1, 0, 0, this._Control.Width, 0);
+                e.Graphics.DrawLine(borderPen, 0, 0, this._Control.Width, 0);
             }
             // A disabled button is greyed by drawing a translucent wash of alpha 50 over the
             // finished background.

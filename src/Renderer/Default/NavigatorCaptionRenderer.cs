@@ -77,14 +77,14 @@ namespace Basis.Windows.Forms.Renderer.Default
         {
             // The clip spans the item's width and the full strip height, so the highlight fills
             // the strip top to bottom.
-            PaintEventArgs pea = new PaintEventArgs(e.Graphics, new Rectangle(0, 0, e.Item.Width, e.ToolStrip.Height));
+            PaintEventArgs args = new PaintEventArgs(e.Graphics, new Rectangle(0, 0, e.Item.Width, e.ToolStrip.Height));
 
             ToolStripButton button = e.Item as ToolStripButton;
             // Only pressed, checked or hovered buttons get a background; idle buttons show the
             // strip gradient through.
             if (button.Pressed || button.Checked || button.Selected)
             {
-                PaintCommandBackground(pea, true, button.Pressed || button.Checked, button.Selected, false);
+                PaintCommandBackground(args, true, button.Pressed || button.Checked, button.Selected, false);
             }
         }
 
@@ -110,33 +110,33 @@ namespace Basis.Windows.Forms.Renderer.Default
             bool hovered, bool drawBorder)
         {
             // first draw the filled background
-            Color gradient1 = _ColorTable.ToolStripGradientBegin,
-                  gradient2 = _ColorTable.ToolStripGradientEnd;
+            Color gradientBegin = _ColorTable.ToolStripGradientBegin,
+                  gradientEnd = _ColorTable.ToolStripGradientEnd;
 
             if (enabled)
             {
                 if (!pressed && hovered)
                 {
-                    gradient1 = _ColorTable.ButtonSelectedGradientEnd;
-                    gradient2 = _ColorTable.ButtonSelectedGradientBegin;
+                    gradientBegin = _ColorTable.ButtonSelectedGradientEnd;
+                    gradientEnd = _ColorTable.ButtonSelectedGradientBegin;
                 }
                 else if (pressed)
                 {
-                    gradient1 = _ColorTable.ButtonPressedGradientEnd;
-                    gradient2 = _ColorTable.ButtonPressedGradientBegin;
+                    gradientBegin = _ColorTable.ButtonPressedGradientEnd;
+                    gradientEnd = _ColorTable.ButtonPressedGradientBegin;
                 }
             }
             Rectangle fillrect = e.ClipRectangle;
-            Color c1 = Color.FromArgb(gradient1.A, gradient1);
-            Color c2 = Color.FromArgb(gradient2.A, gradient2);
-            using (Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(fillrect, c1, c2,
+            Color beginColor = Color.FromArgb(gradientBegin.A, gradientBegin);
+            Color endColor = Color.FromArgb(gradientEnd.A, gradientEnd);
+            using (Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(fillrect, beginColor, endColor,
                    System.Drawing.Drawing2D.LinearGradientMode.Vertical))
             {
                 e.Graphics.FillRectangle(brush, fillrect);
             }
             // clip plays funny, so I'm just using the rect.
-            using (Pen p = new Pen(Color.FromArgb((int)(gradient2.A * 0.35),
-                   gradient2)))
+            using (Pen p = new Pen(Color.FromArgb((int)(gradientEnd.A * 0.35),
+                   gradientEnd)))
             {
                 e.Graphics.DrawPolygon(p, GetPointsFromRectangle(fillrect));
                 if (drawBorder)

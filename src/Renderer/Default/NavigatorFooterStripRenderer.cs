@@ -86,11 +86,11 @@ namespace Basis.Windows.Forms.Renderer.Default
             }
             if (drawBorder)
             {
-                using (System.Drawing.Pen pen1 = new System.Drawing.Pen(System.Drawing.SystemColors.ControlDark))
+                using (System.Drawing.Pen borderPen = new System.Drawing.Pen(System.Drawing.SystemColors.ControlDark))
                 {
                     // Uses the clip width, which is the full strip or item width because callers
                     // pass whole rectangles.
-                    e.Graphics.DrawLine(pen1, 0, 0, e.ClipRectangle.Width, 0);
+                    e.Graphics.DrawLine(borderPen, 0, 0, e.ClipRectangle.Width, 0);
                 }
             }
             if (!enabled)

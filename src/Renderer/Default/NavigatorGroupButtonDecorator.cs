@@ -30,10 +30,10 @@ namespace Basis.Windows.Forms.Renderer.Default
         {
             // Height and Width are swapped on purpose. The bitmap is laid out before the rotation,
             // so a 30x120 tab is drawn as 120x30.
-            System.Drawing.Rectangle invalidated = new System.Drawing.Rectangle(0, 0, this._Control.Height, this._Control.Width);
+            System.Drawing.Rectangle bounds = new System.Drawing.Rectangle(0, 0, this._Control.Height, this._Control.Width);
 
             // A new bitmap on every paint, disposed once it is drawn.
-            System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(invalidated.Width, invalidated.Height);
+            System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(bounds.Width, bounds.Height);
             // Checked or hovered tabs get a light grey fill. Otherwise the fill is white.
             System.Drawing.Color colorStart = this._Control.Checked || this._Control.Hovered ? System.Drawing.SystemColors.ControlLight : System.Drawing.Color.FromArgb(255, 255, 255);
             using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
@@ -42,11 +42,11 @@ namespace Basis.Windows.Forms.Renderer.Default
                 g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                 using (System.Drawing.SolidBrush sb = new System.Drawing.SolidBrush(colorStart))
                 {
-                    g.FillRectangle(sb, invalidated);
+                    g.FillRectangle(sb, bounds);
                 }
                 if (!string.IsNullOrEmpty(this._Control.Text))
                 {
-                    this.DrawText(new System.Windows.Forms.PaintEventArgs(g, invalidated));
+                    this.DrawText(new System.Windows.Forms.PaintEventArgs(g, bounds));
                 }
             }
             // Rotate270 turns the 120x30 drawing back into a 30x120 tab, with the start of the

@@ -34,7 +34,7 @@ namespace Basis.Windows.Forms.Renderer.Default
 
             // The whole display rectangle is passed as the clip, so the grip centres on the
             // control rather than on the invalidated area.
-            PaintEventArgs rect = new PaintEventArgs(e.Graphics, _Control.DisplayRectangle);
+            PaintEventArgs displayArgs = new PaintEventArgs(e.Graphics, _Control.DisplayRectangle);
 
             using (Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(_Control.DisplayRectangle, ProfessionalColors.SeparatorLight,
                 ProfessionalColors.SeparatorDark, angle))
@@ -42,7 +42,7 @@ namespace Basis.Windows.Forms.Renderer.Default
                 e.Graphics.FillRectangle(brush, _Control.DisplayRectangle);
             }
 
-            DrawBumps(rect, horizontal);
+            DrawBumps(displayArgs, horizontal);
 
             using (Pen p = new Pen(SystemColors.ControlDark))
             {
