@@ -22,9 +22,9 @@ namespace Basis.Windows.Forms.Renderer.Blue
 		{
 			// The paint helpers work from e.ClipRectangle, so new args covering the full client
 			// area make them paint the whole button even when only part of it is invalidated.
-			PaintEventArgs eNew = new PaintEventArgs(e.Graphics, _Control.ClientRectangle);
+			PaintEventArgs clientArgs = new PaintEventArgs(e.Graphics, _Control.ClientRectangle);
 			//Paint Am ButtonBackground         
-			PaintCommandBackground(eNew, _Control.Enabled, _Control.IsPressed, _Control.IsHovered);
+			PaintCommandBackground(clientArgs, _Control.Enabled, _Control.IsPressed, _Control.IsHovered);
 			// A one-pixel vertical line at x=0 separates the button from the editor area to its
 			// left.
 			using (Pen pen = new Pen(this.ColorTable.ActiveWindowFrameBorder))
@@ -35,7 +35,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
 				DrawImage(e);
 
 			if (!String.IsNullOrEmpty(_Control.Text))
-				DrawText(eNew);
+				DrawText(clientArgs);
 
 			// Returning true tells the caller that painting has been handled.
 			return true;
@@ -52,32 +52,32 @@ namespace Basis.Windows.Forms.Renderer.Blue
 		private void PaintCommandBackground(PaintEventArgs e, bool enabled, bool pressed, bool hovered)
 		{
 			//Choose appropriate colors
-			Color gradientLightColorTo = ColorTable.EditorButtonGradientDark;
-			Color gradientLightColorFrom = Color.FromArgb(255, 255, 255, 255);
+			Color darkColor = ColorTable.EditorButtonGradientDark;
+			Color highlightColor = Color.FromArgb(255, 255, 255, 255);
 
 			if (enabled)
 			{
 				if (!pressed && hovered)
 				{
-					gradientLightColorTo = ColorTable.EditorButtonActiveGradientDark;
-					gradientLightColorFrom = Color.FromArgb(255, 255, 255, 255);
+					darkColor = ColorTable.EditorButtonActiveGradientDark;
+					highlightColor = Color.FromArgb(255, 255, 255, 255);
 				}
 				else if (pressed)
 				{
-					gradientLightColorTo = ColorTable.EditorButtonPressedGradientDark;
-					gradientLightColorFrom = Color.FromArgb(255, 255, 255, 255);
+					darkColor = ColorTable.EditorButtonPressedGradientDark;
+					highlightColor = Color.FromArgb(255, 255, 255, 255);
 				}
 			}
 
 
 			Rectangle rect = e.ClipRectangle;
 			// These lines rebuild each color with its own alpha, so the colors come out unchanged.
-			Color gradientLightColor1 = Color.FromArgb(gradientLightColorTo.A, gradientLightColorTo);
-			Color gradientLightColor2 = Color.FromArgb(gradientLightColorFrom.A, gradientLightColorFrom);
+			Color darkGradientColor = Color.FromArgb(darkColor.A, darkColor);
+			Color lightGradientColor = Color.FromArgb(highlightColor.A, highlightColor);
 
 			//Create brush
 			using (LinearGradientBrush gradientBackgroundBrush = new LinearGradientBrush(rect,
-				   gradientLightColor1, gradientLightColor2, LinearGradientMode.Vertical))
+				   darkGradientColor, lightGradientColor, LinearGradientMode.Vertical))
 			{
 
 				//Create brush blenind
@@ -100,7 +100,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
 			}
 
 			//Create pen
-			using (Pen outsideBorderPen = new Pen(Color.FromArgb((int)(gradientLightColorFrom.A * 0.35), gradientLightColorFrom)))
+			using (Pen outsideBorderPen = new Pen(Color.FromArgb((int)(highlightColor.A * 0.35), highlightColor)))
 			{
 				//Draw outside highlight border
 				e.Graphics.DrawPolygon(outsideBorderPen, GetPointsFromRectangle(rect));
@@ -115,7 +115,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
 				using (PathGradientBrush ovalPointBackgroundBrush = new PathGradientBrush(ellipsePath))
 				{
 					//Create color blend
-					ovalPointBackgroundBrush.CenterColor = Color.FromArgb((int)(gradientLightColorFrom.A * 0.35 * 1.0), gradientLightColorFrom);
+					ovalPointBackgroundBrush.CenterColor = Color.FromArgb((int)(highlightColor.A * 0.35 * 1.0), highlightColor);
 					ovalPointBackgroundBrush.SurroundColors = new Color[] { Color.FromArgb(0, 255, 255, 255) };
 
 					Blend semiEllipseBackgroundblend = new Blend(3);

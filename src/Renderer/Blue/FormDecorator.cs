@@ -234,9 +234,9 @@ namespace Basis.Windows.Forms.Renderer.Blue
                 var bg = BufferedGraphicsManager.Current.Allocate(g, nonClientRect);
                 var bgg = bg.Graphics;
 
-                using (var b2 = new SolidBrush(active ? ColorTable.ActiveTitleBarBackgroundDark : ColorTable.InactiveTitleBarBackgroundDark))
+                using (var titleBarBrush = new SolidBrush(active ? ColorTable.ActiveTitleBarBackgroundDark : ColorTable.InactiveTitleBarBackgroundDark))
                 {
-                    bgg.FillRectangle(b2, new Rectangle(nonClientRect.Location, new Size(nonClientRect.Width, nonClientRect.Height - 1)));
+                    bgg.FillRectangle(titleBarBrush, new Rectangle(nonClientRect.Location, new Size(nonClientRect.Width, nonClientRect.Height - 1)));
                 }
 
                 using (var b = new LinearGradientBrush(nonClientRect, Color.FromArgb(0, 255, 255, 255), 
@@ -326,16 +326,16 @@ namespace Basis.Windows.Forms.Renderer.Blue
                 // goes to the catch without disposing it.
                 bg.Dispose();
 
-                using (var bbg = new SolidBrush(active ? ColorTable.ActiveWindowFrameBackground : ColorTable.InactiveWindowFrameBackground))
+                using (var frameBrush = new SolidBrush(active ? ColorTable.ActiveWindowFrameBackground : ColorTable.InactiveWindowFrameBackground))
                 {
                     // Left wind bar
-                    g.FillRectangle(bbg, new Rectangle(1, HeaderHeight, _Border - 1, rect.Height));
+                    g.FillRectangle(frameBrush, new Rectangle(1, HeaderHeight, _Border - 1, rect.Height));
 
                     // Right wind bar
-                    g.FillRectangle(bbg, new Rectangle(_Control.Width - _Border, HeaderHeight, _Border - 1, rect.Height));
+                    g.FillRectangle(frameBrush, new Rectangle(_Control.Width - _Border, HeaderHeight, _Border - 1, rect.Height));
 
                     // Bottom wind bar
-                    g.FillRectangle(bbg, new Rectangle(1, _Control.Height - _Border, _Control.Width - (_Border - 2), _Border - 1));
+                    g.FillRectangle(frameBrush, new Rectangle(1, _Control.Height - _Border, _Control.Width - (_Border - 2), _Border - 1));
                 }
 
                 using (var p = new Pen(active ? ColorTable.ActiveWindowFrameBorder : ColorTable.InactiveWindowFrameBorder))
@@ -528,9 +528,9 @@ namespace Basis.Windows.Forms.Renderer.Blue
             // so both outlines stay visible.
             rectangle.Inflate(-1, -1);
 
-            var color1 = Color.FromArgb(ColorTable.SystemButtonBorder.A * highlightOpacity, ColorTable.SystemButtonBorder);
-            var color2 = Color.FromArgb(ColorTable.SystemButtonHighlight.A * highlightOpacity, ColorTable.SystemButtonHighlight);
-            using (var b = new LinearGradientBrush(rectangle, color1, color2, LinearGradientMode.Vertical))
+            var borderColor = Color.FromArgb(ColorTable.SystemButtonBorder.A * highlightOpacity, ColorTable.SystemButtonBorder);
+            var highlightColor = Color.FromArgb(ColorTable.SystemButtonHighlight.A * highlightOpacity, ColorTable.SystemButtonHighlight);
+            using (var b = new LinearGradientBrush(rectangle, borderColor, highlightColor, LinearGradientMode.Vertical))
             {
                 var blend = new Blend(4);
                 blend.Positions[0] = 0.0f;
@@ -636,17 +636,17 @@ namespace Basis.Windows.Forms.Renderer.Blue
                 return hitTest;
             hitTest = true;
 
-            var borderHeight = _Control.Bottom - point.Y; // bottom
-            var borderWidth = _Control.Right - point.X;   // right
+            var bottom = _Control.Bottom - point.Y; // bottom
+            var right = _Control.Right - point.X;   // right
             var left = point.X - _Control.Left;       // left
             var top = point.Y - _Control.Top;     // top
-            if (borderHeight <= _Border)
+            if (bottom <= _Border)
             {
                 if (left <= _Border)
                     m.Result = (IntPtr)NativeMethods.HitTest.HTBOTTOMLEFT;
-                else if (borderWidth <= _Border)
+                else if (right <= _Border)
                     m.Result = (IntPtr)NativeMethods.HitTest.HTBOTTOMRIGHT;
-                else if (borderHeight <= _Border * 1.5)
+                else if (bottom <= _Border * 1.5)
                     m.Result = (IntPtr)NativeMethods.HitTest.HTBOTTOM;
                 else
                     return false;
@@ -655,7 +655,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
             {
                 if (left <= _Border)
                     m.Result = (IntPtr)NativeMethods.HitTest.HTTOPLEFT;
-                else if (borderWidth <= _Border)
+                else if (right <= _Border)
                     m.Result = (IntPtr)NativeMethods.HitTest.HTTOPRIGHT;
                 else if (top <= _Border * 1.5)
                     m.Result = (IntPtr)NativeMethods.HitTest.HTTOP;
@@ -666,7 +666,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
             {
                 m.Result = (IntPtr)NativeMethods.HitTest.HTLEFT;
             }
-            else if (borderWidth <= _Border * 1.5)
+            else if (right <= _Border * 1.5)
             {
                 m.Result = (IntPtr)NativeMethods.HitTest.HTRIGHT;
             }

@@ -18,15 +18,15 @@ namespace Basis.Windows.Forms.Renderer.Blue
 
         public override bool BeforePaintBackground(PaintEventArgs e)
         {
-            Color gradiantEnd = this.ColorTable.ButtonGradientBegin;
+            Color gradientEnd = this.ColorTable.ButtonGradientBegin;
 
             // Only a collapsible bar brightens under the mouse, which hints that it can be
             // clicked.
             if (this._Control.IsHovered && this._Control.IsCollapsable)
-                gradiantEnd = Color.FromArgb(255,255,255);
+                gradientEnd = Color.FromArgb(255,255,255);
 
             using (var b = new LinearGradientBrush(this._Control.DisplayRectangle,
-                this.ColorTable.ButtonGradientEnd, gradiantEnd, 0f))
+                this.ColorTable.ButtonGradientEnd, gradientEnd, 0f))
             {
                 // The gradient peaks at the end color in the middle and fades back to the start
                 // color at both edges.

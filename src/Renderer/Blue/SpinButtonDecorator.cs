@@ -35,7 +35,7 @@ namespace Basis.Windows.Forms.Renderer.Blue
         {
             Pen borderPen, highlightPen;
             System.Drawing.Drawing2D.Blend blend;
-            Color knownColor = this.ColorTable.SystemButtonBorder;
+            Color darkColor = this.ColorTable.SystemButtonBorder;
             Color highlightColor = this.ColorTable.SystemButtonHighlight;
             if (enabled)
             {
@@ -43,29 +43,29 @@ namespace Basis.Windows.Forms.Renderer.Blue
                 // colours stay in use.
                 if (!pressed && (hovered != false))
                 {
-                    knownColor = this.ColorTable.EditorButtonActiveGradientDark;
+                    darkColor = this.ColorTable.EditorButtonActiveGradientDark;
                     highlightColor = Color.FromArgb(0xff, 0xff, 0xff, 0xff);
                 }
                 else if (pressed)
                 {
-                    knownColor = this.ColorTable.EditorButtonPressedGradientDark;
+                    darkColor = this.ColorTable.EditorButtonPressedGradientDark;
                     highlightColor = Color.FromArgb(0xff, 0xff, 0xff, 0xff);
                 }
             }
-            Rectangle p = e.ClipRectangle;
+            Rectangle rect = e.ClipRectangle;
             // The border is the theme colour blended with gray, but it keeps the theme colour's
             // own alpha.
-            using (borderPen = new Pen(Color.FromArgb(knownColor.A, GetAlphaBlendedColor(knownColor, Color.FromArgb(0xff, 0x80, 0x80, 0x80), 100))))
+            using (borderPen = new Pen(Color.FromArgb(darkColor.A, GetAlphaBlendedColor(darkColor, Color.FromArgb(0xff, 0x80, 0x80, 0x80), 100))))
             {
                 using (SolidBrush borderBrush = new SolidBrush(borderPen.Color))
-                    e.Graphics.FillRectangle(borderBrush, p);
+                    e.Graphics.FillRectangle(borderBrush, rect);
             }
 
             // The inset keeps the 1-pixel border left by the solid fill above.
-            p.Inflate(-1, -1);
-            Color color2 = Color.FromArgb(knownColor.A, knownColor);
-            Color color3 = Color.FromArgb(highlightColor.A, highlightColor);
-            using (System.Drawing.Drawing2D.LinearGradientBrush brush = new System.Drawing.Drawing2D.LinearGradientBrush(p, color2, color3, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+            rect.Inflate(-1, -1);
+            Color darkGradientColor = Color.FromArgb(darkColor.A, darkColor);
+            Color lightGradientColor = Color.FromArgb(highlightColor.A, highlightColor);
+            using (System.Drawing.Drawing2D.LinearGradientBrush brush = new System.Drawing.Drawing2D.LinearGradientBrush(rect, darkGradientColor, lightGradientColor, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
             {
                 // The two stops at 0.45 give a hard step in the gradient. Above it the fill runs
                 // from factor 0.7 to 0.4, toward the highlight colour. Below it the fill restarts
@@ -80,20 +80,20 @@ namespace Basis.Windows.Forms.Renderer.Blue
                 blend.Positions[3] = 1f;
                 blend.Factors[3] = 0.2f;
                 brush.Blend = blend;
-                e.Graphics.FillRectangle(brush, p);
+                e.Graphics.FillRectangle(brush, rect);
             }
             // The outline uses 35% of the highlight alpha so it stays faint.
             using (highlightPen = new Pen(Color.FromArgb((int)(highlightColor.A * 0.35), highlightColor)))
             {
-                e.Graphics.DrawPolygon(highlightPen, this.GetPointsFromRectangle(p));
+                e.Graphics.DrawPolygon(highlightPen, this.GetPointsFromRectangle(rect));
             }
             using (System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath())
             {
-                path.AddEllipse(p);
-                using (System.Drawing.Drawing2D.PathGradientBrush brush2 = new System.Drawing.Drawing2D.PathGradientBrush(path))
+                path.AddEllipse(rect);
+                using (System.Drawing.Drawing2D.PathGradientBrush glowBrush = new System.Drawing.Drawing2D.PathGradientBrush(path))
                 {
-                    brush2.CenterColor = Color.FromArgb((int)(highlightColor.A * 0.35 * 1d), highlightColor);
-                    brush2.SurroundColors = new Color[] { Color.FromArgb(0, 0xff, 0xff, 0xff) };
+                    glowBrush.CenterColor = Color.FromArgb((int)(highlightColor.A * 0.35 * 1d), highlightColor);
+                    glowBrush.SurroundColors = new Color[] { Color.FromArgb(0, 0xff, 0xff, 0xff) };
                     // In a path gradient, position 0 is the ellipse edge. The fill is transparent
                     // there and reaches 80% of the centre colour halfway in, which makes a soft
                     // glow.
@@ -104,15 +104,15 @@ namespace Basis.Windows.Forms.Renderer.Blue
                     blend.Factors[1] = 0.8f;
                     blend.Positions[2] = 1f;
                     blend.Factors[2] = 1f;
-                    brush2.Blend = blend;
-                    e.Graphics.FillRectangle(brush2, p);
+                    glowBrush.Blend = blend;
+                    e.Graphics.FillRectangle(glowBrush, rect);
                 }
             }
             if (!enabled)
             {
                 using (SolidBrush disabledBrush = new SolidBrush(Color.FromArgb(50, ColorTable.SystemButtonPushed)))
                 {
-                    e.Graphics.FillRectangle(disabledBrush, p);
+                    e.Graphics.FillRectangle(disabledBrush, rect);
                 }
             }
         }

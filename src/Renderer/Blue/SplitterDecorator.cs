@@ -32,18 +32,18 @@ namespace Basis.Windows.Forms.Renderer.Blue
         {
             // A splitter docked top or bottom lies horizontally, gets a vertical gradient at 90
             // degrees and a row of bumps running across.
-            bool isVertical = (this._Control.Dock == DockStyle.Top || this._Control.Dock == DockStyle.Bottom);
-            float gradient = (isVertical) ? 90F : 0F;
+            bool horizontal = (this._Control.Dock == DockStyle.Top || this._Control.Dock == DockStyle.Bottom);
+            float angle = (horizontal) ? 90F : 0F;
 
             // Use display rectangle so we don't overdraw the children controls
             PaintEventArgs newArgs = new PaintEventArgs(e.Graphics, this._Control.DisplayRectangle);
             // Paint a gradient in the background color of the control
-            using (LinearGradientBrush brush = new LinearGradientBrush(this._Control.DisplayRectangle, this.ColorTable.SeparatorLight, this.ColorTable.SeparatorDark, gradient))
+            using (LinearGradientBrush brush = new LinearGradientBrush(this._Control.DisplayRectangle, this.ColorTable.SeparatorLight, this.ColorTable.SeparatorDark, angle))
             {
                 e.Graphics.FillRectangle(brush, this._Control.DisplayRectangle);
             }
 
-            DrawBumps(newArgs, isVertical);
+            DrawBumps(newArgs, horizontal);
 
             using (Pen borderPen = new Pen(ColorTable.ActiveWindowFrameBorder))
             {
