@@ -79,12 +79,12 @@ namespace Basis.Windows.Forms.Renderer
             }
         }
 
-        private static void ReleaseControl(IDecorated sender)
+        private static void ReleaseControl(IDecorated instance)
         {
             // Release control when destroyed.
-            if (sender is Control)
-                ((Control)sender).Disposed -= new EventHandler(OnInstanceDisposed);
-            _Controls.Remove(sender);
+            if (instance is Control)
+                ((Control)instance).Disposed -= new EventHandler(OnInstanceDisposed);
+            _Controls.Remove(instance);
         }
 
         private static void ShowForm()
@@ -149,12 +149,12 @@ namespace Basis.Windows.Forms.Renderer
         {
             // The registry is snapshotted because Decorate adds controls back into _Controls
             // during the loop. Iterating the live list would modify it mid-enumeration.
-            var temp= _Controls.ToArray();
+            var decoratees= _Controls.ToArray();
             _Controls = new List<IDecorated>();
             // Tell the form about changes
             if (_Form != null)
                 _Form.Decoratees = _Controls;
-            foreach (var decoratee in temp)
+            foreach (var decoratee in decoratees)
             {
                 // The old decorator is disposed before its replacement is attached, so it can
                 // detach its own handlers.
