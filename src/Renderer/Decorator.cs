@@ -324,76 +324,76 @@ namespace Basis.Windows.Forms.Renderer
 		protected virtual void DrawText(Graphics g, Rectangle rectangle, ContentAlignment alignment, Color foreColor)
 		{
 			// Determines text alignment with respect to _Control's right to left property.
-			ContentAlignment tAlign = GetAdjustedTextAlignment(alignment);
+			ContentAlignment textAlign = GetAdjustedTextAlignment(alignment);
 
 			// Converts content alignment to text format flags.
-			TextFormatFlags textAlign;
+			TextFormatFlags flags;
 			// The alignment has already been mirrored. The RightToLeft flag is added only for
 			// RightToLeft.Yes, and a disabled control is always drawn in GrayText whatever
 			// foreColor is.
-			if (tAlign == ContentAlignment.TopLeft)
+			if (textAlign == ContentAlignment.TopLeft)
 			{
 				if (Control.RightToLeft == RightToLeft.Yes)
-					textAlign = TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
 				else
-					textAlign = TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.WordEllipsis;
 			}
-			else if (tAlign == ContentAlignment.MiddleLeft)
+			else if (textAlign == ContentAlignment.MiddleLeft)
 			{
                 if (Control.RightToLeft == RightToLeft.Yes)
-                    textAlign = TextFormatFlags.RightToLeft | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
+                    flags = TextFormatFlags.RightToLeft | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
                 else
-                    textAlign = TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
+                    flags = TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
             }
-            else if (tAlign == ContentAlignment.BottomLeft)
+            else if (textAlign == ContentAlignment.BottomLeft)
             {
                 if (Control.RightToLeft == RightToLeft.Yes)
-                    textAlign = TextFormatFlags.Bottom | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
+                    flags = TextFormatFlags.Bottom | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
                 else
-                    textAlign = TextFormatFlags.Bottom | TextFormatFlags.WordEllipsis;
+                    flags = TextFormatFlags.Bottom | TextFormatFlags.WordEllipsis;
             }
-            else if (tAlign == ContentAlignment.TopCenter)
+            else if (textAlign == ContentAlignment.TopCenter)
 			{
                 if (Control.RightToLeft == RightToLeft.Yes)
-                    textAlign = TextFormatFlags.HorizontalCenter | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
+                    flags = TextFormatFlags.HorizontalCenter | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
                 else
-                    textAlign = TextFormatFlags.HorizontalCenter | TextFormatFlags.WordEllipsis;
+                    flags = TextFormatFlags.HorizontalCenter | TextFormatFlags.WordEllipsis;
             }
-            else if (tAlign == ContentAlignment.MiddleCenter)
+            else if (textAlign == ContentAlignment.MiddleCenter)
 			{
 				if (Control.RightToLeft == RightToLeft.Yes)
-					textAlign = TextFormatFlags.HorizontalCenter | TextFormatFlags.RightToLeft | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.HorizontalCenter | TextFormatFlags.RightToLeft | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
 				else
-					textAlign = TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
 			}
-			else if (tAlign == ContentAlignment.BottomCenter)
+			else if (textAlign == ContentAlignment.BottomCenter)
 			{
                 if (Control.RightToLeft == RightToLeft.Yes)
-                    textAlign = TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
+                    flags = TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
                 else
-                    textAlign = TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter | TextFormatFlags.WordEllipsis;
+                    flags = TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter | TextFormatFlags.WordEllipsis;
             }
-            else if (tAlign == ContentAlignment.TopRight)
+            else if (textAlign == ContentAlignment.TopRight)
 			{
                 if (Control.RightToLeft == RightToLeft.Yes)
-                    textAlign = TextFormatFlags.Right | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
+                    flags = TextFormatFlags.Right | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
                 else
-                    textAlign = TextFormatFlags.Right | TextFormatFlags.WordEllipsis;
+                    flags = TextFormatFlags.Right | TextFormatFlags.WordEllipsis;
             }
-            else if (tAlign == ContentAlignment.MiddleRight)
+            else if (textAlign == ContentAlignment.MiddleRight)
 			{
 				if (Control.RightToLeft == RightToLeft.Yes)
-					textAlign = TextFormatFlags.Right | TextFormatFlags.RightToLeft | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.Right | TextFormatFlags.RightToLeft | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
 				else
-					textAlign = TextFormatFlags.Right | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.Right | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
 			}
 			else
 			{
                 // Covers BottomRight and any value not matched above.
                 if (Control.RightToLeft == RightToLeft.Yes)
-                    textAlign = TextFormatFlags.Bottom | TextFormatFlags.Right | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
+                    flags = TextFormatFlags.Bottom | TextFormatFlags.Right | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
                 else
-                    textAlign = TextFormatFlags.Bottom | TextFormatFlags.Right | TextFormatFlags.WordEllipsis;
+                    flags = TextFormatFlags.Bottom | TextFormatFlags.Right | TextFormatFlags.WordEllipsis;
             }
             // Draws text.
             System.Windows.Forms.TextRenderer.DrawText(
@@ -402,7 +402,7 @@ namespace Basis.Windows.Forms.Renderer
 				Control.Font,
 				rectangle,
 				Control.Enabled ? foreColor : SystemColors.GrayText,
-				textAlign);
+				flags);
 		}
 
 		/// <summary>

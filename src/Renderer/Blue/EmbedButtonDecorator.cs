@@ -192,75 +192,75 @@ namespace Basis.Windows.Forms.Renderer.Blue
 			// Shifted one pixel right and made one pixel narrower so text does not overlap the
 			// separator line drawn at x=0.
 			Rectangle rect = new Rectangle(e.ClipRectangle.X + 1, e.ClipRectangle.Y, e.ClipRectangle.Width -1, e.ClipRectangle.Height);
-			TextFormatFlags stringFormat;
+			TextFormatFlags flags;
 			// Builds the same flag mapping as the base DrawText, but with the editor's enabled and
 			// disabled colors and the inset rectangle.
 			ContentAlignment textAlign = GetAdjustedTextAlignment(_Control.TextAlign);
 			if (textAlign == ContentAlignment.TopLeft)
 			{
 				if (_Control.RightToLeft == RightToLeft.Yes)
-					stringFormat = TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
 				else
-					stringFormat = TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.WordEllipsis;
 			}
 			else if (textAlign == ContentAlignment.MiddleLeft)
 			{
 				if (_Control.RightToLeft == RightToLeft.Yes)
-					stringFormat = TextFormatFlags.RightToLeft | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.RightToLeft | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
 				else
-					stringFormat = TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
 			}
 			else if (textAlign == ContentAlignment.BottomLeft)
 			{
 				if (_Control.RightToLeft == RightToLeft.Yes)
-					stringFormat = TextFormatFlags.Bottom | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.Bottom | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
 				else
-					stringFormat = TextFormatFlags.Bottom | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.Bottom | TextFormatFlags.WordEllipsis;
 			}
 			else if (textAlign == ContentAlignment.TopCenter)
 			{
 				if (_Control.RightToLeft == RightToLeft.Yes)
-					stringFormat = TextFormatFlags.HorizontalCenter | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.HorizontalCenter | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
 				else
-					stringFormat = TextFormatFlags.HorizontalCenter | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.HorizontalCenter | TextFormatFlags.WordEllipsis;
 			}
 			else if (textAlign == ContentAlignment.MiddleCenter)
 			{
 				if (_Control.RightToLeft == RightToLeft.Yes)
-					stringFormat = TextFormatFlags.HorizontalCenter | TextFormatFlags.RightToLeft | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.HorizontalCenter | TextFormatFlags.RightToLeft | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
 				else
-					stringFormat = TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
 			}
 			else if (textAlign == ContentAlignment.BottomCenter)
 			{
 				if (_Control.RightToLeft == RightToLeft.Yes)
-					stringFormat = TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
 				else
-					stringFormat = TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter | TextFormatFlags.WordEllipsis;
 			}
 			else if (textAlign == ContentAlignment.TopRight)
 			{
 				if (_Control.RightToLeft == RightToLeft.Yes)
-					stringFormat = TextFormatFlags.Right | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.Right | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
 				else
-					stringFormat = TextFormatFlags.Right | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.Right | TextFormatFlags.WordEllipsis;
 			}
 			else if (textAlign == ContentAlignment.MiddleRight)
 			{
 				if (_Control.RightToLeft == RightToLeft.Yes)
-					stringFormat = TextFormatFlags.Right | TextFormatFlags.RightToLeft | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.Right | TextFormatFlags.RightToLeft | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
 				else
-					stringFormat = TextFormatFlags.Right | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.Right | TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis;
 			}
 			else
 			{
 				if (_Control.RightToLeft == RightToLeft.Yes)
-					stringFormat = TextFormatFlags.Bottom | TextFormatFlags.Right | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.Bottom | TextFormatFlags.Right | TextFormatFlags.RightToLeft | TextFormatFlags.WordEllipsis;
 				else
-					stringFormat = TextFormatFlags.Bottom | TextFormatFlags.Right | TextFormatFlags.WordEllipsis;
+					flags = TextFormatFlags.Bottom | TextFormatFlags.Right | TextFormatFlags.WordEllipsis;
 			}
 
-			TextRenderer.DrawText(e.Graphics, _Control.Text, _Control.Font, rect, _Control.Enabled ? this.ColorTable.EditorForeColor : this.ColorTable.EditorForeColorDisabled, stringFormat);
+			TextRenderer.DrawText(e.Graphics, _Control.Text, _Control.Font, rect, _Control.Enabled ? this.ColorTable.EditorForeColor : this.ColorTable.EditorForeColorDisabled, flags);
 		}
 		#endregion
 

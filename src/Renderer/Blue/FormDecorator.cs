@@ -783,11 +783,11 @@ namespace Basis.Windows.Forms.Renderer.Blue
         /// </summary>
         private static Boolean OnGetMinMaxInfo(ref Message m)
         {
-            NativeMethods.RECT restore = new NativeMethods.RECT();
-            if (NativeMethods.GetWindowRect(m.HWnd, ref restore))
+            NativeMethods.RECT windowRect = new NativeMethods.RECT();
+            if (NativeMethods.GetWindowRect(m.HWnd, ref windowRect))
             {
                 var minMax = (NativeMethods.MINMAXINFO)Marshal.PtrToStructure(m.LParam, typeof(NativeMethods.MINMAXINFO));
-                var screen = Screen.FromRectangle((Rectangle)restore);
+                var screen = Screen.FromRectangle((Rectangle)windowRect);
                 if (screen != null)
                 {
                     var bounds = screen.WorkingArea;
