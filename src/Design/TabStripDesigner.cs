@@ -105,7 +105,7 @@ namespace Basis.Windows.Forms.Design
             base.WndProc(ref m);
 
             // WM_LBUTTONDOWN
-            if (m.Msg == 0x0201)
+            if (m.Msg == NativeMethods.WM_LBUTTONDOWN)
             {
                 // MousePosition is in screen coordinates, so each header's location is converted
                 // to screen space before the test.
