@@ -54,7 +54,7 @@ namespace Basis.Windows.Forms.Design
             {
                 return new System.ComponentModel.Design.DesignerVerbCollection(new System.ComponentModel.Design.DesignerVerb[]
 				{
-					new System.ComponentModel.Design.DesignerVerb("Add Item", new EventHandler(OnAddTab))
+					new System.ComponentModel.Design.DesignerVerb("Add Item", new EventHandler(OnAddItem))
 
 				});
 
@@ -99,19 +99,19 @@ namespace Basis.Windows.Forms.Design
         }
 
 
-        private void OnAddTab(object sender, EventArgs e)
+        private void OnAddItem(object sender, EventArgs e)
         {
             IDesignerHost host = GetService(typeof(IDesignerHost)) as IDesignerHost;
             // The transaction makes creating the item and adding it to Items a single undo step.
             DesignerTransaction trans = host.CreateTransaction("Add Group");
 
-            LegendItem tp = host.CreateComponent(typeof(LegendItem)) as LegendItem;
+            LegendItem item = host.CreateComponent(typeof(LegendItem)) as LegendItem;
 
             // Bracketing the Add with Changing/Changed lets the designer record the collection
             // change for undo and serialization.
             _ChangeService.OnComponentChanging(_Control, null);
 
-            _Control.Items.Add(tp);
+            _Control.Items.Add(item);
 
             _ChangeService.OnComponentChanged(_Control, null, null, null);
 
@@ -140,25 +140,25 @@ namespace Basis.Windows.Forms.Design
                 {
                     _ChangeService.OnComponentChanging(_Control, null);
 
-                    LegendItem tp = _Control.Items[0];
+                    LegendItem item = _Control.Items[0];
 
                     _Control.Items.RemoveAt(0);
 
-                    host.DestroyComponent(tp);
+                    host.DestroyComponent(item);
 
                     _ChangeService.OnComponentChanged(_Control, null, null, null);
                 }
             }
             else if (e.Component is LegendItem)
             {
-                LegendItem tp = e.Component as LegendItem;
+                LegendItem item = e.Component as LegendItem;
 
                 // Items that belong to another panel are ignored.
-                if (_Control.Items.Contains(tp))
+                if (_Control.Items.Contains(item))
                 {
                     _ChangeService.OnComponentChanging(_Control, null);
 
-                    _Control.Items.Remove(tp);
+                    _Control.Items.Remove(item);
 
                     _ChangeService.OnComponentChanged(_Control, null, null, null);
                 }

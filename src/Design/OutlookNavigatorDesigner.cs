@@ -123,15 +123,15 @@ namespace Basis.Windows.Forms.Design
 			// The transaction makes the add a single undo step, and the changing/changed calls
 			// bracket the Groups edit so it gets serialized.
 			DesignerTransaction transaction = host.CreateTransaction("Add Button");
-			NavigatorGroup nb = host.CreateComponent(typeof(NavigatorGroup)) as NavigatorGroup;
+			NavigatorGroup group = host.CreateComponent(typeof(NavigatorGroup)) as NavigatorGroup;
 
 			_ChangeService.OnComponentChanging(_Control, null);
-			_Control.Groups.Add(nb);
+			_Control.Groups.Add(group);
 			_ChangeService.OnComponentChanged(_Control, null, null, null);
 
 			transaction.Commit();
 			// Set after commit so the new group is shown.
-			_Control.CurrentGroup = nb;
+			_Control.CurrentGroup = group;
     }
 
 		private void OnSelectionChanged(object sender, EventArgs e)
@@ -148,20 +148,20 @@ namespace Basis.Windows.Forms.Design
 				while (_Control.Groups.Count > 0)
 				{
 					_ChangeService.OnComponentChanging(_Control, null);
-					NavigatorGroup button = _Control.Groups[0];
+					NavigatorGroup group = _Control.Groups[0];
 					_Control.Groups.RemoveAt(0);
-					host.DestroyComponent(button);
+					host.DestroyComponent(group);
 					_ChangeService.OnComponentChanged(_Control, null, null, null);
 				}
 			}
 			else if (e.Component is NavigatorGroup)
 			{
-				NavigatorGroup button = e.Component as NavigatorGroup;
+				NavigatorGroup group = e.Component as NavigatorGroup;
 				// A group that is not in this navigator is ignored.
-				if (_Control.Groups.Contains(button))
+				if (_Control.Groups.Contains(group))
 				{
 					_ChangeService.OnComponentChanging(_Control, null);
-					_Control.Groups.Remove(button);
+					_Control.Groups.Remove(group);
 					_ChangeService.OnComponentChanged(_Control, null, null, null);
 				}
 			};
