@@ -66,20 +66,20 @@ namespace Basis.Windows.Forms.Legend
             // The square is inset 2 pixels and filled black, then shrunk by 1 on each side and
             // filled with LegendColor, leaving a 1-pixel outline. At Height 20 that is 16x16 black
             // under 14x14 colour.
-            Rectangle r = new Rectangle(2, 2, this.Height - 4, this.Height - 4);
+            Rectangle square = new Rectangle(2, 2, this.Height - 4, this.Height - 4);
             using (SolidBrush br = new SolidBrush(Color.FromArgb(0, 0, 0)))
             {
-                e.Graphics.FillRectangle(br, r);
+                e.Graphics.FillRectangle(br, square);
             }
-            r.Inflate(-1,-1);
+            square.Inflate(-1,-1);
             using (SolidBrush br = new SolidBrush(_LegendColor))
             {
-                e.Graphics.FillRectangle(br, r);
+                e.Graphics.FillRectangle(br, square);
             }
 
             // The caption starts one Height from the left, just past the square.
-            Rectangle re = new Rectangle(this.Height, 0, this.Width - this.Height, this.Height);
-            TextRenderer.DrawText(e.Graphics, this.Text, this.Font, re, this.ForeColor, TextFormatFlags.VerticalCenter);
+            Rectangle textBounds = new Rectangle(this.Height, 0, this.Width - this.Height, this.Height);
+            TextRenderer.DrawText(e.Graphics, this.Text, this.Font, textBounds, this.ForeColor, TextFormatFlags.VerticalCenter);
         }
 
         protected override void OnSizeChanged(EventArgs e)
@@ -148,7 +148,7 @@ namespace Basis.Windows.Forms.Legend
                 item.ParentCollection = this;
                 if (AfterItemAdded != null)
                 {
-                    AfterItemAdded(this, new LegendItemEventArgs((LegendItem)value));
+                    AfterItemAdded(this, new LegendItemEventArgs(item));
                 }
             }
         }
@@ -256,17 +256,17 @@ namespace Basis.Windows.Forms.Legend
         /// </summary>
         protected override object SetItems(object editValue, object[] value)
         {
-            LegendPanel svActiveLayersPanel = this.Context.Instance as LegendPanel;
-            if (svActiveLayersPanel != null)
+            LegendPanel panel = this.Context.Instance as LegendPanel;
+            if (panel != null)
             {
-                svActiveLayersPanel.SuspendLayout();
+                panel.SuspendLayout();
             }
 
             object result = base.SetItems(editValue, value);
 
-            if (svActiveLayersPanel != null)
+            if (panel != null)
             {
-                svActiveLayersPanel.ResumeLayout();
+                panel.ResumeLayout();
             }
 
             return result;
