@@ -822,13 +822,13 @@ namespace Basis.Windows.Forms
             // The replacement is the next panel, or the previous one when the last panel is
             // removed. Removing the only panel gives 0, which no longer exists after removal; the
             // SelectedIndex range check passes beforehand, though.
-            var i = _Panels.IndexOf(e.Panel);
+            var index = _Panels.IndexOf(e.Panel);
 
             // Find the new page index before the page is removed from the collection
-            if (i >= _Panels.Count - 1)
-                i--;
+            if (index >= _Panels.Count - 1)
+                index--;
             else
-                i++;
+                index++;
 
             // The current panel is cleared without deselect events, so SetCurrentPanel treats the
             // next selection as a fresh one.
@@ -841,7 +841,7 @@ namespace Basis.Windows.Forms
 
             // Runs before removal, so the index refers to the collection that still holds the
             // panel being removed.
-            SelectedIndex = i;
+            SelectedIndex = index;
         }
 
 
@@ -864,7 +864,7 @@ namespace Basis.Windows.Forms
             button.Tag = e.Panel;
             if (e.Panel.Icon != null)
             {
-                button.Image = (Image)e.Panel.Icon.ToBitmap();
+                button.Image = e.Panel.Icon.ToBitmap();
             }
             button.MouseDown += new MouseEventHandler(Strip_ItemMouseDown);
             e.Panel.PropertyChanged += new PropertyChangedEventHandler(Page_PropertyChanged);

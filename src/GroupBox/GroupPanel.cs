@@ -211,7 +211,7 @@ namespace Basis.Windows.Forms.GroupBox
                 panel.ParentCollection = this;
                 if (AfterPageAdded != null)
                 {
-                    AfterPageAdded(this, new GroupPanelEventArgs((GroupPanel)value));
+                    AfterPageAdded(this, new GroupPanelEventArgs(panel));
                 }
             }
         }
