@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
 using System.Globalization;
-using System.Reflection;
 
 namespace Basis.Windows.Forms.Navigator
 {
@@ -29,7 +28,7 @@ namespace Basis.Windows.Forms.Navigator
 			}
 			// isComplete is false, so the constructor alone does not restore the group and the
 			// serializer goes on to write its property assignments.
-			return new InstanceDescriptor((MemberInfo)typeof(NavigatorGroup).GetConstructor(Type.EmptyTypes), null, false);
+			return new InstanceDescriptor(typeof(NavigatorGroup).GetConstructor(Type.EmptyTypes), null, false);
 		}
 	}
 }
