@@ -334,11 +334,11 @@ namespace Basis.Windows.Forms.TabStrip
 			foreach(TabStripPage page in _Pages)
 			{
 				var text = page.Text;
-				var tag = page.ToolTipText;
+				var toolTip = page.ToolTipText;
 
-				if (!String.IsNullOrEmpty(tag))
+				if (!String.IsNullOrEmpty(toolTip))
 				{
-					text = tag;
+					text = toolTip;
 
 					if (text.Length > BTN_TEXTLENGTH)
 						text = text.Substring(0, BTN_TEXTLENGTH) + "...";			
