@@ -869,11 +869,11 @@ namespace Basis.Windows.Forms {
             // The highest splitter Y the drag may reach. For example, a 400-high control with 5
             // visible groups of 30 gives 250. Dragging higher would show more rows than there are
             // groups.
-            int lowCount = Height - ( ButtonHeight * GetVisibleButtonCount(VisibleType.Visible) );
+            int minSplitY = Height - ( ButtonHeight * GetVisibleButtonCount(VisibleType.Visible) );
             // The count is read from the mouse position before SplitY is clamped.
             int count = GetDisplayableCount();
-            if(e.SplitY < lowCount) {
-                e.SplitY = lowCount;
+            if(e.SplitY < minSplitY) {
+                e.SplitY = minSplitY;
             }
             SetSplitterPosition();
             if(count != _DisplayedButtons) {

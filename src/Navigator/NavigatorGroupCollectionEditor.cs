@@ -14,11 +14,11 @@ namespace Basis.Windows.Forms.Navigator
 		{
 			// Layout is paused while the groups are replaced so the navigator lays out once, not
 			// per item; it is skipped when the edited instance is another type.
-			OutlookNavigator onav = Context.Instance as OutlookNavigator;
-			if(onav!=null)onav.SuspendLayout();
-			object o = base.SetItems (editValue, value);
-			if(onav!=null)onav.ResumeLayout();
-			return o;
+			OutlookNavigator navigator = Context.Instance as OutlookNavigator;
+			if(navigator!=null)navigator.SuspendLayout();
+			object result = base.SetItems (editValue, value);
+			if(navigator!=null)navigator.ResumeLayout();
+			return result;
 		}
 	}
 }
