@@ -271,7 +271,7 @@ namespace Basis.Windows.Forms {
             // The area between the bottom of the caption and the top of the splitter, inset by one
             // pixel on each side for the border padding. For example, a caption at Top 1 with
             // Height 26 and a splitter at Top 200 on a 250-wide control give (1, 27, 248, 173).
-            get { return new Rectangle(1, _Caption.Top + _Caption.Height, this.Width - 2, _Splitter.Top - (_Caption.Top + _Caption.Height + 0)); }
+            get { return new Rectangle(1, _Caption.Top + _Caption.Height, this.Width - 2, _Splitter.Top - (_Caption.Top + _Caption.Height)); }
         }
         /// <summary>
         /// Gets the buttons.
@@ -919,11 +919,11 @@ namespace Basis.Windows.Forms {
         }
 
         void ToolStrip_Resize(object sender, EventArgs e) {
-            if(_ToolStrip.Height != Convert.ToInt32( ButtonHeight )) {
-                _ToolStrip.Height = Convert.ToInt32( ButtonHeight );
+            if(_ToolStrip.Height != ButtonHeight) {
+                _ToolStrip.Height = ButtonHeight;
                 // The splitter position is reset before the relayout, so SetSplitterPosition sees
                 // a changed value and applies the new button height.
-                _Splitter.SplitPosition =- 1;
+                _Splitter.SplitPosition = -1;
                 this.ReOrganizeLayout(DisplayedButtons);
             }
         }
