@@ -796,11 +796,11 @@ namespace Basis.Windows.Forms.TabStrip
 
         private static void Strip_ItemMouseDown(Object sender, MouseEventArgs e)
         {
-            ToolStripItem strip = sender as ToolStripItem;
+            ToolStripItem item = sender as ToolStripItem;
 
-            if (strip != null && e.Button == MouseButtons.Right && strip.Tag != null)
+            if (item != null && e.Button == MouseButtons.Right && item.Tag != null)
             {
-                TabStripPage page = strip.Tag as TabStripPage;
+                TabStripPage page = item.Tag as TabStripPage;
 
                 if (page != null && page.ContextMenuStrip != null)
                 {
