@@ -271,7 +271,7 @@ namespace Basis.Windows.Forms {
             // The area between the bottom of the caption and the top of the splitter, inset by one
             // pixel on each side for the border padding. For example, a caption at Top 1 with
             // Height 26 and a splitter at Top 200 on a 250-wide control give (1, 27, 248, 173).
-            get { return new Rectangle(1, _Caption.Top + _Caption.Height, this.Width - 2, _Splitter.Top - (_Caption.Top + _Caption.Height + 0)); }
+            get { return new Rectangle(1, _Caption.Top + _Caption.Height, this.Width - 2, _Splitter.Top - (_Caption.Top + _Caption.Height)); }
         }
         /// <summary>
         /// Gets the buttons.
@@ -869,11 +869,11 @@ namespace Basis.Windows.Forms {
             // The highest splitter Y the drag may reach. For example, a 400-high control with 5
             // visible groups of 30 gives 250. Dragging higher would show more rows than there are
             // groups.
-            int lowCount = Height - ( ButtonHeight * GetVisibleButtonCount(VisibleType.Visible) );
+            int minSplitY = Height - ( ButtonHeight * GetVisibleButtonCount(VisibleType.Visible) );
             // The count is read from the mouse position before SplitY is clamped.
             int count = GetDisplayableCount();
-            if(e.SplitY < lowCount) {
-                e.SplitY = lowCount;
+            if(e.SplitY < minSplitY) {
+                e.SplitY = minSplitY;
             }
             SetSplitterPosition();
             if(count != _DisplayedButtons) {
@@ -919,11 +919,11 @@ namespace Basis.Windows.Forms {
         }
 
         void ToolStrip_Resize(object sender, EventArgs e) {
-            if(_ToolStrip.Height != Convert.ToInt32( ButtonHeight )) {
-                _ToolStrip.Height = Convert.ToInt32( ButtonHeight );
+            if(_ToolStrip.Height != ButtonHeight) {
+                _ToolStrip.Height = ButtonHeight;
                 // The splitter position is reset before the relayout, so SetSplitterPosition sees
                 // a changed value and applies the new button height.
-                _Splitter.SplitPosition =- 1;
+                _Splitter.SplitPosition = -1;
                 this.ReOrganizeLayout(DisplayedButtons);
             }
         }
