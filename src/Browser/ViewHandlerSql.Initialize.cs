@@ -9,23 +9,23 @@ namespace Basis.Windows.Forms.Browser
     {
         private void InsertTable()
         {
-            string str;
+            string script;
             Assembly executingAssembly = Assembly.GetExecutingAssembly();
             // The schema script is embedded in this assembly under this exact resource name.
             using (Stream stream = executingAssembly.GetManifestResourceStream("Basis.Windows.Forms.Browser.sql"))
             {
-                str = new StreamReader(stream).ReadToEnd();
+                script = new StreamReader(stream).ReadToEnd();
             }
             this.Connection.Open();
             // SQL Server allows at most 32 characters in a transaction name, so the 36-character
             // GUID string is cut to its first 32.
-            string transactionName = Guid.NewGuid().ToString().Substring(0, 0x20);
+            string transactionName = Guid.NewGuid().ToString().Substring(0, 32);
             SqlTransaction transaction = this.Connection.BeginTransaction(transactionName);
             try
             {
                 // GO is a client-side batch separator, not T-SQL, so the script is split on lines
                 // that hold only GO between CRLFs.
-                foreach (string query in str.Split(new string[] { "\r\nGO\r\n" }, StringSplitOptions.RemoveEmptyEntries))
+                foreach (string query in script.Split(new string[] { "\r\nGO\r\n" }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     this.ExecuteQuery(query, transaction);
                 }

@@ -16,23 +16,23 @@ namespace Basis.Windows.Forms.Browser
 
         public override bool Delete(ViewObject view)
         {
-            bool flag = false;
+            bool deleted = false;
             try
             {
                 SqlParameter[] parameters = new SqlParameter[] { new SqlParameter("Id", view.Identity) };
                 // True only when the procedure reports a nonzero row count; any exception yields
                 // false.
-                flag = Convert.ToInt32(this.ExecuteNonQuery("SYS_BrowserView_Delete", parameters)) != 0;
+                deleted = Convert.ToInt32(this.ExecuteNonQuery("SYS_BrowserView_Delete", parameters)) != 0;
             }
             catch (Exception)
             {
             }
-            return flag;
+            return deleted;
         }
 
         public override bool Persist(ViewObject view)
         {
-            bool flag = false;
+            bool persisted = false;
             try
             {
                 // Key, Updated and UpdatedOn are stamped before the call and stay set even if it
@@ -42,18 +42,17 @@ namespace Basis.Windows.Forms.Browser
                 view.UpdatedOn = DateTime.Now;
                 // ReturnValue must stay the last entry: its direction is set and its value read at
                 // index Length - 1.
-                SqlParameter[] parameterArray = new SqlParameter[] { new SqlParameter("Id", view.Identity), new SqlParameter("EmployeeId", view.EmployeeId), new SqlParameter("ProgramKey", view.Key), new SqlParameter("Name", view.Name), new SqlParameter("Configuration", view.Configuration), new SqlParameter("ReturnValue", null) };
-                parameterArray[parameterArray.Length - 1].Direction = ParameterDirection.ReturnValue;
-                SqlParameter[] parameters = parameterArray;
+                SqlParameter[] parameters = new SqlParameter[] { new SqlParameter("Id", view.Identity), new SqlParameter("EmployeeId", view.EmployeeId), new SqlParameter("ProgramKey", view.Key), new SqlParameter("Name", view.Name), new SqlParameter("Configuration", view.Configuration), new SqlParameter("ReturnValue", null) };
+                parameters[parameters.Length - 1].Direction = ParameterDirection.ReturnValue;
                 this.ExecuteQuery("SYS_BrowserView_Persist", parameters);
                 // The procedure's return value becomes Identity, so a new view gets its id here.
-                view.Identity = new int?(Convert.ToInt32(parameters[parameters.Length - 1].Value));
-                flag = true;
+                view.Identity = Convert.ToInt32(parameters[parameters.Length - 1].Value);
+                persisted = true;
             }
             catch (Exception)
             {
             }
-            return flag;
+            return persisted;
         }
 
         public override void Populate()
@@ -76,11 +75,11 @@ namespace Basis.Windows.Forms.Browser
                     };
                     if (!reader.IsDBNull(0))
                     {
-                        item.Identity = new int?(reader.GetInt32(0));
+                        item.Identity = reader.GetInt32(0);
                     }
                     if (!reader.IsDBNull(1))
                     {
-                        item.EmployeeId = new int?(reader.GetInt32(1));
+                        item.EmployeeId = reader.GetInt32(1);
                     }
                     // Views is not cleared first, so repeated calls append.
                     base.Views.Add(item);

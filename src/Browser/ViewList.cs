@@ -9,11 +9,11 @@ namespace Basis.Windows.Forms.Browser
         /// </summary>
         internal ViewObject Find(string name)
         {
-            foreach (ViewObject obj2 in this)
+            foreach (ViewObject view in this)
             {
-                if (obj2.Name == name)
+                if (view.Name == name)
                 {
-                    return obj2;
+                    return view;
                 }
             }
             return null;
@@ -21,13 +21,12 @@ namespace Basis.Windows.Forms.Browser
 
         internal ViewObject FindById(int id)
         {
-            foreach (ViewObject obj2 in this)
+            foreach (ViewObject view in this)
             {
-                int? identity = obj2.Identity;
                 // A view without an Identity never matches, not even for id 0.
-                if ((identity.GetValueOrDefault() == id) && identity.HasValue)
+                if (view.Identity == id)
                 {
-                    return obj2;
+                    return view;
                 }
             }
             return null;
@@ -41,19 +40,19 @@ namespace Basis.Windows.Forms.Browser
             // A null or empty configuration is ignored and no view is added.
             if (!string.IsNullOrEmpty(configuration))
             {
-                ViewObject obj2 = this.Find(name);
-                if (obj2 == null)
+                ViewObject view = this.Find(name);
+                if (view == null)
                 {
-                    obj2 = new ViewObject {
+                    view = new ViewObject {
                         PersistFilters = false,
                         Name = name
                     };
-                    this.Add(obj2);
+                    this.Add(view);
                 }
                 // A view that already has this name is overwritten; found or new, it gets Identity
                 // -1.
-                obj2.Configuration = configuration;
-                obj2.Identity = -1;
+                view.Configuration = configuration;
+                view.Identity = -1;
             }
         }
 

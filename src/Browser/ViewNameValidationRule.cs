@@ -23,16 +23,14 @@ namespace Basis.Windows.Forms.Browser
             }
             if (this.ExistingViews != null)
             {
-                foreach (ViewObject obj2 in this.ExistingViews)
+                foreach (ViewObject view in this.ExistingViews)
                 {
-                    if (obj2.Name == value.ToString())
+                    if (view.Name == value.ToString())
                     {
                         // A name owned by another employee is an Error. The caller's own name is
                         // only an overwrite Warning; two null ids count as the same owner.
-                        this._Description = (obj2.EmployeeId != this.EmployeeId) ? string.Format("Die Ansicht mit dem Namen {0} wurde bereits angelegt!", value) : string.Format("Daten der Ansicht {0} werden überschrieben!", value);
-                        int? employeeId = obj2.EmployeeId;
-                        int? nullable2 = this.EmployeeId;
-                        if ((employeeId.GetValueOrDefault() == nullable2.GetValueOrDefault()) && (employeeId.HasValue == nullable2.HasValue))
+                        this._Description = (view.EmployeeId != this.EmployeeId) ? string.Format("Die Ansicht mit dem Namen {0} wurde bereits angelegt!", value) : string.Format("Daten der Ansicht {0} werden überschrieben!", value);
+                        if (view.EmployeeId == this.EmployeeId)
                         {
                             this._Weight = ErrorWeightTypes.Warning;
                         }

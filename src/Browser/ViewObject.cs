@@ -75,12 +75,12 @@ namespace Basis.Windows.Forms.Browser
                 // Serializes this view, so the string holds only Bands and PersistFilters.
                 using (StringWriter writer = new StringWriter())
                 {
-                    XmlSerializer local1 = new XmlSerializer(typeof(ViewObject));
-                    using (XmlWriter writer2 = XmlWriter.Create(writer))
+                    XmlSerializer serializer = new XmlSerializer(typeof(ViewObject));
+                    using (XmlWriter xmlWriter = XmlWriter.Create(writer))
                     {
-                        if (writer2 != null)
+                        if (xmlWriter != null)
                         {
-                            local1.Serialize(writer2, this);
+                            serializer.Serialize(xmlWriter, this);
                         }
                     }
                     return writer.ToString();
@@ -93,14 +93,14 @@ namespace Basis.Windows.Forms.Browser
                 // A null value throws here, before the try is reached.
                 using (StringReader reader = new StringReader(value))
                 {
-                    XmlSerializer local1 = new XmlSerializer(typeof(ViewObject));
-                    using (XmlReader reader2 = XmlReader.Create(reader))
+                    XmlSerializer serializer = new XmlSerializer(typeof(ViewObject));
+                    using (XmlReader xmlReader = XmlReader.Create(reader))
                     {
                         // A configuration that cannot be read or merged is dropped without an
                         // error.
                         try
                         {
-                            ViewObject view = local1.Deserialize(reader2) as ViewObject;
+                            ViewObject view = serializer.Deserialize(xmlReader) as ViewObject;
                             if (view != null)
                             {
                                 this.PersistFilters = view.PersistFilters;
