@@ -141,22 +141,22 @@ namespace Basis.Windows.Forms.Browser
 
             // String.Split always returns at least one element, so the Length == 0 branch below
             // cannot run. An empty input yields one empty entry.
-            string[] arrayState = filterText.Split(new string[] { delimiter }, StringSplitOptions.None);
-            if (arrayState.Length == 0)
+            string[] segments = filterText.Split(new string[] { delimiter }, StringSplitOptions.None);
+            if (segments.Length == 0)
             {
-                arrayState.SetValue(filterText, 0);
+                segments.SetValue(filterText, 0);
             }
             else
             {
-                for (int position = 0; position < arrayState.Length; position++)
+                for (int position = 0; position < segments.Length; position++)
                 {
                     // Only spaces are removed from each entry's ends. Tabs and other whitespace
                     // are kept.
-                    arrayState[position] = arrayState[position].TrimStart(System.Convert.ToChar(" "));
-                    arrayState[position] = arrayState[position].TrimEnd(System.Convert.ToChar(" "));
+                    segments[position] = segments[position].TrimStart(System.Convert.ToChar(" "));
+                    segments[position] = segments[position].TrimEnd(System.Convert.ToChar(" "));
                 }
             }
-            return arrayState;
+            return segments;
         }
         #endregion
         #endregion

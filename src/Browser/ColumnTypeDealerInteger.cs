@@ -13,39 +13,39 @@ namespace Basis.Windows.Forms.Browser
       /// <summary>
       /// Checks run in order, so two-character prefixes come before their one-character forms
       /// ("&gt;=" before "&gt;") and "*x*" before the single-star cases. "&lt;&gt;" sets
-      /// includeNulls, which goes to ValidateOperator with every operator.
+      /// negate, which goes to ValidateOperator with every operator.
       /// </summary>
       private static FilterCondition ParseCondition(string needle, UltraGridColumn column)
       {
-         var includeNulls =
+         var negate =
             needle.StartsWith("<>");
-         if (includeNulls)
+         if (negate)
             needle = needle.Substring("<>".Length);
          if (needle.StartsWith("*") && needle.EndsWith("*"))
-            return new FilterCondition(column, ValidateOperator(includeNulls, FilterComparisionOperator.Contains), needle.Trim("*".ToCharArray()));
+            return new FilterCondition(column, ValidateOperator(negate, FilterComparisionOperator.Contains), needle.Trim("*".ToCharArray()));
          if (needle.StartsWith("*"))
-            return new FilterCondition(column, ValidateOperator(includeNulls, FilterComparisionOperator.EndsWith), needle.TrimStart("*".ToCharArray()));
+            return new FilterCondition(column, ValidateOperator(negate, FilterComparisionOperator.EndsWith), needle.TrimStart("*".ToCharArray()));
          if (needle.EndsWith("*"))
-            return new FilterCondition(column, ValidateOperator(includeNulls, FilterComparisionOperator.StartsWith), needle.TrimEnd("*".ToCharArray()));
+            return new FilterCondition(column, ValidateOperator(negate, FilterComparisionOperator.StartsWith), needle.TrimEnd("*".ToCharArray()));
          // "-" alone means empty and "+" means not empty. Both must be tested before the range
          // branch, because "-" also contains the dash.
          if (needle == "-")
-            return new FilterCondition(column, ValidateOperator(includeNulls, FilterComparisionOperator.Equals), string.Empty);
+            return new FilterCondition(column, ValidateOperator(negate, FilterComparisionOperator.Equals), string.Empty);
          if (needle == "+")
-            return new FilterCondition(column, ValidateOperator(includeNulls, FilterComparisionOperator.NotEquals), string.Empty);
+            return new FilterCondition(column, ValidateOperator(negate, FilterComparisionOperator.NotEquals), string.Empty);
          if (needle.StartsWith(">="))
-            return new FilterCondition(column, ValidateOperator(includeNulls, FilterComparisionOperator.GreaterThanOrEqualTo), needle.TrimStart(">=".ToCharArray()));
+            return new FilterCondition(column, ValidateOperator(negate, FilterComparisionOperator.GreaterThanOrEqualTo), needle.TrimStart(">=".ToCharArray()));
          if (needle.StartsWith(">"))
-            return new FilterCondition(column, ValidateOperator(includeNulls, FilterComparisionOperator.GreaterThan), needle.TrimStart(">".ToCharArray()));
+            return new FilterCondition(column, ValidateOperator(negate, FilterComparisionOperator.GreaterThan), needle.TrimStart(">".ToCharArray()));
          if (needle.StartsWith("<="))
-            return new FilterCondition(column, ValidateOperator(includeNulls, FilterComparisionOperator.LessThanOrEqualTo), needle.TrimStart("<=".ToCharArray()));
+            return new FilterCondition(column, ValidateOperator(negate, FilterComparisionOperator.LessThanOrEqualTo), needle.TrimStart("<=".ToCharArray()));
          if (needle.StartsWith("<"))
-            return new FilterCondition(column, ValidateOperator(includeNulls, FilterComparisionOperator.LessThan), needle.TrimStart("<".ToCharArray()));
+            return new FilterCondition(column, ValidateOperator(negate, FilterComparisionOperator.LessThan), needle.TrimStart("<".ToCharArray()));
          if (needle.StartsWith("="))
          {
             int value;
-            if (includeNulls || !int.TryParse(needle.TrimStart('='), out value))
-               return new FilterCondition(column, ValidateOperator(includeNulls, FilterComparisionOperator.Equals), needle.TrimStart("=".ToCharArray()));
+            if (negate || !int.TryParse(needle.TrimStart('='), out value))
+               return new FilterCondition(column, ValidateOperator(negate, FilterComparisionOperator.Equals), needle.TrimStart("=".ToCharArray()));
             return new FilterConditionList(new[] { ParseCondition(">=" + value.ToString(), column), ParseCondition("<" + (value + 1).ToString(), column) });
          }
          // "10-20" splits into "10" and "20" and becomes ">=10" and "<=20", inclusive at both
@@ -59,7 +59,7 @@ namespace Basis.Windows.Forms.Browser
          }
          // Anything not matched above, including a range without exactly two pieces, is an exact
          // match on the raw text.
-         return new FilterCondition(column, ValidateOperator(includeNulls, FilterComparisionOperator.Equals), needle);
+         return new FilterCondition(column, ValidateOperator(negate, FilterComparisionOperator.Equals), needle);
       }
 
       public override bool AllowFilter

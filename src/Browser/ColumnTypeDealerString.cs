@@ -29,26 +29,26 @@ namespace Basis.Windows.Forms.Browser
                continue;
 
             var condition = needle;
-            var includeNulls =
+            var negate =
                condition.StartsWith("<>");
-            if (includeNulls)
+            if (negate)
                condition = condition.TrimStart("<>".ToCharArray());
             // "=" is tested before a trailing "*", so "=ab*" becomes an exact match on "ab*".
             // "*x*" must come before the leading-star case.
             if (condition.StartsWith("*") && condition.EndsWith("*"))
-               conditions.Add(new FilterCondition(columnInfo, ValidateOperator(includeNulls, FilterComparisionOperator.Contains), condition.Trim("*".ToCharArray())));
+               conditions.Add(new FilterCondition(columnInfo, ValidateOperator(negate, FilterComparisionOperator.Contains), condition.Trim("*".ToCharArray())));
             else if (condition.StartsWith("*"))
-               conditions.Add(new FilterCondition(columnInfo, ValidateOperator(includeNulls, FilterComparisionOperator.EndsWith), condition.TrimStart("*".ToCharArray())));
+               conditions.Add(new FilterCondition(columnInfo, ValidateOperator(negate, FilterComparisionOperator.EndsWith), condition.TrimStart("*".ToCharArray())));
             else if (condition.StartsWith("="))
-               conditions.Add(new FilterCondition(columnInfo, ValidateOperator(includeNulls, FilterComparisionOperator.Equals), condition.TrimStart("=".ToCharArray())));
+               conditions.Add(new FilterCondition(columnInfo, ValidateOperator(negate, FilterComparisionOperator.Equals), condition.TrimStart("=".ToCharArray())));
             else if (condition.EndsWith("*"))
-               conditions.Add(new FilterCondition(columnInfo, ValidateOperator(includeNulls, FilterComparisionOperator.StartsWith), condition.TrimEnd("*".ToCharArray())));
+               conditions.Add(new FilterCondition(columnInfo, ValidateOperator(negate, FilterComparisionOperator.StartsWith), condition.TrimEnd("*".ToCharArray())));
             else if (condition == "-")
-               conditions.Add(new FilterCondition(columnInfo, ValidateOperator(includeNulls, FilterComparisionOperator.Equals), string.Empty));
+               conditions.Add(new FilterCondition(columnInfo, ValidateOperator(negate, FilterComparisionOperator.Equals), string.Empty));
             else if (condition == "+")
-               conditions.Add(new FilterCondition(columnInfo, ValidateOperator(includeNulls, FilterComparisionOperator.NotEquals), string.Empty));
+               conditions.Add(new FilterCondition(columnInfo, ValidateOperator(negate, FilterComparisionOperator.NotEquals), string.Empty));
             else
-               conditions.Add(new FilterCondition(columnInfo, ValidateOperator(includeNulls, FilterComparisionOperator.Contains), condition));
+               conditions.Add(new FilterCondition(columnInfo, ValidateOperator(negate, FilterComparisionOperator.Contains), condition));
          }
          // Conditions for this column are joined with "or", so a row matching any entry passes.
          band.ColumnFilters[columnInfo].LogicalOperator = FilterLogicalOperator.Or;
