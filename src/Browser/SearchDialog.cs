@@ -72,17 +72,17 @@ namespace Basis.Windows.Forms.Browser
 				// column is searched. Otherwise the first column whose caption matches is
 				// returned, so two columns with the same caption always resolve to the earlier
 				// one.
-				string colKey = cboSearchColumn.SelectedItem == null ? null : cboSearchColumn.SelectedItem.ToString();
+				string caption = cboSearchColumn.SelectedItem == null ? null : cboSearchColumn.SelectedItem.ToString();
 
-				if ( string.IsNullOrEmpty( colKey ) || colKey == Resources.Strings.DGV_FindAll )
+				if ( string.IsNullOrEmpty( caption ) || caption == Resources.Strings.DGV_FindAll )
 				{
 					return null;
 				}
-				foreach ( ColumnDefinitionObject col in _Columns )
+				foreach ( ColumnDefinitionObject column in _Columns )
 				{
-					if ( col.Text == colKey )
+					if ( column.Text == caption )
 					{
-						return col;
+						return column;
 					}
 				}
 				return null;

@@ -100,45 +100,45 @@ namespace Basis.Windows.Forms.Browser
 			// Input of the form "column:text" selects a column by key or, case-insensitively, by
 			// header text, e.g. "Name: smith" searches Name for "smith". Empty parts are dropped,
 			// so ":smith" is treated as plain text.
-			var forms = value.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
+			var parts = value.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
 
-			if (forms.Length == 2)
+			if (parts.Length == 2)
 			{
                     ColumnDefinitionObject column = null;
-                    if (Columns.ContainsKey(forms[0].Trim()))
+                    if (Columns.ContainsKey(parts[0].Trim()))
                     {
-                        column = Columns[forms[0].Trim()];
+                        column = Columns[parts[0].Trim()];
                     }
                     // An unknown column name leaves Column null, which makes the search cover
                     // every cell in the row.
                     if (column == null)
                     {
-                        foreach (var column1 in Columns)
+                        foreach (var candidate in Columns)
                         {
-                            if (column1.Text.ToLower() == forms[0].Trim().ToLower())
+                            if (candidate.Text.ToLower() == parts[0].Trim().ToLower())
                             {
-                                column = column1;
+                                column = candidate;
                                 break;
                             }
                         }
                     }
 				Column = column;
-				Needle = forms[1].Trim();
+				Needle = parts[1].Trim();
 			}
 			else
 			{
-				Needle = forms.Length > 0 ? 
-                    !string.IsNullOrEmpty(forms[0]) ? forms[0].Trim() : null : 
+				Needle = parts.Length > 0 ? 
+                    !string.IsNullOrEmpty(parts[0]) ? parts[0].Trim() : null : 
                     null;
                 decimal number = 0;
 				// Numeric text uses the grid's numeric search column, other text the alphanumeric
 				// one; when that is empty the active cell's column is used.
-				var s = decimal.TryParse(Needle, out  number) 
+				var searchColumn = decimal.TryParse(Needle, out  number) 
                     ? _DataGrid.NumericSearchColumn 
                     : _DataGrid.AlphanumericSearchColumn;
-				Column = string.IsNullOrEmpty(s)
+				Column = string.IsNullOrEmpty(searchColumn)
 					? _DataGrid.ActiveCell != null ? Columns[_DataGrid.ActiveCell.Column.Key] : null
-					: Columns[s];
+					: Columns[searchColumn];
 			}
 
 
@@ -171,10 +171,10 @@ namespace Basis.Windows.Forms.Browser
 			// The search starts one row past the active row in the search direction, so repeating
 			// a search moves on to the next match.
 			var startIndex = (_DataGrid.ActiveRow == null 
-				? ((int)Direction == 0 ? -1 : _DataGrid.Rows.Count) 
-				: _DataGrid.ActiveRow.Index) + ((int)Direction == 0 ? 1 : -1);
+				? (Direction == SearchDirectionTypes.Forward ? -1 : _DataGrid.Rows.Count) 
+				: _DataGrid.ActiveRow.Index) + (Direction == SearchDirectionTypes.Forward ? 1 : -1);
 			// Forward searches stop before Rows.Count; backward searches include row 0.
-			var endIndex = ((int)(Direction) == 0 ? _DataGrid.Rows.Count : 0);
+			var endIndex = (Direction == SearchDirectionTypes.Forward ? _DataGrid.Rows.Count : 0);
 			var index = Find(startIndex, endIndex);
 			if (index >= 0)
 			{
@@ -203,7 +203,7 @@ namespace Basis.Windows.Forms.Browser
 			_DataGrid.Cursor = Cursors.WaitCursor;
 			try
 			{
-				if ((int)Direction == 0)
+				if (Direction == SearchDirectionTypes.Forward)
 				{
 					for (int i = startIndex; i < endIndex; i++)
 					{
@@ -334,8 +334,8 @@ namespace Basis.Windows.Forms.Browser
 					// Keys A-Z and D0-D9 share their codes with uppercase letters and digits, so
 					// the key code converts straight to the character.
 					Needle += char.ConvertFromUtf32((int) e.KeyCode);
-					decimal nd;
-					if (decimal.TryParse(Needle, out nd) && !string.IsNullOrEmpty(_DataGrid.NumericSearchColumn))
+					decimal number;
+					if (decimal.TryParse(Needle, out number) && !string.IsNullOrEmpty(_DataGrid.NumericSearchColumn))
 					{
 						_DataGrid.SearchBox.Text = string.Format(FASTSEARCHFORMAT, _DataGrid.NumericSearchColumn, Needle);
 					} 
