@@ -60,8 +60,7 @@ namespace Basis.Windows.Forms.Browser
         {
             get
             {
-                var x = LayoutHolder.Bands[GridControl.ActiveRow.Band.Key].OriginalColumns;
-                return x;
+                return LayoutHolder.Bands[GridControl.ActiveRow.Band.Key].OriginalColumns;
             }
         }
 
@@ -72,8 +71,7 @@ namespace Basis.Windows.Forms.Browser
         {
             get
             {
-                var x = LayoutHolder.ViewHandler.Views.Current.Bands[CurrentBandKey ?? LayoutHolder.Bands[0].Key].Columns;
-                return x;
+                return LayoutHolder.ViewHandler.Views.Current.Bands[CurrentBandKey ?? LayoutHolder.Bands[0].Key].Columns;
             }
         }
 
@@ -471,8 +469,8 @@ namespace Basis.Windows.Forms.Browser
                     LayoutHolder.ViewHandler.Views.Add(view);
                 }
 
-                var x = DefaultCommands.Find("View") as CommandButton;
-                if (x != null)
+                var viewMenu = DefaultCommands.Find("View") as CommandButton;
+                if (viewMenu != null)
                 {
                     _CommandController.RefreshViewCommands(LayoutHolder.ViewHandler.Views);
                 }
@@ -503,19 +501,19 @@ namespace Basis.Windows.Forms.Browser
                     }
                     else if (_DataSource is DataGridSourceHierarchical)
                     {
-                        DataGridSourceBase x = _DataSource as DataGridSourceHierarchical;
-                        if (x != null)
+                        DataGridSourceBase source = _DataSource as DataGridSourceHierarchical;
+                        if (source != null)
                         {
-                            x.ListChanged -= this.OnListChanged;
+                            source.ListChanged -= this.OnListChanged;
                         }
                     }
                 }
                 else
                 {
-                    DataGridSourceBase x = _DataSource as DataGridSourceBase;
-                    if (x != null)
+                    DataGridSourceBase source = _DataSource as DataGridSourceBase;
+                    if (source != null)
                     {
-                        x.ListChanged -= this.OnListChanged;
+                        source.ListChanged -= this.OnListChanged;
                     }
                 }
             }
@@ -598,10 +596,10 @@ namespace Basis.Windows.Forms.Browser
                     {
                         GridControl.DisplayLayout.MaxBandDepth = ((DataGridSourceHierarchical)_DataSource).BandDepth;
                         GridControl.DataSource = ((DataGridSourceHierarchical)_DataSource).GetData();
-                        var x = value as DataGridSourceHierarchical;
-                        if (x != null)
+                        var source = value as DataGridSourceHierarchical;
+                        if (source != null)
                         {
-                            x.ListChanged += this.OnListChanged;
+                            source.ListChanged += this.OnListChanged;
                         }
                     }
 
@@ -616,10 +614,10 @@ namespace Basis.Windows.Forms.Browser
                     // A plain object is wrapped in DataGridSourceObject. A BindingSource is bound
                     // directly so that currency and edits go through it, while the wrapper only
                     // provides columns and change notification.
-                    DataGridSourceBase x = value as DataGridSourceBase ?? new DataGridSourceObject(value);
-                    x.ListChanged += OnListChanged;
+                    DataGridSourceBase source = value as DataGridSourceBase ?? new DataGridSourceObject(value);
+                    source.ListChanged += OnListChanged;
 
-                    InitializeView(new BandObjectList { new BandObject { Key = x.ListName, OriginalColumns = x.GetColumns() } });
+                    InitializeView(new BandObjectList { new BandObject { Key = source.ListName, OriginalColumns = source.GetColumns() } });
 
                     GridControl.DisplayLayout.MaxBandDepth = 1;
                     GridControl.DisplayLayout.ViewStyle = ViewStyle.SingleBand;
@@ -629,7 +627,7 @@ namespace Basis.Windows.Forms.Browser
                     }
                     else
                     {
-                        GridControl.DataSource = x.GetData();
+                        GridControl.DataSource = source.GetData();
                     }
 
                     this.OnPopulated();
@@ -710,29 +708,29 @@ namespace Basis.Windows.Forms.Browser
 
             foreach (var condition in LayoutHolder.Bands[row.Band.Key].AppearanceRules)
             {
-                var rowAppearenceObject = condition.Objective == AppearanceObjective.Cell
+                var appearance = condition.Objective == AppearanceObjective.Cell
                                               ? row.Cells[condition.ObjectiveCellKey].Appearance
                                               : row.Appearance;
                 if (condition.MeetsCriteria(new DataGridRow(row)))
                 {
                     if (condition.BackColor != null)
                     {
-                        rowAppearenceObject.BackColor = condition.BackColor.Value;
+                        appearance.BackColor = condition.BackColor.Value;
                     }
 
                     if (condition.ForeColor != null)
                     {
-                        rowAppearenceObject.ForeColor = condition.ForeColor.Value;
+                        appearance.ForeColor = condition.ForeColor.Value;
                     }
 
                     if (condition.FontBold != null)
                     {
-                        rowAppearenceObject.FontData.Bold = condition.FontBold.Value ? DefaultableBoolean.True : DefaultableBoolean.False;
+                        appearance.FontData.Bold = condition.FontBold.Value ? DefaultableBoolean.True : DefaultableBoolean.False;
                     }
 
                     if (condition.StrikeThrough != null)
                     {
-                        rowAppearenceObject.FontData.Strikeout = condition.StrikeThrough.Value
+                        appearance.FontData.Strikeout = condition.StrikeThrough.Value
                                                                      ? DefaultableBoolean.True
                                                                      : DefaultableBoolean.False;
                     }
@@ -777,21 +775,21 @@ namespace Basis.Windows.Forms.Browser
             if (e.PosChanged == PosChanged.Moved)
             {
                 Trace.WriteLine("Following are the new positions of the columns:");
-                foreach (var ch in e.ColumnHeaders)
+                foreach (var header in e.ColumnHeaders)
                 {
                     foreach (var band in GridControl.DisplayLayout.Bands)
                     {
                         // Only bands that have a column with this key follow the move.
-                        if (!band.Columns.Exists(ch.Column.Key))
+                        if (!band.Columns.Exists(header.Column.Key))
                         {
                             continue;
                         }
 
-                        var columnHeader = band.Columns[ch.Column.Key].Header;
-                        columnHeader.VisiblePosition = ch.VisiblePosition;
+                        var columnHeader = band.Columns[header.Column.Key].Header;
+                        columnHeader.VisiblePosition = header.VisiblePosition;
                     }
 
-                    Trace.WriteLine("    " + ch.Column.Key + " is moved to the new visible index of " + ch.VisiblePosition);
+                    Trace.WriteLine("    " + header.Column.Key + " is moved to the new visible index of " + header.VisiblePosition);
                 }
             }
             else if (PosChanged.Swapped == e.PosChanged)
@@ -1213,14 +1211,14 @@ namespace Basis.Windows.Forms.Browser
             // FilterReset is switched on only for the duration of SetViewLayout, so that
             // SetSortAndFilter overwrites filter cells the user filled in. The previous value is
             // then restored. An exception in SetViewLayout would leave it set to true.
-            bool filter = FilterReset;
+            bool previousFilterReset = FilterReset;
             // The copy keeps the current view's settings, but its bands are replaced by the
             // original band definitions, which returns the columns to their initial layout.
             current.Bands.Clear();
             current.Bands.Merge(LayoutHolder.Bands);
             FilterReset = true;
             this.SetViewLayout(current);
-            FilterReset = filter;
+            FilterReset = previousFilterReset;
         }
 
         /// <summary>
@@ -1331,7 +1329,7 @@ namespace Basis.Windows.Forms.Browser
                 // Grouped columns are added again in SortIndex order after the column loop, so the
                 // group-by order follows SortIndex and not column order. For example, columns with
                 // SortIndex 2 and 1 are grouped as the second column, then the first.
-                band.Columns.Where(a => a.Grouping).OrderBy(b => b.SortIndex).ToList().ForEach(a => gridBand.SortedColumns.Add(a.Key, a.SortOrder == System.Windows.Forms.SortOrder.Descending, a.Grouping));
+                band.Columns.Where(c => c.Grouping).OrderBy(c => c.SortIndex).ToList().ForEach(c => gridBand.SortedColumns.Add(c.Key, c.SortOrder == System.Windows.Forms.SortOrder.Descending, c.Grouping));
             }
 
             // Filters set in the loop take effect only here, once, after every band has been
@@ -1372,7 +1370,7 @@ namespace Basis.Windows.Forms.Browser
                         var conditions = string.Empty;
 
                         foreach (
-                            FilterCondition fc in
+                            FilterCondition condition in
                                 GridControl.DisplayLayout.Bands[band.Key].ColumnFilters[column].FilterConditions)
                         {
                             if (!string.IsNullOrEmpty(conditions))
@@ -1386,9 +1384,9 @@ namespace Basis.Windows.Forms.Browser
                                 }
                             }
 
-                            if (fc.CompareValue != null)
+                            if (condition.CompareValue != null)
                             {
-                                conditions += this.ConvertFilterComparisionOperator(fc);
+                                conditions += this.ConvertFilterComparisionOperator(condition);
                             }
                         }
 
@@ -1396,14 +1394,14 @@ namespace Basis.Windows.Forms.Browser
                     }
                     else
                     {
-                        foreach (FilterCondition fc in GridControl.DisplayLayout.Bands[band.Key].ColumnFilters[column].FilterConditions)
+                        foreach (FilterCondition condition in GridControl.DisplayLayout.Bands[band.Key].ColumnFilters[column].FilterConditions)
                         {
-                            if (fc.CompareValue == null)
+                            if (condition.CompareValue == null)
                             {
                                 continue;
                             }
 
-                            band.Columns[column.Key].Filter = this.ConvertFilterComparisionOperator(fc);
+                            band.Columns[column.Key].Filter = this.ConvertFilterComparisionOperator(condition);
                             break;
                         }
                     }
@@ -1448,22 +1446,22 @@ namespace Basis.Windows.Forms.Browser
         /// For example, GreaterThan 5 gives "&gt;5", StartsWith "ab" gives "ab*", and NotEquals "x"
         /// gives "&lt;&gt;=x".
         /// </summary>
-        private string ConvertFilterComparisionOperator(FilterCondition fc)
+        private string ConvertFilterComparisionOperator(FilterCondition condition)
         {
             var filterString = string.Empty;
             bool prepend = true;
             bool isDate = false;
             // Equals on a date column gets no "=" prefix, and NotEquals on a date gives "<>value"
             // rather than "<>=value".
-            if (fc.Column.DataType.Name == "DateTime" || fc.Column.DataType.UnderlyingSystemType.ToString().Contains("DateTime") || fc.GetType() == typeof(FilterConditionDate))
+            if (condition.Column.DataType.Name == "DateTime" || condition.Column.DataType.UnderlyingSystemType.ToString().Contains("DateTime") || condition.GetType() == typeof(FilterConditionDate))
             {
                 isDate = true;
             }
 
             // CompareValue must not be null here. Both callers check for that before calling.
-            string cv = fc.CompareValue.ToString();
+            string value = condition.CompareValue.ToString();
 
-            switch (fc.ComparisionOperator)
+            switch (condition.ComparisionOperator)
             {
                 case FilterComparisionOperator.DoesNotContain:
                     filterString = "<>";
@@ -1478,7 +1476,7 @@ namespace Basis.Windows.Forms.Browser
                     filterString = "<>";
                     if (!isDate)
                     {
-                        cv = "=" + cv;
+                        value = "=" + value;
                     }
 
                     break;
@@ -1500,14 +1498,14 @@ namespace Basis.Windows.Forms.Browser
                     break;
                 case FilterComparisionOperator.DoesNotStartWith:
                     filterString = "<>";
-                    cv += "*";
+                    value += "*";
                     break;
                 case FilterComparisionOperator.EndsWith:
                     filterString = "*";
                     break;
                 case FilterComparisionOperator.DoesNotEndWith:
                     filterString = "<>";
-                    cv = "*" + cv;
+                    value = "*" + value;
                     break;
             }
 
@@ -1515,21 +1513,21 @@ namespace Basis.Windows.Forms.Browser
             {
                 if (prepend)
                 {
-                    if (!cv.StartsWith(filterString))
+                    if (!value.StartsWith(filterString))
                     {
-                        cv = filterString + cv;
+                        value = filterString + value;
                     }
                 }
                 else
                 {
-                    if (!cv.EndsWith(filterString))
+                    if (!value.EndsWith(filterString))
                     {
-                        cv = cv + filterString;
+                        value = value + filterString;
                     }
                 }
             }
 
-            return cv;
+            return value;
         }
 
         #endregion Private Methods
@@ -1906,12 +1904,12 @@ namespace Basis.Windows.Forms.Browser
             // The args are built from the active cell, not from the cell reported by the grid.
             // Whatever the host sets is copied back to decide whether the old value is restored
             // and whether editing continues.
-            var dataGridErrorEvnetArgs = new DataGridCellErrorEventArgs(new DataGridCell(GridControl.ActiveCell));
-            CellDataError(this, dataGridErrorEvnetArgs);
+            var errorArgs = new DataGridCellErrorEventArgs(new DataGridCell(GridControl.ActiveCell));
+            CellDataError(this, errorArgs);
 
-            e.RestoreOriginalValue = dataGridErrorEvnetArgs.RestoreOriginalValue;
-            e.StayInEditMode = dataGridErrorEvnetArgs.StayInEditMode;
-            e.RaiseErrorEvent = dataGridErrorEvnetArgs.RaiseErrorEvent;
+            e.RestoreOriginalValue = errorArgs.RestoreOriginalValue;
+            e.StayInEditMode = errorArgs.StayInEditMode;
+            e.RaiseErrorEvent = errorArgs.RaiseErrorEvent;
         }
 
         /// <summary>
@@ -2151,9 +2149,9 @@ namespace Basis.Windows.Forms.Browser
                             // The grid's own menu is replaced while the header menu is open and is
                             // restored when it closes. The Closed handler is added again on every
                             // header click and is never removed.
-                            var cms = GridControl.ContextMenuStrip;
+                            var gridMenu = GridControl.ContextMenuStrip;
                             GridControl.ContextMenuStrip = this.HeaderMenu;
-                            this.HeaderMenu.Closed += (a, b) => { GridControl.ContextMenuStrip = cms; };
+                            this.HeaderMenu.Closed += (s, args) => { GridControl.ContextMenuStrip = gridMenu; };
 
                             HeaderMenu.Show(GridControl, e.Location);
                             return;
@@ -2268,7 +2266,7 @@ namespace Basis.Windows.Forms.Browser
 
             if (e.ListChangedType == ListChangedType.ItemChanged && e.NewIndex >= 0)
             {
-                var row = Rows.Where(a => a.ListIndex == e.NewIndex).FirstOrDefault();
+                var row = Rows.Where(r => r.ListIndex == e.NewIndex).FirstOrDefault();
                 if (row != null)
                 {
                     this.RefreshAppearanceRules(row);
