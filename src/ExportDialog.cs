@@ -166,9 +166,9 @@ namespace Basis.Windows.Forms
     protected virtual void OnExecuteLink(LinkLabel.Link link)
     {
       // The written file is opened with its associated program.
-      Process p = new Process();
-      p.StartInfo.FileName = _Exporter.LastFile;
-      p.Start();
+      Process process = new Process();
+      process.StartInfo.FileName = _Exporter.LastFile;
+      process.Start();
     }
 
     #endregion

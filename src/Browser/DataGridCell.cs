@@ -111,7 +111,7 @@ namespace Basis.Windows.Forms.Browser {
           }
           for (int i = 0; i < ((DisposableObjectCollectionBase)grid.Rows.SummaryValues).Count; i++)
           {
-              object thisvalue = ((SummaryValue)(object)((DisposableObjectCollectionBase)grid.Rows.SummaryValues).GetItem(i)).Value;
+              object value = ((SummaryValue)((DisposableObjectCollectionBase)grid.Rows.SummaryValues).GetItem(i)).Value;
           }
       }
     }

@@ -237,13 +237,13 @@ namespace Basis.Windows.Forms.Browser {
 
     private void ValidateCommands() {
       // Export and search need at least one row; a null row list counts as empty.
-      var rows = _Grid.Rows != null && _Grid.Rows.Count > 0;
+      var hasRows = _Grid.Rows != null && _Grid.Rows.Count > 0;
       // More than one band means hierarchical data; CSV and XML export are then disabled.
       var hierarchical = _Grid.UltraGrid.DisplayLayout != null &&
                          _Grid.UltraGrid.DisplayLayout.Bands.Count > 1;
 
-      _Commands[DataGridCommandKeys.CMD_EXPORT].Enabled   = rows;
-      _Commands[DataGridCommandKeys.CMD_SEARCH].Enabled   = rows;
+      _Commands[DataGridCommandKeys.CMD_EXPORT].Enabled   = hasRows;
+      _Commands[DataGridCommandKeys.CMD_SEARCH].Enabled   = hasRows;
       _Commands.Find(DataGridCommandKeys.CMD_VIEW).Enabled = _Grid.LayoutHolder.ViewHandler != null;
       
       if (!(_Commands[DataGridCommandKeys.CMD_EXPORT] is Basis.Windows.Forms.Commands.CommandButton exportMenu)) return;

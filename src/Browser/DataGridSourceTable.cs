@@ -23,13 +23,13 @@ namespace Basis.Windows.Forms.Browser
 			ColumnDefinitionList columns = new();
 			foreach (DataColumn column in _DataTable.Columns)
 			{
-				ColumnDefinitionObject coldef = new(column.ColumnName)
+				ColumnDefinitionObject columnDefinition = new(column.ColumnName)
 				{
 					Text = column.Caption,
 					DisplayIndex = columns.Count
 				};
-				coldef.PresetFromType(column.DataType);
-				columns.Add(coldef);
+				columnDefinition.PresetFromType(column.DataType);
+				columns.Add(columnDefinition);
 			}
 			return columns;
 		}

@@ -36,13 +36,13 @@ namespace Basis.Windows.Forms.Browser
 							int index = parent.ChildElements.IndexOf(element);
 
 							// Try to retrive the next element  
-							SpecialRowSeparatorUIElement SpecialRowSeparatorUIElement = index + 1 < parent.ChildElements.Count
+							SpecialRowSeparatorUIElement separator = index + 1 < parent.ChildElements.Count
 								? parent.ChildElements[index + 1] as SpecialRowSeparatorUIElement
 								: null;
 
-							if (SpecialRowSeparatorUIElement != null)
+							if (separator != null)
 							{
-								parent.ChildElements.Remove(SpecialRowSeparatorUIElement);
+								parent.ChildElements.Remove(separator);
 
 							}
 
